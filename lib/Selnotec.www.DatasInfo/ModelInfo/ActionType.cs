@@ -1,0 +1,10 @@
+namespace Selnotec.www.DatasInfo.ModelInfo
+{
+    /// <summary>
+    /// 营销活动的类型
+    /// </summary>
+    public enum ActionType
+    {
+        PointAuction
+    }
+}
