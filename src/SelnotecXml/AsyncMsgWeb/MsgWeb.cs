@@ -109,4 +109,8 @@ namespace Selnotec.www.Rules.SelnotecXml.AsyncMsgWeb {
                 return false;
             }
     }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("System.Web.Services", "2.0.50727.4927")]
+    public delegate void AddMsgCompletedEventHandler(object sender, AsyncCompletedEventArgs e);
 }

@@ -183,6 +183,14 @@ namespace Selnotec.www.Rules.SelnotecXml.Banks {
             }
         }
     }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
+    public delegate void select_BankCompletedEventHandler(object sender, select_BankCompletedEventArgs e);
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
+    public delegate void Select_BankIOCompletedEventHandler(object sender, Select_BankIOCompletedEventArgs e);
 }
 
 #pragma warning restore 1591

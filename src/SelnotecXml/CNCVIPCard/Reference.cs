@@ -190,6 +190,14 @@ namespace Selnotec.www.Rules.SelnotecXml.CNCVIPCard {
             }
         }
     }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
+    public delegate void CheckCNCVIPCardCompletedEventHandler(object sender, CheckCNCVIPCardCompletedEventArgs e);
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
+    public delegate void UserCNCVIPCardCompletedEventHandler(object sender, UserCNCVIPCardCompletedEventArgs e);
 }
 
 #pragma warning restore 1591

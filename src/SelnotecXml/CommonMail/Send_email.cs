@@ -219,7 +219,7 @@ namespace Selnotec.www.Rules.SelnotecXml.CommonMail
             }
         }
 
-        public string Url
+        public new string Url
         {
             get
             {
@@ -248,4 +248,10 @@ namespace Selnotec.www.Rules.SelnotecXml.CommonMail
             }
         }
     }
+
+    [GeneratedCode("System.Web.Services", "4.0.30319.1")]
+    public delegate void AddMailCompletedEventHandler(object sender, AsyncCompletedEventArgs e);
+
+    [GeneratedCode("System.Web.Services", "4.0.30319.1")]
+    public delegate void AddMailListCompletedEventHandler(object sender, AsyncCompletedEventArgs e);
 }

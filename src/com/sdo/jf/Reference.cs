@@ -73,6 +73,116 @@ namespace Selnotec.www.Rules.com.sdo.jf {
             }
         }
     }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.3053")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="ExchangeServiceSoap", Namespace="Score.Web.ExchangeScore")]
+    public partial class ExchangeService : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        
+        private System.Threading.SendOrPostCallback CancelSNDAScoreTradeOperationCompleted;
+        
+        private bool useDefaultCredentialsSetExplicitly;
+        
+        /// <remarks/>
+        public ExchangeService() {
+            this.Url = global::Selnotec.www.Rules.Properties.Settings.Default.Selnotec_www_Rules_com_sdo_jf_ExchangeService;
+            if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
+                this.UseDefaultCredentials = true;
+                this.useDefaultCredentialsSetExplicitly = false;
+            }
+            else {
+                this.useDefaultCredentialsSetExplicitly = true;
+            }
+        }
+        
+        /// <remarks/>
+        public new string Url {
+            get {
+                return base.Url;
+            }
+            set {
+                if ((((this.IsLocalFileSystemWebService(base.Url) == true) 
+                            && (this.useDefaultCredentialsSetExplicitly == false)) 
+                            && (this.IsLocalFileSystemWebService(value) == false))) {
+                    base.UseDefaultCredentials = false;
+                }
+                base.Url = value;
+            }
+        }
+        
+        /// <remarks/>
+        public new bool UseDefaultCredentials {
+            get {
+                return base.UseDefaultCredentials;
+            }
+            set {
+                base.UseDefaultCredentials = value;
+                this.useDefaultCredentialsSetExplicitly = true;
+            }
+        }
+        
+        /// <remarks/>
+        public event CancelSNDAScoreTradeCompletedEventHandler CancelSNDAScoreTradeCompleted;
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("Score.Web.ExchangeScore/CancelSNDAScoreTrade", RequestNamespace="Score.Web.ExchangeScore", ResponseNamespace="Score.Web.ExchangeScore", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public ReturnInfo CancelSNDAScoreTrade(string merchantID, string sndaConsumeOrderId, string cancelTime, string encryptCode) {
+            object[] results = this.Invoke("CancelSNDAScoreTrade", new object[] {
+                        merchantID,
+                        sndaConsumeOrderId,
+                        cancelTime,
+                        encryptCode});
+            return ((ReturnInfo)(results[0]));
+        }
+        
+        /// <remarks/>
+        public void CancelSNDAScoreTradeAsync(string merchantID, string sndaConsumeOrderId, string cancelTime, string encryptCode) {
+            this.CancelSNDAScoreTradeAsync(merchantID, sndaConsumeOrderId, cancelTime, encryptCode, null);
+        }
+        
+        /// <remarks/>
+        public void CancelSNDAScoreTradeAsync(string merchantID, string sndaConsumeOrderId, string cancelTime, string encryptCode, object userState) {
+            if ((this.CancelSNDAScoreTradeOperationCompleted == null)) {
+                this.CancelSNDAScoreTradeOperationCompleted = new System.Threading.SendOrPostCallback(this.OnCancelSNDAScoreTradeOperationCompleted);
+            }
+            this.InvokeAsync("CancelSNDAScoreTrade", new object[] {
+                        merchantID,
+                        sndaConsumeOrderId,
+                        cancelTime,
+                        encryptCode}, this.CancelSNDAScoreTradeOperationCompleted, userState);
+        }
+        
+        private void OnCancelSNDAScoreTradeOperationCompleted(object arg) {
+            if ((this.CancelSNDAScoreTradeCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.CancelSNDAScoreTradeCompleted(this, new CancelSNDAScoreTradeCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        public new void CancelAsync(object userState) {
+            base.CancelAsync(userState);
+        }
+        
+        private bool IsLocalFileSystemWebService(string url) {
+            if (((url == null) 
+                        || (url == string.Empty))) {
+                return false;
+            }
+            System.Uri wsUri = new System.Uri(url);
+            if (((wsUri.Port >= 1024) 
+                        && (string.Compare(wsUri.Host, "localHost", System.StringComparison.OrdinalIgnoreCase) == 0))) {
+                return true;
+            }
+            return false;
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.3053")]
+    public delegate void CancelSNDAScoreTradeCompletedEventHandler(object sender, CancelSNDAScoreTradeCompletedEventArgs e);
 }
 
 #pragma warning restore 1591
