@@ -43,19 +43,18 @@ namespace Selnotec.PMethod.Sql
         }
 
         /// <summary>
-        /// 执行存储过程：[0] 为各结果集组成的 DataSet，[1] 为输出参数值的 ArrayList（按参数顺序），[2] 为返回值
+        /// 执行存储过程（或带输出参数的语句）：[0] 为各结果集组成的 DataSet，[1] 为输出参数值的 ArrayList（按参数顺序），[2] 为返回值
         /// </summary>
         public object[] ExecProcedures(SqlCommand cmd)
         {
             cmd.Connection = po_objConn;
-            cmd.CommandType = CommandType.StoredProcedure;
             SqlParameter returnValue = null;
             foreach (SqlParameter p in cmd.Parameters)
             {
                 if (p.Direction == ParameterDirection.ReturnValue)
                     returnValue = p;
             }
-            if (returnValue == null)
+            if (returnValue == null && cmd.CommandType == CommandType.StoredProcedure)
             {
                 returnValue = cmd.Parameters.Add("@RETURN_VALUE", SqlDbType.Int);
                 returnValue.Direction = ParameterDirection.ReturnValue;
@@ -68,7 +67,7 @@ namespace Selnotec.PMethod.Sql
                 if (p.Direction == ParameterDirection.Output || p.Direction == ParameterDirection.InputOutput)
                     outputs.Add(p.Value);
             }
-            return new object[] { ds, outputs, returnValue.Value };
+            return new object[] { ds, outputs, returnValue == null ? null : returnValue.Value };
         }
 
         public void SqlClose()
