@@ -9,6 +9,20 @@ dotnet build -c Release Selnotec.www.Rules.slnx -v q -nologo
 pids=()
 stop() { for p in "${pids[@]:-}"; do [ -n "$p" ] && kill "$p" 2>/dev/null || true; done; }
 trap stop EXIT
+# start NAME COMMAND...: runs a stand-in in the background and waits for it to print "ready"
+start() {
+  local name="$1"; shift
+  local log="${TMPDIR:-/tmp}/selnotec-$name.log"
+  "$@" > "$log" 2>&1 &
+  pids+=($!)
+  for _ in $(seq 1 120); do
+    grep -q '^ready' "$log" && return 0
+    kill -0 "${pids[-1]}" 2>/dev/null || break
+    sleep 0.5
+  done
+  echo "stand-in $name did not start:" >&2; cat "$log" >&2; exit 1
+}
+start WebServices mono stubs/WebServices/bin/WebServices.exe 18080
 case "$what" in
   test) dotnet test -c Release --no-build tests/Selnotec.www.Rules.Tests/Selnotec.www.Rules.Tests.csproj ;;
   example) (cd example/bin/Release/net48 && mono Example.exe) ;;

@@ -5,7 +5,10 @@ using Selnotec.www.Rules.Admins;
 using Selnotec.www.Rules.Cooperate;
 using Selnotec.www.Rules.Else;
 using Selnotec.www.Rules.Shopping;
+using Selnotec.www.Rules.SelnotecXml.Member;
 using Selnotec.www.Rules.Struct;
+using Selnotec.www.Rules.Users;
+using System.Web.Security;
 
 namespace Example
 {
@@ -33,6 +36,11 @@ namespace Example
             Console.WriteLine("md5: " + Md5Util.GetMd5("order=1001&total=199", "GB2312"));
             Console.WriteLine("time: " + ChangeTime.ChangeTime_Data(DateTime.Now));
             Console.WriteLine("json: " + Json.ToJson(orders));
+
+            // Points for a review, granted through the member service (stand-in) and read back.
+            AssessIntegral.addIntegral(1002, 30, "review written");
+            string key = FormsAuthentication.HashPasswordForStoringInConfigFile("1002YOUR_SP_MD5_KEY", "md5");
+            Console.WriteLine("member 1002 points: " + new MemberService().GetMemberInfo(1002, key).Points);
         }
     }
 }

@@ -53,6 +53,8 @@ namespace SqlServerStandIn
         {
             TK.Decimal => $"decimal({Prec},{Scale})",
             TK.String => (Unicode ? "nvarchar(" : "varchar(") + (Length < 0 ? "max" : Length.ToString()) + ")",
+            TK.Binary => "varbinary(" + (Length < 0 ? "max" : Length.ToString()) + ")",
+            TK.Guid => "uniqueidentifier",
             _ => Kind.ToString().ToLowerInvariant()
         };
 

@@ -132,6 +132,7 @@ namespace Stubs.WebServices
         {
             try { return Host(false).Process(req); }
             catch (AppDomainUnloadedException) { return Host(true).Process(req); }
+            catch (System.Runtime.Remoting.RemotingException) { return Host(true).Process(req); }
         }
 
         static void Serve(HttpListenerContext ctx)
@@ -186,7 +187,7 @@ namespace Stubs.WebServices
             while (true)
             {
                 HttpListenerContext ctx = listener.GetContext();
-                ThreadPool.QueueUserWorkItem(_ => Serve(ctx));
+                new Thread(() => Serve(ctx)) { IsBackground = true }.Start();
             }
         }
     }

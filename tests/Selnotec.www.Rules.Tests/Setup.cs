@@ -32,6 +32,13 @@ namespace Selnotec.www.Rules.Tests
             object clientConfig = field.GetValue(null);
             WebConfigurationManager.GetSection("system.web/httpCookies");
             field.SetValue(null, clientConfig);
+            // Mono's settings provider looks for the entry assembly's .config, and a test's
+            // AppDomain has no entry assembly: hand the library's settings the App.config values.
+            var section = (ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/Selnotec.www.Rules.Properties.Settings");
+            var settings = (SettingsBase)Type.GetType("Selnotec.www.Rules.Properties.Settings, Selnotec.www.Rules")
+                .GetProperty("Default", BindingFlags.Static | BindingFlags.Public).GetValue(null);
+            foreach (SettingElement setting in section.Settings)
+                settings[setting.Name] = setting.Value.ValueXml.InnerText;
         }
 
         /// <summary>The web site's root folder (www/ in the repository).</summary>

@@ -219,7 +219,7 @@ namespace Selnotec.www.Rules.SelnotecXml.CommonMail
             }
         }
 
-        public new string Url
+        public string Url
         {
             get
             {
