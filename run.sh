@@ -22,6 +22,7 @@ start() {
   done
   echo "stand-in $name did not start:" >&2; cat "$log" >&2; exit 1
 }
+start SqlServer dotnet stubs/SqlServer/bin/Release/net10.0/SqlServerStandIn.dll 14330 db
 start WebServices mono stubs/WebServices/bin/WebServices.exe 18080
 case "$what" in
   test) dotnet test -c Release --no-build tests/Selnotec.www.Rules.Tests/Selnotec.www.Rules.Tests.csproj ;;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Selnotec.www.Rules.Activities;
 using Selnotec.www.Rules.Admins;
 using Selnotec.www.Rules.Cooperate;
 using Selnotec.www.Rules.Else;
@@ -40,6 +41,11 @@ namespace Example
             // Points for a review, granted through the member service (stand-in) and read back.
             AssessIntegral.addIntegral(1002, 30, "review written");
             string key = FormsAuthentication.HashPasswordForStoringInConfigFile("1002YOUR_SP_MD5_KEY", "md5");
+            // The database, through the SQL Server stand-in: the click campaign and the warehouse for an address.
+            Console.WriteLine("phone 13912345678 valid: " + SecondActivity.CheckPhone("13912345678"));
+            Console.WriteLine("click on an unknown campaign: " + SecondActivity.insertactiveuser(new SecondActivity.ActiveUser { Userid = 1002, ActivityCode = "none" }));
+            Console.WriteLine("warehouse for an address with none of its own: " + AreaStorehouse.Select("浙江", "杭州", "上城区"));
+
             Console.WriteLine("member 1002 points: " + new MemberService().GetMemberInfo(1002, key).Points);
         }
     }

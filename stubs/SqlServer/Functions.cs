@@ -208,6 +208,7 @@ namespace SqlServerStandIn
         {
             if (!(v is string s)) return v;
             s = s.Trim();
+            if (s.Length == 0) return 0L;
             if (s.Equals("true", StringComparison.OrdinalIgnoreCase)) return 1L;
             if (s.Equals("false", StringComparison.OrdinalIgnoreCase)) return 0L;
             if (long.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out var l)) return l;

@@ -38,6 +38,9 @@ namespace SqlServerStandIn
 
     enum Flow { Next, Break, Continue, Return }
 
+    /// <summary>The client sent an attention: the request stops here.</summary>
+    public sealed class CancelledException : Exception { }
+
     public sealed class Session
     {
         const int CmdSelect = 0xC1, CmdInsert = 0xC3, CmdDelete = 0xC4, CmdUpdate = 0xC5;
@@ -53,12 +56,15 @@ namespace SqlServerStandIn
         long rowCount; int lastError; object identity;
         int tranCount, tranSeq, tryDepth, depth;
         Database txDb;
+        Dictionary<string, TableInfo> txTables;   // catalog as it was at BEGIN, for ROLLBACK
         readonly Dictionary<string, string> temp = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         SqlError catchError;
         int returnStatus, line;
         List<object[]> capture;
+        bool fmtOnly;
+        public Func<bool> CancelRequested;
 
-        public Session(Server server, Database db, TokenWriter output, string user)
+        public Session(Server server, Database db, TokenWriter output)
         {
             Server = server; Db = loginDb = db; Out = output; Spid = server.NewSpid();
         }
@@ -71,7 +77,7 @@ namespace SqlServerStandIn
             {
                 bool failed = false;
                 try { Execute(sql); }
-                catch (SqlError e) { Out.Error(e, line, frame.ProcName); failed = true; }
+                catch (Exception e) when (!(e is CancelledException)) { Out.Error(Internal(e), line, frame.ProcName); failed = true; }
                 Out.Done(0xFD, failed ? 2 : 0, 0, 0);
             }
         }
@@ -101,7 +107,7 @@ namespace SqlServerStandIn
                     try
                     {
                         var args = call.Params.Select(p => new Arg { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name, Value = p.Value, Type = p.Type, Output = p.Output, Default = p.Default }).ToList();
-                        int status = CallByName(call.Name, args, true);
+                        int status = CallByName(call.Name, args);
                         Out.ReturnStatus(status);
                         for (int k = 0; k < args.Count; k++)
                             if (args[k].Output)
@@ -111,13 +117,22 @@ namespace SqlServerStandIn
                             }
                         Out.Done(0xFE, more, 0, 0);
                     }
-                    catch (SqlError e)
+                    catch (Exception e) when (!(e is CancelledException))
                     {
-                        Out.Error(e, line, frame.ProcName ?? call.Name);
+                        Out.Error(Internal(e), line, frame.ProcName ?? call.Name);
                         Out.Done(0xFE, 2 | more, 0, 0);
                     }
                 }
             }
+        }
+
+        /// <summary>Any failure reaches the client as an error; the connection stays usable.</summary>
+        static SqlError Internal(Exception e)
+        {
+            if (e is SqlError se) return se;
+            if (e is SqliteException le) return Functions.Map(le, "");
+            Console.Error.WriteLine("stand-in internal error: " + e);
+            return new SqlError(50000, "SQL Server stand-in internal error: " + e.Message);
         }
 
         public void Close()
@@ -136,7 +151,7 @@ namespace SqlServerStandIn
             {
                 if (tranCount > 0 && !keepTransaction) RollbackAll(false);
                 DropTemps();
-                noCount = false; Db = loginDb; identity = null; rowCount = 0; lastError = 0;
+                noCount = fmtOnly = false; Db = loginDb; identity = null; rowCount = 0; lastError = 0;
             }
         }
 
@@ -176,6 +191,8 @@ namespace SqlServerStandIn
         Flow Exec(TSqlStatement st)
         {
             line = st.StartLine;
+            if (CancelRequested != null && CancelRequested()) throw new CancelledException();
+            if (fmtOnly && !(st is SelectStatement || st is PredicateSetStatement || st is IfStatement || st is BeginEndBlockStatement || st is DeclareVariableStatement)) return Flow.Next;
             try { return ExecInner(st); }
             catch (SqliteException e) { throw Functions.Map(e, Db.Name); }
         }
@@ -234,6 +251,7 @@ namespace SqlServerStandIn
                 case ContinueStatement _: return Flow.Continue;
                 case PredicateSetStatement ps:
                     if ((ps.Options & SetOptions.NoCount) != 0) noCount = ps.IsOn;
+                    if ((ps.Options & SetOptions.FmtOnly) != 0) fmtOnly = ps.IsOn;
                     break;
                 case SetCommandStatement _: case SetTransactionIsolationLevelStatement _: case SetIdentityInsertStatement _:
                 case SetRowCountStatement _: case SetStatisticsStatement _: case WaitForStatement _: case SetOffsetsStatement _:
@@ -395,6 +413,7 @@ namespace SqlServerStandIn
                 rowCount = rows.Count;
                 return;
             }
+            if (fmtOnly) rows.Clear();
             rowCount = rows.Count;
             SendRows(cols, rows);
         }
@@ -635,7 +654,7 @@ namespace SqlServerStandIn
             return semi >= 0 ? last.Substring(0, semi) : last;
         }
 
-        int CallByName(string rawName, List<Arg> args, bool rpc)
+        int CallByName(string rawName, List<Arg> args)
         {
             string name = ProcName(rawName);
             if (string.Equals(name, "sp_executesql", StringComparison.OrdinalIgnoreCase))
@@ -667,26 +686,17 @@ namespace SqlServerStandIn
                     if (m.Groups[4].Success) b = int.Parse(m.Groups[4].Value);
                     declared.Add((m.Groups[1].Value, SqlType.FromName(m.Groups[2].Value, a, b)));
                 }
-            for (int i = 0; i < args.Count; i++)
+            for (int i = 0; i < declared.Count; i++)
             {
-                var a = args[i];
-                var d = a.Name != null ? declared.FirstOrDefault(x => string.Equals(x.Name, a.Name, StringComparison.OrdinalIgnoreCase)) : i < declared.Count ? declared[i] : default;
-                if (d.Name == null)
-                {
-                    if (a.Name == null) throw new SqlError(8144, "Procedure or function sp_executesql has too many arguments specified.");
-                    d = (a.Name, a.Type);
-                }
-                a.OutType = d.Type;
+                var (name, type) = declared[i];
+                var a = args.FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase)) ?? (i < args.Count && args[i].Name == null ? args[i] : null);
+                if (a == null || a.Default) throw new SqlError(8178, $"The parameterized query '({decl})' expects the parameter '{name}', which was not supplied.");
+                a.OutType = type;
+                f.Set(name, new Var { Type = type, Value = type.Coerce(a.Value, -1, a.Type) });
             }
-            foreach (var d in declared)
-            {
-                int idx = args.FindIndex(x => string.Equals(x.Name, d.Name, StringComparison.OrdinalIgnoreCase));
-                if (idx < 0) idx = declared.IndexOf(d) < args.Count && args[declared.IndexOf(d)].Name == null ? declared.IndexOf(d) : -1;
-                if (idx < 0) throw new SqlError(8178, $"The parameterized query '({decl})' expects the parameter '{d.Name}', which was not supplied.");
-                f.Set(d.Name, new Var { Type = d.Type, Value = d.Type.Coerce(args[idx].Value, -1, args[idx].Type) });
-            }
+            if (args.Count(a => a.Name == null) > declared.Count) throw new SqlError(8144, "Procedure or function sp_executesql has too many arguments specified.");
             foreach (var a in args.Where(a => a.Name != null && !f.Vars.ContainsKey(a.Name)))
-                f.Set(a.Name, new Var { Type = a.Type, Value = a.Value });
+                throw new SqlError(8145, $"{a.Name} is not a parameter for procedure sp_executesql.");
             RunInFrame(f, () =>
             {
                 foreach (var b in Parse(stmt).Batches)
@@ -792,7 +802,7 @@ namespace SqlServerStandIn
                             }
                             return a;
                         }).ToList();
-                        int status = CallByName(name, args, false);
+                        int status = CallByName(name, args);
                         for (int i = 0; i < args.Count; i++)
                             if (args[i].Output && pr.Parameters[i].ParameterValue is VariableReference vr)
                                 Assign(GetVar(vr.Name), AssignmentKind.Equals, args[i].Value, args[i].OutType ?? args[i].Type);
@@ -852,6 +862,7 @@ namespace SqlServerStandIn
                 }
                 Db.NonQuery("BEGIN");
                 Db.TxOwner = this; txDb = Db; tranSeq++;
+                txTables = new Dictionary<string, TableInfo>(Db.Tables, StringComparer.OrdinalIgnoreCase);
                 Out.EnvChange(8, Descriptor(), new byte[0]);
             }
             tranCount++;
@@ -880,8 +891,28 @@ namespace SqlServerStandIn
         {
             try { txDb.NonQuery("ROLLBACK"); } catch (SqliteException) { }
             tranCount = 0;
+            ReconcileCatalog(txDb);
             if (notify) EndTransaction(10);
             else { txDb.TxOwner = null; txDb = null; Monitor.PulseAll(Server.Lock); }
+        }
+
+        /// <summary>After a rollback: the catalog keeps the tables that SQLite still (or again) has.</summary>
+        void ReconcileCatalog(Database db)
+        {
+            var exists = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            using (var c = db.Conn.CreateCommand())
+            {
+                c.CommandText = "SELECT name FROM sqlite_master WHERE type IN ('table', 'view')";
+                using var r = c.ExecuteReader();
+                while (r.Read()) exists.Add(r.GetString(0));
+            }
+            var all = new Dictionary<string, TableInfo>(txTables ?? new Dictionary<string, TableInfo>(), StringComparer.OrdinalIgnoreCase);
+            foreach (var kv in db.Tables) all[kv.Key] = kv.Value;
+            db.Tables.Clear();
+            foreach (var kv in all) if (exists.Contains(kv.Key)) db.Tables[kv.Key] = kv.Value;
+            foreach (var kv in all.Values.Where(t => t.LogicalName.StartsWith("#") && t.Name.EndsWith("~" + Spid)))
+                if (exists.Contains(kv.Name)) temp[kv.LogicalName] = kv.Name; else temp.Remove(kv.LogicalName);
+            txTables = null;
         }
 
         void EndTransaction(byte envType)
@@ -896,8 +927,8 @@ namespace SqlServerStandIn
         {
             lock (Server.Lock)
             {
-                try { a(); }
-                catch (SqlError e) { Out.Error(e, 1); }
+                try { a(); Out.Done(0xFD, 0, 0, 0); }
+                catch (SqlError e) { Out.Error(e, 1); Out.Done(0xFD, 2, 0, 0); }
             }
         }
 

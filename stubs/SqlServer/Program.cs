@@ -77,7 +77,7 @@ namespace SqlServerStandIn
         public void LoadScript(string path)
         {
             var db = GetDatabase(Path.GetFileNameWithoutExtension(path));
-            var session = new Session(this, db, new TokenWriter(), "dbo");
+            var session = new Session(this, db, new TokenWriter());
             var batches = Regex.Split(File.ReadAllText(path), @"^[ \t]*GO[ \t]*(?:\d+[ \t]*)?\r?$", RegexOptions.Multiline | RegexOptions.IgnoreCase);
             int line = 1;
             foreach (var b in batches)

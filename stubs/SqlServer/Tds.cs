@@ -49,6 +49,10 @@ namespace SqlServerStandIn
         int packetSize = 4096;
         Session session;
         public readonly TokenWriter Out = new TokenWriter();
+        // While a request runs, a one-byte read waits for the next packet: the client sends
+        // nothing during a request except an attention, so its arrival cancels the request.
+        System.Threading.Tasks.Task<int> watch;
+        readonly byte[] watchByte = new byte[1];
 
         public Tds(TcpClient client, Server server)
         {
@@ -65,7 +69,15 @@ namespace SqlServerStandIn
                 {
                     var (type, status, data) = ReadMessage();
                     if (data == null) break;
-                    Handle(type, status, data);
+                    watch = stream.ReadAsync(watchByte, 0, 1);
+                    try { Handle(type, status, data); }
+                    catch (CancelledException)
+                    {   // answer the attention: drop what was produced, acknowledge with DONE(ATTN)
+                        Out.Clear();
+                        var (t2, _, d2) = ReadMessage();
+                        if (d2 == null) break;
+                        Out.Done(0xFD, 0x20, 0, 0);
+                    }
                     Out.Send(stream, packetSize);
                 }
             }
@@ -99,6 +111,12 @@ namespace SqlServerStandIn
         bool ReadFull(byte[] buf, int n)
         {
             int off = 0;
+            if (watch != null && n > 0)
+            {
+                int got = watch.Result; watch = null;
+                if (got <= 0) return false;
+                buf[0] = watchByte[0]; off = 1;
+            }
             while (off < n) { int r = stream.Read(buf, off, n - off); if (r <= 0) return false; off += r; }
             return true;
         }
@@ -155,10 +173,10 @@ namespace SqlServerStandIn
             int size = BitConverter.ToInt32(d, 8);
             if (size >= 512 && size <= 32767) packetSize = size;
             string Str(int at) { int o = BitConverter.ToUInt16(d, at), n = BitConverter.ToUInt16(d, at + 2); return n == 0 ? "" : Encoding.Unicode.GetString(d, o, n * 2); }
-            string user = Str(40), app = Str(48), database = Str(68);
+            string database = Str(68);
             if (database == "") database = "master";
             var db = server.GetDatabase(database);
-            session = new Session(server, db, Out, user);
+            session = new Session(server, db, Out) { CancelRequested = () => watch != null && watch.IsCompleted };
             Out.EnvChange(1, database, "master");
             Out.Info(5701, $"Changed database context to '{database}'.");
             Out.EnvChange(7, Collation, new byte[0]);
@@ -178,9 +196,8 @@ namespace SqlServerStandIn
                 case 7: session.TmEnd(true, d.Length > off + 2 && BeginFlag(d, off + 2)); break;  // TM_COMMIT_XACT
                 case 8: session.TmEnd(false, d.Length > off + 2 && BeginFlag(d, off + 2)); break; // TM_ROLLBACK_XACT
                 case 9: session.TmSave(d.Length > off + 3 ? Encoding.Unicode.GetString(d, off + 3, d[off + 2] * 2) : ""); break;
-                default: Out.Error(new SqlError(40000, "Unsupported transaction manager request " + req), 0); Out.Done(0xFD, 2, 0, 0); return;
+                default: Out.Error(new SqlError(40000, "Unsupported transaction manager request " + req), 0); Out.Done(0xFD, 2, 0, 0); break;
             }
-            Out.Done(0xFD, 0, 0, 0);
         }
 
         static bool BeginFlag(byte[] d, int at)
@@ -369,6 +386,7 @@ namespace SqlServerStandIn
     {
         readonly MemoryStream ms = new MemoryStream();
         public void Byte(byte b) => ms.WriteByte(b);
+        public void Clear() => ms.SetLength(0);
         public void Bytes(byte[] b) => ms.Write(b, 0, b.Length);
         public void UShort(int v) { Byte((byte)v); Byte((byte)(v >> 8)); }
         public void Int(int v) => Bytes(BitConverter.GetBytes(v));

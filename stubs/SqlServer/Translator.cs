@@ -748,7 +748,7 @@ namespace SqlServerStandIn
                 over = " OVER (" + string.Join(" ", parts) + ")";
             }
             string distinct = f.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "";
-            if (f.CallTarget != null && !(name == "nextval"))
+            if (f.CallTarget != null)
                 throw new SqlError(4121, $"Cannot find either column \"{f.CallTarget}\" or the user-defined function or aggregate \"{f.FunctionName.Value}\", or the name is ambiguous.");
             switch (name)
             {
