@@ -12,6 +12,7 @@ using Selnotec.SalePromotion;
 using Selnotec.SalePromotion.Datas.DataLayer;
 using Selnotec.Util.Extensions;
 using Selnotec.www.Rules.Shopping;
+using DBOper = Selnotec.www.DatasInfo.DataLayer.DBOper;
 
 /// <summary>
 /// API 优惠规则调用类

@@ -49,7 +49,7 @@ namespace Selnotec.www.Rules.Shopping
         /// 将积分商品添加到数据库，并且扣除积分
         /// </summary>
         /// <param name="oform"></param>
-        public static void addprize(OrderForm oform)
+        public static void addprize(Selnotec.www.DatasInfo.DataLayer.DataClasses.OrderForm oform)
         {
             Shopping_Car car = new Shopping_Car() ;           
             ChangedAward[] ca = car.get_prize_ForOrder(oform.UserID, oform.HouseCode);

@@ -16,6 +16,7 @@ using Selnotec.www.DatasInfo.DataLayer.DataClasses;
 using Selnotec.www.Rules.SelnotecXml.Awards;
 using Common.Logging;
 using Selnotec.Card.DTO;
+using DBOper = Selnotec.www.DatasInfo.DataLayer.DBOper;
 
 /// <summary>
 ///收货单身信息Cookie值，字母尽量大写

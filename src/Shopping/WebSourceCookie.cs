@@ -8,6 +8,7 @@ using Selnotec.www.DatasInfo.DataLayer;
 using Selnotec.www.Rules.Else;
 using System.Net;
 using Selnotec.PMethod;
+using DBOper = Selnotec.www.DatasInfo.DataLayer.DBOper;
 
 namespace Selnotec.www.Rules.Shopping
 {

@@ -43,7 +43,7 @@ namespace Selnotec.www.Rules.Tests
 
         /// <summary>The web site's root folder (www/ in the repository).</summary>
         public static readonly string SiteRoot = Path.GetFullPath(Path.Combine(
-            Path.GetDirectoryName(typeof(Setup).Assembly.Location), "..", "..", "..", "..", "..", "www"));
+            Path.GetDirectoryName(new Uri(typeof(Setup).Assembly.CodeBase).LocalPath), "..", "..", "..", "..", "..", "www"));
     }
 
     /// <summary>Helpers that make a request as ASP.NET would give it.</summary>
@@ -52,14 +52,34 @@ namespace Selnotec.www.Rules.Tests
         /// <summary>Sets HttpContext.Current to a new request for url, with the given request cookies.</summary>
         public static HttpContext Request(string url, params HttpCookie[] cookies)
         {
-            string[] parts = url.Split(new[] { '?' }, 2);
-            HttpRequest request = new HttpRequest("", parts[0], parts.Length > 1 ? parts[1] : "");
-            request.ContentEncoding = System.Text.Encoding.UTF8;
+            // A worker request for the site root, so that Server.MapPath maps into www/.
+            Uri uri = new Uri(url);
+            HttpContext context = new HttpContext(new UrlWorkerRequest(uri));
+            context.Request.ContentEncoding = System.Text.Encoding.UTF8;
             foreach (HttpCookie cookie in cookies)
-                request.Cookies.Add(cookie);
-            HttpContext context = new HttpContext(request, new HttpResponse(new StringWriter()));
+                context.Request.Cookies.Add(cookie);
             HttpContext.Current = context;
             return context;
         }
+    }
+
+    /// <summary>A request for a full URL (host and scheme included) on the site in www/.</summary>
+    internal class UrlWorkerRequest : System.Web.Hosting.SimpleWorkerRequest
+    {
+        private readonly Uri uri;
+
+        public UrlWorkerRequest(Uri uri)
+            : base("/", Setup.SiteRoot + Path.DirectorySeparatorChar, uri.AbsolutePath.TrimStart('/'), uri.Query.TrimStart('?'), new StringWriter())
+        {
+            this.uri = uri;
+        }
+
+        public override string GetServerName() { return uri.Host; }
+        public override int GetLocalPort() { return uri.Port; }
+        public override bool IsSecure() { return uri.Scheme == Uri.UriSchemeHttps; }
+        public override string GetRawUrl() { return uri.PathAndQuery; }
+        public override string GetFilePath() { return uri.AbsolutePath; }
+        public override string GetUriPath() { return uri.AbsolutePath; }
+        public override string MapPath(string virtualPath) { return Path.Combine(Setup.SiteRoot, virtualPath.TrimStart('/')); }
     }
 }

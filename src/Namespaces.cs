@@ -1,0 +1,2 @@
+// 只在 using 中出现的命名空间
+namespace Selnotec.www.Rules.User { }
