@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Configuration;
+using System.IO;
+using System.Reflection;
+using System.Web;
+using System.Web.Configuration;
 using Selnotec.www.Rules.Activities;
 using Selnotec.www.Rules.Admins;
 using Selnotec.www.Rules.Cooperate;
@@ -47,6 +52,34 @@ namespace Example
             Console.WriteLine("warehouse for an address with none of its own: " + AreaStorehouse.Select("浙江", "杭州", "上城区"));
 
             Console.WriteLine("member 1002 points: " + new MemberService().GetMemberInfo(1002, key).Points);
+
+            // A page request: the affiliate source and the cart live in its cookies.
+            StartWeb();
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://www.selnotec.com/user/reg.aspx", ""), new HttpResponse(new StringWriter()));
+            HttpContext.Current.Request.Cookies.Add(new HttpCookie("WebSourceId", "3"));
+            string name = "demo" + DateTime.Now.Ticks + "@mail.example";
+            Console.WriteLine(name + " taken: " + Users.Check_UserName(name));
+            var user = new Selnotec.www.DatasInfo.DataLayer.DataClasses.Users { UserName = name, UserPwd = "secret", Email = name };
+            Console.WriteLine("registered: " + Users.Reg(user) + " as user " + user.UserID + ", " + name + " taken: " + Users.Check_UserName(name));
+            new Shopping_Car().AddCat("W1001A,W1002B", 2, "");
+            Console.WriteLine("cart cookie: " + HttpContext.Current.Response.Cookies["ShoppingCar"].Value);
+        }
+
+        /// <summary>
+        /// Lets System.Web run outside a web server, with the current folder as the site, and keeps
+        /// App.config as the configuration after System.Web's first look at web.config.
+        /// </summary>
+        static void StartWeb()
+        {
+            AppDomain domain = AppDomain.CurrentDomain;
+            domain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            domain.SetData(".appVPath", "/");
+            domain.SetData(".hostingVirtualPath", "/");
+            domain.SetData(".hostingInstallDir", Path.GetDirectoryName(typeof(object).Assembly.Location));
+            FieldInfo field = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+            object clientConfig = field.GetValue(null);
+            WebConfigurationManager.GetSection("system.web/httpCookies");
+            field.SetValue(null, clientConfig);
         }
     }
 }
