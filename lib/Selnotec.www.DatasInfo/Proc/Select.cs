@@ -81,7 +81,14 @@ namespace Selnotec.www.DatasInfo.Proc
 
         private static DataSet SelectProducts(string clothesCodes, string productCodes, string houseCode, bool isPoint)
         {
-            DataTable products = SelectClothes(clothesCodes, productCodes, houseCode, isPoint);
+            return WithCategories(SelectClothes(clothesCodes, productCodes, houseCode, isPoint));
+        }
+
+        /// <summary>
+        /// 货号表加上这些商品的类别表，组成两张表的 DataSet
+        /// </summary>
+        private static DataSet WithCategories(DataTable products)
+        {
             List<string> codes = new List<string>();
             foreach (DataRow row in products.Rows)
             {
@@ -194,21 +201,7 @@ namespace Selnotec.www.DatasInfo.Proc
             string where = "c.ClothesCode" + InList(cmd, "@c", SplitList(parameter.ProductIDs))
                 + " and exists (select 1 from SP_SelfDetail as sd where sd.SelfCode = @SelfCode and c.ProductCode like sd.ProductCode + '%')";
             cmd.CommandText = string.Format(ClothesSql, ProductPrice, "", "", where);
-            DataTable products = new SqlConn().sqlExecute(cmd);
-            List<string> codes = new List<string>();
-            foreach (DataRow row in products.Rows)
-            {
-                string code = row["ProductCode"].ToString();
-                if (!codes.Contains(code))
-                    codes.Add(code);
-            }
-            DataSet ds = new DataSet();
-            products.TableName = "Table";
-            ds.Tables.Add(products);
-            DataTable categories = SelectCategories(codes, "cateid");
-            categories.TableName = "Table1";
-            ds.Tables.Add(categories);
-            return ds;
+            return WithCategories(new SqlConn().sqlExecute(cmd));
         }
 
         #endregion
