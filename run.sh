@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# ./run.sh test     builds, starts the stand-ins, runs all tests, stops the stand-ins
+# ./run.sh test [FILTER]  builds, starts the stand-ins, runs all tests (or those FILTER picks), stops the stand-ins
 # ./run.sh example  builds, starts the stand-ins, runs the example, stops the stand-ins
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -25,7 +25,7 @@ start() {
 start SqlServer dotnet stubs/SqlServer/bin/Release/net10.0/SqlServerStandIn.dll 14330 db
 start WebServices mono stubs/WebServices/bin/WebServices.exe 18080
 case "$what" in
-  test) dotnet test -c Release --no-build tests/Selnotec.www.Rules.Tests/Selnotec.www.Rules.Tests.csproj ;;
+  test) dotnet test -c Release --no-build tests/Selnotec.www.Rules.Tests/Selnotec.www.Rules.Tests.csproj ${2:+--filter "$2"} ;;
   example) (cd example/bin/Release/net48 && mono Example.exe) ;;
   *) echo "usage: $0 test|example" >&2; exit 2 ;;
 esac
