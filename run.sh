@@ -6,6 +6,8 @@ cd "$(dirname "$0")"
 what="${1:-test}"
 export MONO_IOMAP=all
 dotnet build -c Release Selnotec.www.Rules.slnx -v q -nologo
+mkdir -p /tmp/selnotec-mail   # the pickup folder of the App.configs' mail settings
+mkdir -p www/log              # the site's log folder (Activities/SecondKill.cs writes /log/secondkill.txt)
 pids=()
 stop() { for p in "${pids[@]:-}"; do [ -n "$p" ] && kill "$p" 2>/dev/null || true; done; }
 trap stop EXIT
@@ -24,6 +26,7 @@ start() {
 }
 start SqlServer dotnet stubs/SqlServer/bin/Release/net10.0/SqlServerStandIn.dll 14330 db
 start WebServices mono stubs/WebServices/bin/WebServices.exe 18080
+start Outbound dotnet stubs/Outbound/bin/Release/net10.0/OutboundRecorder.dll 18081
 case "$what" in
   test) dotnet test -c Release --no-build tests/Selnotec.www.Rules.Tests/Selnotec.www.Rules.Tests.csproj ${2:+--filter "$2"} ;;
   example) (cd example/bin/Release/net48 && mono Example.exe) ;;

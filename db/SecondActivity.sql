@@ -93,3 +93,117 @@ BEGIN
     RETURN 0
 END
 GO
+
+------------------------------------------------------------------------------------------
+-- Flash sales (秒杀): src/Activities/SecondKill.cs
+-- The products of a flash-sale campaign and the sale itself. w_SecondKill_bmd is the copy of
+-- the sign-ups of the main database (SecondKill.SignUp writes both); a member may take one
+-- product of a campaign once its StartTime has come, while pieces are left.
+------------------------------------------------------------------------------------------
+
+-- Column order matters: SecondKill.SignUp inserts with
+-- VALUES(UserId, UserName, CampaignId, SignUpTime, IsSucceed, Pid, SKTime).
+CREATE TABLE w_SecondKill_bmd (
+    UserId     int          NOT NULL,
+    UserName   nvarchar(50) NULL,
+    CampaignId int          NOT NULL,
+    SignUpTime datetime     NOT NULL,
+    IsSucceed  int          NOT NULL DEFAULT 0,       -- 1: this member got a product
+    Pid        int          NULL,                     -- w_SecondKill_Product.PID
+    SKTime     datetime     NULL,
+    PRIMARY KEY (CampaignId, UserId)
+)
+GO
+
+-- Products of a campaign, sold in the order of Xuhao, each from its StartTime.
+CREATE TABLE w_SecondKill_Product (
+    PID             int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    CampaignId      int           NOT NULL,
+    Xuhao           int           NOT NULL DEFAULT 0, -- place in the campaign
+    ProductCode     nvarchar(20)  NOT NULL,           -- the SKU ordered (Clothes.ClothesCode)
+    ProductDescribe nvarchar(200) NULL,               -- '|' separates lines
+    StartTime       datetime      NOT NULL,
+    Amount          int           NOT NULL DEFAULT 1, -- pieces on sale
+    SaleAmount      int           NOT NULL DEFAULT 0  -- pieces taken
+)
+GO
+
+-- The campaign's current product: the first (by Xuhao) with pieces left, or the last one when
+-- all are taken; no row when the campaign has no products. ProductState: 'nostart' before its
+-- StartTime, 'start' on sale, 'over' all taken. now is the database's time.
+CREATE PROCEDURE w_SecondKill_GetProduct
+    @CampaignId int
+AS
+BEGIN
+    SET NOCOUNT ON
+
+    SELECT TOP 1 PID, StartTime, getdate() AS now, ProductDescribe, Xuhao,
+           CASE WHEN SaleAmount >= Amount THEN 'over'
+                WHEN getdate() < StartTime THEN 'nostart'
+                ELSE 'start' END AS ProductState
+      FROM w_SecondKill_Product
+     WHERE CampaignId = @CampaignId
+     ORDER BY CASE WHEN SaleAmount < Amount THEN 0 ELSE 1 END,
+              CASE WHEN SaleAmount < Amount THEN Xuhao ELSE -Xuhao END
+END
+GO
+
+-- Member @UserId takes a piece of product @Pid of campaign @CampaignId. One row, Result:
+--   'noproduct' no such product in the campaign, 'nosignup' the member has not signed up,
+--   'nostart' before the product's StartTime, 'repeat' the member got a product already,
+--   'over' no pieces left, 'ok' taken (with productcode, the SKU to order).
+CREATE PROCEDURE w_SecondKill_DoSKill
+    @UserId     int,
+    @CampaignId int,
+    @Pid        int
+AS
+BEGIN
+    SET NOCOUNT ON
+
+    DECLARE @start datetime, @code nvarchar(20), @succeed int
+    SELECT @start = StartTime, @code = ProductCode FROM w_SecondKill_Product WHERE PID = @Pid AND CampaignId = @CampaignId
+    IF @code IS NULL
+    BEGIN
+        SELECT 'noproduct' AS Result
+        RETURN 1
+    END
+
+    SELECT @succeed = IsSucceed FROM w_SecondKill_bmd WHERE CampaignId = @CampaignId AND UserId = @UserId
+    IF @succeed IS NULL
+    BEGIN
+        SELECT 'nosignup' AS Result
+        RETURN 2
+    END
+    IF getdate() < @start
+    BEGIN
+        SELECT 'nostart' AS Result
+        RETURN 3
+    END
+    IF @succeed = 1
+    BEGIN
+        SELECT 'repeat' AS Result
+        RETURN 4
+    END
+
+    BEGIN TRAN
+    UPDATE w_SecondKill_Product SET SaleAmount = SaleAmount + 1 WHERE PID = @Pid AND SaleAmount < Amount
+    IF @@ROWCOUNT = 0
+    BEGIN
+        ROLLBACK TRAN
+        SELECT 'over' AS Result
+        RETURN 5
+    END
+    UPDATE w_SecondKill_bmd SET IsSucceed = 1, Pid = @Pid, SKTime = getdate()
+     WHERE CampaignId = @CampaignId AND UserId = @UserId AND IsSucceed = 0
+    IF @@ROWCOUNT = 0
+    BEGIN
+        ROLLBACK TRAN
+        SELECT 'repeat' AS Result
+        RETURN 4
+    END
+    COMMIT TRAN
+
+    SELECT 'ok' AS Result, @code AS productcode
+    RETURN 0
+END
+GO

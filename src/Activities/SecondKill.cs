@@ -73,7 +73,7 @@ namespace Selnotec.www.Rules.Activities
                             tran.Rollback();
                             // Needs HttpContext.Current, so this path only works inside a web
                             // request. Without one, the outer catch receives the exception.
-                            File.AppendAllText(HttpContext.Current.Server.MapPath("/log/secondkill.txt"), DateTime.Now.ToString() + "报名同步失败:" + sql + Environment.NewLine + exsql.Message + Environment.NewLine);
+                            System.IO.File.AppendAllText(HttpContext.Current.Server.MapPath("/log/secondkill.txt"), DateTime.Now.ToString() + "报名同步失败:" + sql + Environment.NewLine + exsql.Message + Environment.NewLine);
                             resultStr = "error";
                         }
                     }
@@ -132,7 +132,7 @@ namespace Selnotec.www.Rules.Activities
                             // this, the logged sql is the delete statement, not the failed insert.
                             sql = "DELETE FROM w_SecondKill_bmd WHERE CampaignId=" + ActiveCode + " AND UserId=" + UserId;
                             new  SqlConn().sqlUpdate(sql);//从表删除
-                            File.AppendAllText(HttpContext.Current.Server.MapPath("/log/secondkill.txt"), DateTime.Now.ToString() + "报名同步失败:" + sql + Environment.NewLine + exsql.Message + Environment.NewLine);
+                            System.IO.File.AppendAllText(HttpContext.Current.Server.MapPath("/log/secondkill.txt"), DateTime.Now.ToString() + "报名同步失败:" + sql + Environment.NewLine + exsql.Message + Environment.NewLine);
                             resultStr = "error";
                         }
                     }
@@ -300,7 +300,7 @@ namespace Selnotec.www.Rules.Activities
                     // as it is.
                     if (resultStr == "ok")
                     {
-                        ActivitiesComm comm = new ActivitiesComm();
+                        var comm = new DatasInfo.DataLayer.DataClasses.ActivitiesComm();
                         comm.AddTime = DateTime.Now;
                         comm.Amount = 1;
                         comm.CampaignId = ActiveCode;
@@ -313,7 +313,7 @@ namespace Selnotec.www.Rules.Activities
                         // what the procedure recorded.
                         if (!ActivitiesComm.CreateOrderForm(comm))
                         {
-                            File.AppendAllText(HttpContext.Current.Server.MapPath("/log/secondkill.txt"), DateTime.Now.ToString() + "秒杀成功下单失败。Userid:" + comm.UserId + "   产品号：" + comm.ClothesCode + Environment.NewLine);
+                            System.IO.File.AppendAllText(HttpContext.Current.Server.MapPath("/log/secondkill.txt"), DateTime.Now.ToString() + "秒杀成功下单失败。Userid:" + comm.UserId + "   产品号：" + comm.ClothesCode + Environment.NewLine);
                             resultStr = "error";
                         }
                         else

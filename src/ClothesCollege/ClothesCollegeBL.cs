@@ -6,6 +6,7 @@ using Selnotec.PMethod.Sql;
 using Selnotec.www.DatasInfo.DataLayer.DBOper;
 using Selnotec.PMethod;
 using Selnotec.www.DatasInfo.DataLayer.DataClasses;
+using DBOper = Selnotec.www.DatasInfo.DataLayer.DBOper;
 
 namespace Selnotec.www.Rules.ClothesCollege
 {

@@ -2,6 +2,7 @@ using System.Data;
 using Selnotec.www.DatasInfo.DataLayer;
 using Selnotec.www.DatasInfo.DataLayer.DataClasses;
 using Selnotec.PMethod;
+using DBOper = Selnotec.www.DatasInfo.DataLayer.DBOper;
 
 namespace Selnotec.www.Rules.ClothesCollege
 {

@@ -9,6 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlTypes;
 using Selnotec.www.DatasInfo.DataLayer;
 using Selnotec.PMethod;
+using DBOper = Selnotec.www.DatasInfo.DataLayer.DBOper;
 
 namespace Selnotec.www.Rules.Else
 {

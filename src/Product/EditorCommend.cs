@@ -1,4 +1,4 @@
-using Selnotec.www.Rules.Struct;
+using DBOper = Selnotec.www.DatasInfo.DataLayer.DBOper;using Selnotec.www.Rules.Struct;
 using Selnotec.www.DatasInfo.DataLayer;
 using System.Data;
 using Selnotec.PMethod;

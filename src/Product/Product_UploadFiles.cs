@@ -1,4 +1,4 @@
-using System;
+using DBOper = Selnotec.www.DatasInfo.DataLayer.DBOper;using System;
 using System.Web;
 using Selnotec.PMethod.IOOper;
 using System.Web.UI;

@@ -34,14 +34,14 @@ namespace Selnotec.www.Rules.Product
         /// <summary>
         /// 查询商品评论
         /// </summary>
-        public static DataTable SearchQuestionListByPage(ProductComments_List asp)
+        public static DataTable SearchQuestionListByPage(DatasInfo.Proc.Parameter.ProductComments_List asp)
         {
             asp.StyleID =StringOper.SqlSafeString(asp.StyleID, true);
 
             return Selnotec.www.DatasInfo.Proc.StyleQuestion.SearchCommentList(asp);
         }
 
-        public static DataTable SearchQuestionListByPageWithReText(ProductComments_List asp)
+        public static DataTable SearchQuestionListByPageWithReText(DatasInfo.Proc.Parameter.ProductComments_List asp)
         {
 
             asp.StyleID = StringOper.SqlSafeString(asp.StyleID, true);

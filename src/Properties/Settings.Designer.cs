@@ -168,5 +168,14 @@ namespace Selnotec.www.Rules.Properties {
                 return ((string)(this["Selnotec_www_Rules_SelnotecXml_AsyncMsgWeb_MsgWeb"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://search.shop.example/SearchService.svc")]
+        public string Selnotec_www_Rules_SearchWCFService_SearchService {
+            get {
+                return ((string)(this["Selnotec_www_Rules_SearchWCFService_SearchService"]));
+            }
+        }
     }
 }

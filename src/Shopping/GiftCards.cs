@@ -9,6 +9,7 @@ using Selnotec.Card;
 using System.Collections;
 using System.Collections.Generic;
 using Selnotec.PMethod;
+using DBOper = Selnotec.www.DatasInfo.DataLayer.DBOper;
 
 namespace Selnotec.www.Rules.Shopping
 {

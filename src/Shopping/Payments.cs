@@ -1,4 +1,4 @@
-using Selnotec.www.DatasInfo.DataLayer;
+using DBOper = Selnotec.www.DatasInfo.DataLayer.DBOper; using Selnotec.www.DatasInfo.DataLayer;
 using Selnotec.www.DatasInfo.DataLayer.DataClasses;
 using System.Data;
 using System.Collections;

@@ -1,4 +1,4 @@
-using System;
+using DBOper = Selnotec.www.DatasInfo.DataLayer.DBOper;using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Collections;

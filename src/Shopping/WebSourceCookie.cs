@@ -85,7 +85,7 @@ namespace Selnotec.www.Rules.Shopping
         {
             bool err = false;
             //修改订单推广值
-            String Where = "WebSourceUserName='" + StringOper.SqlSafeString(WebSourceUserName, true) + "' and WebSourceSon_UserName='" + StringOper.SqlSafeString(WebSourceSon_UserName, true) + "'";
+            String Where = "WebSourceUserName='" + StringOper.SqlSafeString(WebSourceUserName, true) + "',WebSourceSon_UserName='" + StringOper.SqlSafeString(WebSourceSon_UserName, true) + "'";
             String SetValue = "FormCode=" + FormCode;
             int int_ReturnNum = DBOper.OrderForm.Update(Where, SetValue);
             if (int_ReturnNum <= 0)
@@ -104,7 +104,7 @@ namespace Selnotec.www.Rules.Shopping
         {
             bool err = false;
             //修改传情推广值
-            String Where = "WebSourceUserName='" + StringOper.SqlSafeString(WebSourceUserName, true) + "' and WebSourceSon_UserName='" + StringOper.SqlSafeString(WebSourceSon_UserName, true) + "'";
+            String Where = "WebSourceUserName='" + StringOper.SqlSafeString(WebSourceUserName, true) + "',WebSourceSon_UserName='" + StringOper.SqlSafeString(WebSourceSon_UserName, true) + "'";
             String SetValue = "UserID=" + UserID;
             int int_ReturnNum = DBOper.Users.Update(Where, SetValue);
 

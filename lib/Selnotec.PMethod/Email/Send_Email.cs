@@ -1,4 +1,6 @@
+using System.Configuration;
 using System.Net;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Text;
 
@@ -35,7 +37,14 @@ namespace Selnotec.PMethod.Email
                 message.BodyEncoding = Encoding.UTF8;
                 message.IsBodyHtml = HTML;
                 SmtpClient client = new SmtpClient();
-                if (client.DeliveryMethod == SmtpDeliveryMethod.Network)
+                // Mono 的 SmtpClient 不读配置里的投递方式，这里按配置设好
+                SmtpSection smtp = ConfigurationManager.GetSection("system.net/mailSettings/smtp") as SmtpSection;
+                if (smtp != null && smtp.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                {
+                    client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
+                    client.PickupDirectoryLocation = smtp.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                }
+                else
                 {
                     client.Host = MailSmtpServer;
                     client.Credentials = new NetworkCredential(MailValiUsername, MailValiPassword);

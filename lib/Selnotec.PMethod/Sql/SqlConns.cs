@@ -48,6 +48,9 @@ namespace Selnotec.PMethod.Sql
         public object[] ExecProcedures(SqlCommand cmd)
         {
             cmd.Connection = po_objConn;
+            // 只给了存储过程名（没有空格）时按存储过程执行，参数才会传给它
+            if (cmd.CommandType == CommandType.Text && cmd.CommandText.Trim().IndexOf(' ') < 0)
+                cmd.CommandType = CommandType.StoredProcedure;
             SqlParameter returnValue = null;
             foreach (SqlParameter p in cmd.Parameters)
             {

@@ -382,6 +382,49 @@ namespace Selnotec.www.DatasInfo.Proc
         }
 
         /// <summary>
+        /// 款式的一页评论（新的在前）及评分统计
+        /// </summary>
+        /// <param name="styleID">款式编号</param>
+        /// <param name="pl">分页参数；RecordCount 写回评论总数</param>
+        /// <returns>[0] 当前页评论（列同 ProductComments_List.Select_ProductComments）；[1] AssessCount,Colligation,Appearance,Comfort（平均分）</returns>
+        public static DataSet GetProductComment(string styleID, Parameter.ProductAssess pl)
+        {
+            return GetProductCommentWithOrderBy(styleID, pl, null);
+        }
+
+        /// <summary>
+        /// 款式的一页评论及评分统计，按指定的列排序
+        /// </summary>
+        /// <param name="styleID">款式编号</param>
+        /// <param name="pl">分页参数；RecordCount 写回评论总数</param>
+        /// <param name="orderBy">AddTime、Colligation、Appearance、Comfort 或 IsHot，可带 asc/desc；其他值按时间新到旧</param>
+        /// <returns>同 GetProductComment</returns>
+        public static DataSet GetProductCommentWithOrderBy(string styleID, Parameter.ProductAssess pl, string orderBy)
+        {
+            string order = "a.AddTime desc";
+            string[] parts = (orderBy ?? "").Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length >= 1 && parts.Length <= 2
+                && Array.IndexOf(new string[] { "addtime", "colligation", "appearance", "comfort", "ishot" }, parts[0].ToLower()) >= 0
+                && (parts.Length == 1 || parts[1].ToLower() == "asc" || parts[1].ToLower() == "desc"))
+            {
+                order = "a." + parts[0] + (parts.Length == 2 ? " " + parts[1] : "");
+            }
+            int id;
+            if (!int.TryParse((styleID ?? "").Trim(), out id))
+                id = 0;
+            string from = PageQuery.AssessFrom + " and sp.StyleID=@StyleID";
+            SqlCommand cmd = new SqlCommand();
+            cmd.Parameters.Add("@StyleID", SqlDbType.Int).Value = id;
+            SqlParameter count = PageQuery.AddPaging(cmd, pl.PageIndex, pl.PageSize, 10);
+            cmd.CommandText = PageQuery.PageSql(PageQuery.AssessColumns, from, order + ",a.ID desc") + ";"
+                + " select count(*) as AssessCount,isnull(avg(cast(a.Colligation as float)),0) as Colligation,"
+                + "isnull(avg(cast(a.Appearance as float)),0) as Appearance,isnull(avg(cast(a.Comfort as float)),0) as Comfort" + from;
+            DataSet ds = Fill(cmd);
+            pl.RecordCount = ToInt(count.Value);
+            return ds;
+        }
+
+        /// <summary>
         /// 货号所属商品是否在分类（或其下级分类）中
         /// </summary>
         /// <param name="clothesCode">货号</param>

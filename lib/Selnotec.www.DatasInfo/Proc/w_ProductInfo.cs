@@ -22,7 +22,7 @@ namespace Selnotec.www.DatasInfo.Proc
             SqlCommand cmd = new SqlCommand(
                 "select p.ProductCode,p.ProductName,p.Intro,p.Unit,p.VPrice,p.Price,isnull(p.SPrice,0) as SPrice,p.SalesFlag,"
                 + "p.IsDuanMa,p.IsClear,p.IsPoint,p.IsOff,p.LatestIsOnTime,p.BrandID,b.Brand,s.StyleID,si.Name as StyleName,"
-                + "(select top 1 PCID from w_ProductsAndCategorys where ProductCode=p.ProductCode order by ID) as PCID,"
+                + "(select top 1 PCID from w_ProductsAndCategorys where ProductCode=p.ProductCode order by PACID) as PCID,"
                 + "(select isnull(sum(ForOrder),0) from Clothes where ProductCode=p.ProductCode and IsOff=0) as ForOrder,"
                 + "(select top 1 PhotoPath from w_ProductPhotos where ProductCode=p.ProductCode and PhotoType=0 order by IsMain desc,PhotoSort,PhotoID) as PhotoPath"
                 + " from Product p left join Brand b on b.BrandID=p.BrandID"

@@ -1,3 +1,4 @@
+using System.Data;
 using Selnotec.PMethod.Sql;
 
 namespace Selnotec.www.DatasInfo.DataLayer.DBOper
@@ -7,6 +8,14 @@ namespace Selnotec.www.DatasInfo.DataLayer.DBOper
     /// </summary>
     public static class SP_SelfSuit
     {
+        /// <summary>
+        /// select * from SP_SelfSuit where ...
+        /// </summary>
+        public static DataTable Select(string where)
+        {
+            return new SqlConn().sqlExecute("select * from SP_SelfSuit where " + where);
+        }
+
         /// <summary>
         /// update SP_SelfSuit set {set} where {where}
         /// </summary>

@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace Selnotec.www.DatasInfo.DataLayer.DataClasses
 {
     /// <summary>
@@ -5,6 +7,7 @@ namespace Selnotec.www.DatasInfo.DataLayer.DataClasses
     /// </summary>
     public class Addressee
     {
+        public int AddresseeID { get; set; }
         public int UserID { get; set; }
         /// <summary>
         /// 收件人姓名（列 Addressee）
@@ -17,5 +20,23 @@ namespace Selnotec.www.DatasInfo.DataLayer.DataClasses
         public string Postalcode { get; set; }
         public string Phone { get; set; }
         public string MobilePhone { get; set; }
+
+        public Addressee()
+        {
+        }
+
+        public Addressee(DataRow row)
+        {
+            AddresseeID = DbValue.Get<int>(row, "AddresseeID");
+            UserID = DbValue.Get<int>(row, "UserID");
+            Addressee_ = DbValue.Get<string>(row, "Addressee");
+            Province = DbValue.Get<string>(row, "Province");
+            City = DbValue.Get<string>(row, "City");
+            Area = DbValue.Get<string>(row, "Area");
+            Address = DbValue.Get<string>(row, "Address");
+            Postalcode = DbValue.Get<string>(row, "Postalcode");
+            Phone = DbValue.Get<string>(row, "Phone");
+            MobilePhone = DbValue.Get<string>(row, "MobilePhone");
+        }
     }
 }
