@@ -63,7 +63,7 @@ namespace Selnotec.www.DatasInfo.Proc
 
             SqlCommand cmd = new SqlCommand();
             cmd.CommandText = "select s.ProductCode, s.HouseCode as WarehouseId, sum(s.ForOrder) as amount from Storage as s"
-                + " where s.ProductCode" + InList(cmd, "@c", skus) + " and s.HouseCode" + InList(cmd, "@h", houseCodes) + " and s.ForOrder > 0"
+                + " where s.ProductCode" + ParameterList.In(cmd, "@c", skus) + " and s.HouseCode" + ParameterList.In(cmd, "@h", houseCodes) + " and s.ForOrder > 0"
                 + " group by s.ProductCode, s.HouseCode order by s.ProductCode, amount desc, s.HouseCode";
             DataTable stock = new SqlConn().sqlExecute(cmd);
             stock.TableName = "Table";

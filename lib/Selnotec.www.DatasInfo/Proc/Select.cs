@@ -110,11 +110,11 @@ namespace Selnotec.www.DatasInfo.Proc
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@HouseCode", SqlDbType.VarChar, 10).Value = GetHouseCode(houseCode);
             string where;
-            List<string> skus = SplitList(clothesCodes);
+            List<string> skus = ParameterList.Split(clothesCodes);
             if (skus.Count > 0 || string.IsNullOrEmpty(productCodes))
-                where = "c.ClothesCode" + InList(cmd, "@c", skus);
+                where = "c.ClothesCode" + ParameterList.In(cmd, "@c", skus);
             else
-                where = "c.ProductCode" + InList(cmd, "@p", SplitList(productCodes)) + " and " + MainClothesWhere;
+                where = "c.ProductCode" + ParameterList.In(cmd, "@p", ParameterList.Split(productCodes)) + " and " + MainClothesWhere;
             if (isPoint)
                 cmd.CommandText = string.Format(ClothesSql, "pp.Price", ", pp.Points",
                     " inner join PointProduct as pp on pp.ProductCode = p.ProductCode", where);
@@ -129,7 +129,7 @@ namespace Selnotec.www.DatasInfo.Proc
         private static DataTable SelectCategories(List<string> productCodes, string idColumn)
         {
             SqlCommand cmd = new SqlCommand();
-            string list = InList(cmd, "@p", productCodes);
+            string list = ParameterList.In(cmd, "@p", productCodes);
             cmd.CommandText = "select pc.ProductCode as productCode, pc.PCID as " + idColumn + " from w_ProductsAndCategorys as pc where pc.ProductCode" + list
                 + " union select pc.ProductCode, e.PCID from w_ProductsAndCategorys as pc inner join w_CateSelect as e on e.w_P_PCID = pc.PCID where pc.ProductCode" + list
                 + " order by 1, 2";
@@ -142,17 +142,7 @@ namespace Selnotec.www.DatasInfo.Proc
         /// </summary>
         public static DataTable Select_ProductCategoryCodeBYProductID(string productCodes)
         {
-            List<string> codes = new List<string>();
-            foreach (string code in SplitList(productCodes))
-            {
-                string c = code;
-                if (c.Length >= 2 && c.StartsWith("'") && c.EndsWith("'"))
-                    c = c.Substring(1, c.Length - 2).Replace("''", "'");
-                c = c.Trim();
-                if (c != "" && !codes.Contains(c))
-                    codes.Add(c);
-            }
-            return SelectCategories(codes, "PCID");
+            return SelectCategories(ParameterList.Split(productCodes), "PCID");
         }
 
         #endregion
@@ -165,7 +155,7 @@ namespace Selnotec.www.DatasInfo.Proc
         public static DataTable Select_Suit_Shopping(Parameter.Select_Suit_Shopping parameter)
         {
             SqlCommand cmd = new SqlCommand();
-            cmd.CommandText = "select s.SuitCode, s.Intro, s.Price from Suit as s where s.SuitCode" + InList(cmd, "@s", SplitList(parameter.SuitIDs))
+            cmd.CommandText = "select s.SuitCode, s.Intro, s.Price from Suit as s where s.SuitCode" + ParameterList.In(cmd, "@s", ParameterList.Split(parameter.SuitIDs))
                 + " order by s.SuitCode";
             return new SqlConn().sqlExecute(cmd);
         }
@@ -183,7 +173,7 @@ namespace Selnotec.www.DatasInfo.Proc
                 + " isnull((select sum(s.ForOrder) from Storage as s where s.ProductCode = c.ClothesCode and s.HouseCode = @HouseCode), 0) as PForOrder"
                 + " from Clothes as c inner join Product as p on p.ProductCode = c.ProductCode"
                 + " inner join SuitDetail as d on d.ProductCode = c.ProductCode and d.SuitCode = @SuitCode"
-                + " where c.ClothesCode" + InList(cmd, "@c", SplitList(parameter.ProductIDs))
+                + " where c.ClothesCode" + ParameterList.In(cmd, "@c", ParameterList.Split(parameter.ProductIDs))
                 + " order by d.ID, c.ClothesCode";
             return new SqlConn().sqlExecute(cmd);
         }
@@ -198,7 +188,7 @@ namespace Selnotec.www.DatasInfo.Proc
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@HouseCode", SqlDbType.VarChar, 10).Value = GetHouseCode(parameter.HouseCode);
             cmd.Parameters.Add("@SelfCode", SqlDbType.NVarChar, 15).Value = (parameter.SuitID ?? "").Trim();
-            string where = "c.ClothesCode" + InList(cmd, "@c", SplitList(parameter.ProductIDs))
+            string where = "c.ClothesCode" + ParameterList.In(cmd, "@c", ParameterList.Split(parameter.ProductIDs))
                 + " and exists (select 1 from SP_SelfDetail as sd where sd.SelfCode = @SelfCode and c.ProductCode like sd.ProductCode + '%')";
             cmd.CommandText = string.Format(ClothesSql, ProductPrice, "", "", where);
             return WithCategories(new SqlConn().sqlExecute(cmd));
@@ -222,7 +212,7 @@ namespace Selnotec.www.DatasInfo.Proc
                 + " c.Size, c.Color, p.ProductName, p.Unit, p.VPrice"
                 + " from SP_Rules_Largess as l inner join Clothes as c on c.ClothesCode = l.ProductID"
                 + " inner join Product as p on p.ProductCode = c.ProductCode"
-                + " where l.ProductID" + InList(cmd, "@c", SplitList(codes))
+                + " where l.ProductID" + ParameterList.In(cmd, "@c", ParameterList.Split(codes))
                 + " order by l.RulesID, l.ID";
             return new SqlConn().sqlExecute(cmd);
         }
@@ -265,7 +255,7 @@ namespace Selnotec.www.DatasInfo.Proc
                 return true;
 
             SqlCommand cmd = new SqlCommand();
-            cmd.CommandText = "select l.RulesID, l.ProductID, l.Price from SP_Rules_Largess as l where l.ProductID" + InList(cmd, "@c", skus);
+            cmd.CommandText = "select l.RulesID, l.ProductID, l.Price from SP_Rules_Largess as l where l.ProductID" + ParameterList.In(cmd, "@c", skus);
             DataTable table = new SqlConn().sqlExecute(cmd);
 
             int totalQty = 0;
@@ -298,7 +288,7 @@ namespace Selnotec.www.DatasInfo.Proc
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@HouseCode", SqlDbType.VarChar, 10).Value = GetHouseCode(houseCode);
             cmd.CommandText = "select isnull((select sum(s.ForOrder) from Storage as s where s.ProductCode = c.ClothesCode and s.HouseCode = @HouseCode), 0) as ForOrder,"
-                + " c.ClothesCode as ProductCode from Clothes as c where c.ClothesCode" + InList(cmd, "@c", SplitList(codes))
+                + " c.ClothesCode as ProductCode from Clothes as c where c.ClothesCode" + ParameterList.In(cmd, "@c", ParameterList.Split(codes))
                 + " order by c.ClothesCode";
             return new SqlConn().sqlExecute(cmd);
         }
@@ -375,50 +365,6 @@ namespace Selnotec.www.DatasInfo.Proc
         private static string GetHouseCode(string houseCode)
         {
             return string.IsNullOrEmpty(houseCode) || houseCode.Trim() == "" ? DefaultHouseCode : houseCode.Trim();
-        }
-
-        /// <summary>
-        /// 拆分逗号列表：去空白、去空项、去重（不分大小写）
-        /// </summary>
-        private static List<string> SplitList(string list)
-        {
-            List<string> items = new List<string>();
-            if (string.IsNullOrEmpty(list))
-                return items;
-            foreach (string item in list.Split(','))
-            {
-                string s = item.Trim();
-                if (s == "")
-                    continue;
-                bool seen = false;
-                foreach (string t in items)
-                {
-                    if (string.Equals(t, s, StringComparison.OrdinalIgnoreCase))
-                    {
-                        seen = true;
-                        break;
-                    }
-                }
-                if (!seen)
-                    items.Add(s);
-            }
-            return items;
-        }
-
-        /// <summary>
-        /// 每一项一个参数，返回 " in (@c0,@c1,...)"；列表为空时返回恒假的 " in (null)"
-        /// </summary>
-        private static string InList(SqlCommand cmd, string prefix, List<string> items)
-        {
-            if (items.Count == 0)
-                return " in (null)";
-            string[] names = new string[items.Count];
-            for (int i = 0; i < items.Count; i++)
-            {
-                names[i] = prefix + i;
-                cmd.Parameters.Add(names[i], SqlDbType.NVarChar, 50).Value = items[i];
-            }
-            return " in (" + string.Join(",", names) + ")";
         }
 
         #endregion

@@ -93,8 +93,8 @@ namespace Selnotec.www.DatasInfo.Proc
         public static DataSet UserAlsoBuy(string productCodes)
         {
             SqlCommand cmd = new SqlCommand();
-            string names = AddCodeParameters(cmd, productCodes, "@pc");
-            cmd.CommandText = "select " + ListColumns + " from Product p where p.IsOff=0 and p.ProductCode in (" + (names ?? "null") + ")";
+            string inCodes = ParameterList.In(cmd, "@pc", ParameterList.Split(productCodes));
+            cmd.CommandText = "select " + ListColumns + " from Product p where p.IsOff=0 and p.ProductCode" + inCodes;
             return Fill(cmd);
         }
 
@@ -251,11 +251,11 @@ namespace Selnotec.www.DatasInfo.Proc
         public static DataSet GetProductsProperty(string productCodes)
         {
             SqlCommand cmd = new SqlCommand();
-            string names = AddCodeParameters(cmd, productCodes, "@pc");
+            string inCodes = ParameterList.In(cmd, "@pc", ParameterList.Split(productCodes));
             cmd.CommandText = "select pp.ProductCode,cp.CPID,cp.CPNameCN,cv.CPVID,cv.CPVname from w_ProCatePro pp"
                 + " inner join w_CateProValue cv on cv.CPVID=pp.CPVID"
                 + " inner join w_CategoryProperty cp on cp.CPID=cv.CPID"
-                + " where pp.ProductCode in (" + (names ?? "null") + ") order by pp.ProductCode,cp.CPID,cv.CPVID";
+                + " where pp.ProductCode" + inCodes + " order by pp.ProductCode,cp.CPID,cv.CPVID";
             return Fill(cmd);
         }
 
@@ -344,14 +344,14 @@ namespace Selnotec.www.DatasInfo.Proc
         public static DataTable GetProductsPrice(string productCodes)
         {
             SqlCommand cmd = new SqlCommand();
-            string names = AddCodeParameters(cmd, productCodes, "@pc");
+            string inCodes = ParameterList.In(cmd, "@pc", ParameterList.Split(productCodes));
             string limit = "from w_LimitSalesDetail d inner join w_LimitSales l on l.LimitSalesID=d.LimitSalesID"
                 + " where d.ProductCode=p.ProductCode and getdate() between l.BeginTime and l.EndTime";
             cmd.CommandText = "select p.ProductCode,p.ProductName,p.VPrice,p.Price,isnull(p.SPrice,0) as SPrice,p.SalesFlag,p.IsDuanMa,p.IsClear,p.IsPoint,"
                 + " case when exists (select 1 " + limit + ") then 1 else 0 end as Limit,"
                 + " (select top 1 d.LimitSalesID " + limit + " order by d.AutoID) as LimitSalesID,"
                 + " case when exists (select 1 from w_PreSale where ProductCode=p.ProductCode) then 1 else 0 end as IsPreSale"
-                + " from Product p where p.ProductCode in (" + (names ?? "null") + ") order by p.ProductCode";
+                + " from Product p where p.ProductCode" + inCodes + " order by p.ProductCode";
             return new SqlConn().sqlExecute(cmd);
         }
 
@@ -490,26 +490,6 @@ namespace Selnotec.www.DatasInfo.Proc
             {
                 conns.SqlClose();
             }
-        }
-
-        /// <summary>
-        /// 把逗号分隔的编号（可带单引号）逐个加为参数，返回 "@p0,@p1,..."；没有编号时返回 null
-        /// </summary>
-        private static string AddCodeParameters(SqlCommand cmd, string codes, string prefix)
-        {
-            List<string> names = new List<string>();
-            foreach (string s in (codes ?? "").Split(','))
-            {
-                string code = s.Trim();
-                if (code.Length >= 2 && code.StartsWith("'") && code.EndsWith("'"))
-                    code = code.Substring(1, code.Length - 2).Replace("''", "'");
-                if (code == "")
-                    continue;
-                string name = prefix + names.Count;
-                cmd.Parameters.Add(name, SqlDbType.NVarChar, 20).Value = code;
-                names.Add(name);
-            }
-            return names.Count > 0 ? string.Join(",", names.ToArray()) : null;
         }
 
         /// <summary>
