@@ -27,6 +27,7 @@ start() {
 start SqlServer dotnet stubs/SqlServer/bin/Release/net10.0/SqlServerStandIn.dll 14330 db
 start WebServices mono stubs/WebServices/bin/WebServices.exe 18080
 start Outbound dotnet stubs/Outbound/bin/Release/net10.0/OutboundRecorder.dll 18081
+start Search dotnet stubs/Search/bin/Release/net10.0/SearchStandIn.dll 18082 stubs/Search/products.txt
 case "$what" in
   test) dotnet test -c Release --no-build tests/Selnotec.www.Rules.Tests/Selnotec.www.Rules.Tests.csproj ${2:+--filter "$2"} ;;
   example) (cd example/bin/Release/net48 && mono Example.exe) ;;

@@ -65,6 +65,10 @@ namespace Example
             Console.WriteLine("registered: " + Users.Reg(user) + " as user " + user.UserID + ", " + name + " taken: " + Users.Check_UserName(name));
             new Shopping_Car().AddCat("W1001A,W1002B", 2, "");
             Console.WriteLine("cart cookie: " + HttpContext.Current.Response.Cookies["ShoppingCar"].Value);
+            // The full-text search (stand-in service): shirts among the women's clothes, dearest first, two a page, with the facets.
+            var found = new Selnotec.www.Rules.LuceneSearch.LuceneSearchService().SearchResult(new Selnotec.Services.LuceneSearch.SearchParaInfo { KeyWord = "衬衫", CategoryId = "1", SortValue = Selnotec.Services.LuceneSearch.SortValueEnum.PriceDesc, FacetOpen = true, RowsCount = 2, Page = 1 });
+            Console.WriteLine("search 衬衫: " + found.SolrResult.TotalCount + " found, page 1: " + string.Join(", ", found.ProductStyle.ConvertAll(p => p.Product.ProductId + " " + p.Product.ProductName))
+                + "; colours: " + string.Join(", ", found.FilterResult[0].FilterItemInfoList.ConvertAll(i => i.FilterItemName + " " + i.Count)));
 
             // Products: a category with a style in two colours and a review; the category's listing and the review read back.
             int cate = 700000 + (int)(DateTime.Now.Ticks % 100000L);

@@ -246,7 +246,7 @@ namespace Selnotec.www.Rules.Cooperate
             
             //将客户信息存储在cookie当中
             UserLogin.SetCookies(_users, strsecurity);
-            _users.LastIP = HttpContext.Current.Request.UserHostAddress;
+            _users.LastIP = System.Web.HttpContext.Current.Request.UserHostAddress;
             //添加登陆用户
             UserLogin.addALoginUser(strsecurity, _users.UserID, _users.LastIP);
             return "";
@@ -254,7 +254,7 @@ namespace Selnotec.www.Rules.Cooperate
 
         public static string ShowUser()
         {
-            HttpCookie userNameCookie = HttpContext.Current.Request.Cookies["UserLogin"];
+            HttpCookie userNameCookie = System.Web.HttpContext.Current.Request.Cookies["UserLogin"];
             string str = string.Empty;
             if (userNameCookie != null)
             {

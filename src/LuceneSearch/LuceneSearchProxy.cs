@@ -1,10 +1,12 @@
 using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.Text;
 using Selnotec.www.Rules.SearchWCFService;
 
 namespace Selnotec.www.Rules.LuceneSearch
 {
     /// <summary>
-    /// 搜索服务（WCF，basicHttpBinding）的客户端；地址取自设置 Selnotec_www_Rules_SearchWCFService_SearchService
+    /// 搜索服务（WCF，SOAP 1.1 over HTTP，同 basicHttpBinding）的客户端；地址取自设置 Selnotec_www_Rules_SearchWCFService_SearchService
     /// </summary>
     public class LuceneSearchProxy
     {
@@ -13,8 +15,10 @@ namespace Selnotec.www.Rules.LuceneSearch
         /// </summary>
         public static SearchResultInfo SearchResult(SearchRequestInfo request)
         {
-            BasicHttpBinding binding = new BasicHttpBinding { MaxReceivedMessageSize = 16 * 1024 * 1024 };
-            binding.ReaderQuotas.MaxStringContentLength = binding.ReaderQuotas.MaxArrayLength = 16 * 1024 * 1024;
+            // 不保持连接：Mono 在进程退出时若还有保持着的连接，偶尔会崩溃
+            TextMessageEncodingBindingElement encoding = new TextMessageEncodingBindingElement(MessageVersion.Soap11, Encoding.UTF8);
+            encoding.ReaderQuotas.MaxStringContentLength = encoding.ReaderQuotas.MaxArrayLength = 16 * 1024 * 1024;
+            Binding binding = new CustomBinding(encoding, new HttpTransportBindingElement { KeepAliveEnabled = false, MaxReceivedMessageSize = 16 * 1024 * 1024 });
             ChannelFactory<ISearchService> factory = new ChannelFactory<ISearchService>(binding, new EndpointAddress(Properties.Settings.Default.Selnotec_www_Rules_SearchWCFService_SearchService));
             try
             {

@@ -460,6 +460,7 @@ namespace Selnotec.www.Rules.LuceneSearch
                 dto = new HighLightDTO();
                 dto.ProductCode = info.ProductCode;
                 dto.ProductName = info.ProductName;
+                dtolist.Add(dto);
             }
             return dtolist;
         }
