@@ -52,6 +52,14 @@ namespace Selnotec.www.DatasInfo.DataLayer.DBOper
         }
 
         /// <summary>
+        /// delete from Users where 条件
+        /// </summary>
+        public static void Delete(string where)
+        {
+            new SqlConn().sqlUpdate("delete from Users where " + where);
+        }
+
+        /// <summary>
         /// 按 UserID 更新会员资料
         /// </summary>
         public static int Update(DataClasses.Users user)
