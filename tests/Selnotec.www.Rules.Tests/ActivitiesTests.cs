@@ -88,9 +88,9 @@ namespace Selnotec.www.Rules.Tests
             string name = "copy" + campaign;
             DatabaseTests.Exec(Second, "insert into w_SecondKill_bmd values(22, 'x', @p0, getdate(), 0, null, null)", campaign);
             Assert.Equal("error", SecondKill.SignUp2(22, name, campaign));
-            Assert.Contains(name, File.ReadAllText(log));
+            Assert.Contains(name, System.IO.File.ReadAllText(log));
             Assert.Equal("error", SecondKill.SignUp(22, name, campaign));
-            Assert.Contains("CampaignId=" + campaign + " AND UserId=22", File.ReadAllText(log));
+            Assert.Contains("CampaignId=" + campaign + " AND UserId=22", System.IO.File.ReadAllText(log));
             DatabaseTests.Exec(Second, "delete from w_SecondKill_bmd where CampaignId = @p0 and UserId = 22", campaign);
             Assert.Equal("signupok", SecondKill.SignUp2(22, name, campaign));
         }

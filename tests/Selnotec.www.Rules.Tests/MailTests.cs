@@ -22,7 +22,7 @@ namespace Selnotec.www.Rules.Tests
             string folder = ((System.Net.Configuration.SmtpSection)System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp")).SpecifiedPickupDirectory.PickupDirectoryLocation;
             foreach (string file in Directory.GetFiles(folder, "*.eml"))
             {
-                string text = File.ReadAllText(file);
+                string text = System.IO.File.ReadAllText(file);
                 if (!text.Contains(address))
                     continue;
                 int start = text.IndexOf("\r\n\r\n", text.IndexOf("Content-Transfer-Encoding: base64", StringComparison.OrdinalIgnoreCase)) + 4;

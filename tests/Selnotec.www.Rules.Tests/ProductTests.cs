@@ -208,13 +208,13 @@ namespace Selnotec.www.Rules.Tests
             foreach (var size in folders.sis)
             {
                 Directory.CreateDirectory(size.SaveFolder);
-                File.WriteAllText(Path.Combine(size.SaveFolder, "a.jpg"), "jpg");
+                System.IO.File.WriteAllText(Path.Combine(size.SaveFolder, "a.jpg"), "jpg");
             }
             try
             {
                 string url = Product_UploadImgs.Delete_Photos(Id("a.jpg"));
                 Assert.Equal("/Product/" + code[0] + "/" + code[1] + "/" + code[2] + "/" + code + "/More/a.jpg", url);
-                Assert.DoesNotContain(folders.sis, s => File.Exists(Path.Combine(s.SaveFolder, "a.jpg")));
+                Assert.DoesNotContain(folders.sis, s => System.IO.File.Exists(Path.Combine(s.SaveFolder, "a.jpg")));
                 Assert.Equal(3, ProductRules.Select_Photos(code).Rows.Count);
                 Assert.Equal("", Product_UploadImgs.Delete_Photos(Id("a.jpg")));
             }
@@ -229,9 +229,9 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal("360 view", ProductRules.Select_Videos(code).Rows[0]["VideoNote"]);
             string videoFolder = HttpContext.Current.Server.MapPath(Config.getProductUploadFolder(Config.UpFileType_Video));
             Directory.CreateDirectory(videoFolder);
-            File.WriteAllText(Path.Combine(videoFolder, video), "flv");
+            System.IO.File.WriteAllText(Path.Combine(videoFolder, video), "flv");
             Product_UploadFiles.Delete_Videos(videoId);
-            Assert.False(File.Exists(Path.Combine(videoFolder, video)));
+            Assert.False(System.IO.File.Exists(Path.Combine(videoFolder, video)));
             Assert.Equal(0, ProductRules.Select_Videos(code).Rows.Count);
 
             int spid = Convert.ToInt32(ProductRules.Select_SiutID_Photos(suit).Rows[0]["SPID"]);
@@ -239,9 +239,9 @@ namespace Selnotec.www.Rules.Tests
             Assert.True((bool)ProductRules.Select_SiutID_Photos(suit).Rows[0]["IsMain"]);
             string suitFolder = Config.GetSelfSiutPhotoFolder(suit);
             Directory.CreateDirectory(suitFolder);
-            File.WriteAllText(Path.Combine(suitFolder, "suit.jpg"), "jpg");
+            System.IO.File.WriteAllText(Path.Combine(suitFolder, "suit.jpg"), "jpg");
             Assert.Equal("/SelfSuit/" + suit + "/suit.jpg", Product_UploadFiles.Delete_Photos(spid));
-            Assert.False(File.Exists(Path.Combine(suitFolder, "suit.jpg")));
+            Assert.False(System.IO.File.Exists(Path.Combine(suitFolder, "suit.jpg")));
             Directory.Delete(suitFolder);
             Assert.Equal("", Product_UploadFiles.Delete_Photos(spid));
         }
