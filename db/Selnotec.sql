@@ -191,7 +191,8 @@ CREATE TABLE Users (
     WebSourceUserName     nvarchar(50)  NULL,
     WebSourceSon_UserName nvarchar(50)  NULL,
     RegTime               datetime      NULL,
-    LastLogin             datetime      NULL
+    LastLogin             datetime      NULL,
+    LastIP                varchar(40)   NULL               -- address of the last login (Selnotec.login UserLogin.addALoginUser)
 )
 GO
 
@@ -2035,6 +2036,228 @@ BEGIN
      INNER JOIN Product AS p ON p.ProductCode = a.ProductID AND p.IsOff = 0
      WHERE b.SelfCode = @SuitCode AND substring(@ProductCode, 1, len(b.ProductCode)) = b.ProductCode
      ORDER BY a.ProductID, a.ID
+
+    RETURN 0
+END
+GO
+
+------------------------------------------------------------------------------------------
+-- Partners: co-login and binding, partner sign-up, Ping An, points exchange, SMS cash cards:
+-- src/Cooperate/User.cs, src/Cooperate/CooperateUtil.cs, src/Cooperate/TenpayUtil.cs,
+-- src/Cooperate/QqFanliUtil.cs, src/Cooperate/HP.cs, src/Cooperate/unitelogin.cs,
+-- src/Cooperate/tigerjifen.cs, src/Activities/QQFanLi/fanli.cs, lib/Selnotec.login
+-- (UserLogin, UserCenter), lib/Selnotec.www.DatasInfo/Proc/Insert.cs and P_Exchange_Card.cs
+-- Points for the exchange are the member's UserPoint.Points (see "Users" above).
+------------------------------------------------------------------------------------------
+
+-- Logins (Selnotec.login UserLogin): the login cookie's Security and UserID must match a row.
+CREATE TABLE w_LoginUser (
+    ID        int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Security  varchar(36) NOT NULL,                   -- session number written to the cookie
+    UserID    int         NOT NULL,                   -- Users.UserID
+    LoginIP   varchar(40) NULL,
+    LoginTime datetime    NOT NULL DEFAULT getdate()
+)
+GO
+
+-- Members that partners may not log in automatically (fanli.CheckUserInblacklist).
+CREATE TABLE w_FanLi_BlackList (
+    UserID  int      NOT NULL PRIMARY KEY,            -- Users.UserID
+    AddTime datetime NOT NULL DEFAULT getdate()
+)
+GO
+
+-- A partner's user (MarkId, e.g. the Tenpay id or the QQ account) bound to a member; UserID 0
+-- until the member is created. CooperateType 1 Tenpay, 2 QQ cashback. Column order matters:
+-- Cooperate.User.AddCoUser inserts with VALUES(markId, userid, cooperatetype).
+CREATE TABLE w_Cooperate_User_Mark (
+    MarkId        varchar(100) NOT NULL,
+    UserID        int          NOT NULL DEFAULT 0,
+    CooperateType int          NOT NULL
+)
+GO
+
+-- Members bound to a partner (Websource) by e-mail sign-up (HP) or union login (unitelogin);
+-- CooperateUserId is the user's id at the partner; CooperateState 0: bound.
+CREATE TABLE w_CooperateVSUser (
+    ID              int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    UserID          int           NOT NULL,           -- Users.UserID
+    Websource       nvarchar(50)  NOT NULL,
+    CooperateUserId nvarchar(100) NULL,
+    CooperateState  int           NOT NULL DEFAULT 0,
+    AddTime         datetime      NOT NULL DEFAULT getdate()
+)
+GO
+
+-- Level of a member for a time (Proc.Insert.GetVIP/SetVIP, e.g. the QQ cashback level).
+CREATE TABLE UserLevelInfo (
+    UserID    int           NOT NULL PRIMARY KEY,     -- Users.UserID
+    LevelID   int           NOT NULL,
+    StartTime datetime      NOT NULL,
+    EndTime   datetime      NOT NULL,
+    Remark    nvarchar(100) NULL
+)
+GO
+
+-- Codes that open an activity's page (HP.GetActiveValidCode).
+CREATE TABLE w_activevalidcode (
+    ID       int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    ActiveID varchar(50) NOT NULL,
+    Code     varchar(50) NOT NULL,
+    IsEnable int         NOT NULL DEFAULT 1
+)
+GO
+
+-- SMS cash-card activities (HP.SendCardInfo); ActIsEnabled 1: on, between ActStartTime and ActEndTime.
+CREATE TABLE w_Activities (
+    ActCode      varchar(50)   NOT NULL PRIMARY KEY,
+    ActName      nvarchar(100) NULL,
+    ActIsEnabled int           NOT NULL DEFAULT 1,
+    ActStartTime datetime      NOT NULL,
+    ActEndTime   datetime      NOT NULL
+)
+GO
+
+-- Cash cards of an activity: free while Mobile and UserID are NULL; a sent one holds the mobile,
+-- the member, the time of the last SMS (UseTime) and how many were sent. IsUsed 1: spent.
+CREATE TABLE w_ActPass (
+    PassID       varchar(50) NOT NULL,                -- card number
+    ValidateCode varchar(50) NOT NULL,                -- card password
+    ActCode      varchar(50) NOT NULL,                -- w_Activities.ActCode
+    Mobile       varchar(20) NULL,
+    UserID       int         NULL,
+    UseTime      datetime    NULL,
+    SendCount    int         NULL,
+    IsUsed       int         NOT NULL DEFAULT 0
+)
+GO
+
+-- Items that can be had for points (tigerjifen): a card of the item for Point points while
+-- IsEnable 1, IsShow 1, not IsDel, AvailableNum > 0 and StartTime < now < EndTime.
+-- The card is mailed through the mail service with MailSource as its key; MailContent's
+-- {CardNO}, {Password}, {EndTime} and {Name} are filled in (Proc.P_Exchange_Card.SendCardMail).
+CREATE TABLE P_Exchange_Infomation (
+    PEIID        int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Name         nvarchar(100)  NOT NULL,
+    Point        int            NOT NULL,
+    Img          nvarchar(200)  NULL,
+    IsEnable     int            NOT NULL DEFAULT 1,
+    IsShow       int            NOT NULL DEFAULT 1,
+    IsDel        int            NULL,
+    AvailableNum int            NOT NULL DEFAULT 0,
+    StartTime    datetime       NOT NULL,
+    EndTime      datetime       NOT NULL,
+    MailSubject  nvarchar(200)  NULL,
+    MailContent  nvarchar(4000) NULL,
+    MailSource   varchar(50)    NULL
+)
+GO
+
+-- Cards of an item (P_Exchange_Infomation.PEIID); IsUsed 1 once exchanged.
+CREATE TABLE P_Exchange_Card (
+    PECID     int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    PEIID     int          NOT NULL,
+    CardNO    varchar(50)  NOT NULL,
+    Password  varchar(50)  NOT NULL,
+    StartTime datetime     NULL,
+    EndTime   datetime     NULL,
+    IsUsed    int          NOT NULL DEFAULT 0
+)
+GO
+
+-- Exchanges: the member, the item, the card got and the points paid.
+CREATE TABLE P_Exchange_Detail (
+    PEDID   int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    UserID  int      NOT NULL,
+    PEIID   int      NOT NULL,
+    PECID   int      NOT NULL,
+    Point   int      NOT NULL,
+    AddTime datetime NOT NULL DEFAULT getdate()
+)
+GO
+
+-- Exchanges item @PEIID for member @Userid: takes the item's points from UserPoint, gives the
+-- member a free card of the item and records it. One row: Result 'ok', PEDID, PECID, CardNO;
+-- or Result the reason (item over, too few points, no card left) and PEDID 0.
+-- Returns 0, or 1 item over, 2 too few points, 3 no card left.
+CREATE PROCEDURE P_Exchange_Process
+    @Userid int,
+    @PEIID  int
+AS
+BEGIN
+    SET NOCOUNT ON
+
+    DECLARE @Point int, @Points int, @PECID int, @PEDID int, @CardNO varchar(50)
+    SELECT @Point = Point FROM P_Exchange_Infomation
+     WHERE PEIID = @PEIID AND IsEnable = 1 AND AvailableNum > 0 AND isnull(IsDel, 0) = 0
+       AND StartTime < getdate() AND EndTime > getdate()
+    IF @Point IS NULL
+    BEGIN
+        SELECT N'兑换已结束' AS Result, 0 AS PEDID
+        RETURN 1
+    END
+
+    SELECT @Points = Points FROM UserPoint WHERE UserID = @Userid
+    IF isnull(@Points, 0) < @Point
+    BEGIN
+        SELECT N'积分不足' AS Result, 0 AS PEDID
+        RETURN 2
+    END
+
+    BEGIN TRAN
+    SELECT TOP 1 @PECID = PECID, @CardNO = CardNO FROM P_Exchange_Card WHERE PEIID = @PEIID AND IsUsed = 0 ORDER BY PECID
+    IF @PECID IS NULL
+    BEGIN
+        ROLLBACK TRAN
+        SELECT N'已兑换完' AS Result, 0 AS PEDID
+        RETURN 3
+    END
+    UPDATE UserPoint SET Points = Points - @Point WHERE UserID = @Userid AND Points >= @Point
+    IF @@ROWCOUNT = 0
+    BEGIN
+        ROLLBACK TRAN
+        SELECT N'积分不足' AS Result, 0 AS PEDID
+        RETURN 2
+    END
+    UPDATE P_Exchange_Card SET IsUsed = 1 WHERE PECID = @PECID
+    UPDATE P_Exchange_Infomation SET AvailableNum = AvailableNum - 1 WHERE PEIID = @PEIID
+    INSERT INTO P_Exchange_Detail (UserID, PEIID, PECID, Point, AddTime) VALUES (@Userid, @PEIID, @PECID, @Point, getdate())
+    SET @PEDID = SCOPE_IDENTITY()
+    COMMIT TRAN
+
+    SELECT 'ok' AS Result, @PEDID AS PEDID, @PECID AS PECID, @CardNO AS CardNO
+    RETURN 0
+END
+GO
+
+-- One page of member @UserID's exchanges, newest first; @RecordCount returns their number.
+-- Columns: ROWID (1-based), PEDID, PEIID, Name, Img, Point, PECID, CardNO, AddTime.
+CREATE PROCEDURE w_User_Exchage_List
+    @IndexPage   int = 1,
+    @PageSize    int = 10,
+    @RecordCount int = 0 OUTPUT,
+    @UserID      int
+AS
+BEGIN
+    SET NOCOUNT ON
+
+    IF @IndexPage IS NULL OR @IndexPage < 1 SET @IndexPage = 1
+    IF @PageSize IS NULL OR @PageSize < 1 SET @PageSize = 10
+
+    SELECT @RecordCount = count(*) FROM P_Exchange_Detail WHERE UserID = @UserID;
+
+    WITH cache AS (
+        SELECT ROW_NUMBER() OVER (ORDER BY d.AddTime DESC, d.PEDID DESC) AS ROWID,
+               d.PEDID, d.PEIID, i.Name, i.Img, d.Point, d.PECID, c.CardNO, d.AddTime
+          FROM P_Exchange_Detail AS d
+         INNER JOIN P_Exchange_Infomation AS i ON i.PEIID = d.PEIID
+         INNER JOIN P_Exchange_Card AS c ON c.PECID = d.PECID
+         WHERE d.UserID = @UserID
+    )
+    SELECT ROWID, PEDID, PEIID, Name, Img, Point, PECID, CardNO, AddTime
+      FROM cache
+     WHERE ROWID BETWEEN (@IndexPage - 1) * @PageSize + 1 AND @IndexPage * @PageSize
+     ORDER BY ROWID
 
     RETURN 0
 END

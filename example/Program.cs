@@ -65,6 +65,10 @@ namespace Example
             Console.WriteLine("registered: " + Users.Reg(user) + " as user " + user.UserID + ", " + name + " taken: " + Users.Check_UserName(name));
             new Shopping_Car().AddCat("W1001A,W1002B", 2, "");
             Console.WriteLine("cart cookie: " + HttpContext.Current.Response.Cookies["ShoppingCar"].Value);
+            // A partner's user arrives with an e-mail: registered with a random password, bound to the partner and logged in.
+            string partnerEmail = "partner" + DateTime.Now.Ticks + "@mail.example";
+            Console.WriteLine("partner user " + partnerEmail + " logged in: " + HP.RegOrLogin(partnerEmail, "example-partner", "")
+                + " as user " + HttpContext.Current.Response.Cookies["UserLogin"]["UserID"] + ", bound: " + HP.GetCooperateVSUser(partnerEmail, "example-partner").Rows.Count);
             // The full-text search (stand-in service): shirts among the women's clothes, dearest first, two a page, with the facets.
             var found = new Selnotec.www.Rules.LuceneSearch.LuceneSearchService().SearchResult(new Selnotec.Services.LuceneSearch.SearchParaInfo { KeyWord = "衬衫", CategoryId = "1", SortValue = Selnotec.Services.LuceneSearch.SortValueEnum.PriceDesc, FacetOpen = true, RowsCount = 2, Page = 1 });
             Console.WriteLine("search 衬衫: " + found.SolrResult.TotalCount + " found, page 1: " + string.Join(", ", found.ProductStyle.ConvertAll(p => p.Product.ProductId + " " + p.Product.ProductName))
