@@ -36,15 +36,6 @@ namespace Selnotec.www.Rules.Tests
             DatabaseTests.Exec("DBCONNSTR", sql, values);
         }
 
-        private static object Scalar(string sql, params object[] values)
-        {
-            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(sql);
-            for (int i = 0; i < values.Length; i++)
-                cmd.Parameters.AddWithValue("@p" + i, values[i]);
-            DataTable dt = new SqlConn().sqlExecute(cmd);
-            return dt.Rows.Count == 0 ? null : dt.Rows[0][0];
-        }
-
         private static string Unique(string prefix)
         {
             return prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
@@ -134,8 +125,8 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal("/Login/addinfo.aspx?/index.aspx", CooperateUtil.GetRequestUrl(acct, "/index.aspx", QqFanliUtil.QQFANLI_COOPERATETYPE, 3));
             Assert.False(QqFanliUtil.IsQqFanliUser());
             Assert.Equal("", CoUser.InsertUser(email));
-            int userID = (int)Scalar("select UserID from Users where UserName = @p0", email);
-            Assert.Equal(userID, (int)Scalar("select UserID from w_Cooperate_User_Mark where MarkId = @p0 and CooperateType = 2", acct));
+            int userID = (int)DatabaseTests.Scalar("select UserID from Users where UserName = @p0", email);
+            Assert.Equal(userID, (int)DatabaseTests.Scalar("select UserID from w_Cooperate_User_Mark where MarkId = @p0 and CooperateType = 2", acct));
             // The random password goes out with the member's id, and it opens the account.
             string queued = Listing(new Msg().Url + "/ListMsg", "<MsgParams>" + userID + "|");
             string password = Regex.Match(queued, "<MsgParams>" + userID + @"\|([^<]+)</MsgParams>").Groups[1].Value;
@@ -194,7 +185,7 @@ namespace Selnotec.www.Rules.Tests
             OverHttps("www.tenpay.com", () =>
             {
                 Assert.Equal("", CoUser.InsertUser(email));
-                userID = (int)Scalar("select UserID from Users where UserName = @p0", email);
+                userID = (int)DatabaseTests.Scalar("select UserID from Users where UserName = @p0", email);
                 DataRow address = new SqlConn().sqlExecute("select * from Addressee where UserID = " + userID).Rows.Cast<DataRow>().Single();
                 Assert.Equal("李四", address["Addressee"]);
                 Assert.Equal("上海市", address["Province"]);
@@ -205,7 +196,7 @@ namespace Selnotec.www.Rules.Tests
                 // An answer with an error code saves nothing.
                 new WebClient { Encoding = Encoding.UTF8 }.UploadString(Recorder + "/answer?url=" + service + "&charset=gb2312", "<root><retcode>88</retcode><Fname_0>王五</Fname_0></root>");
                 Assert.Equal(0, TenpayUtil.GetAddressbtn(userID));
-                Assert.Equal(1, (int)Scalar("select count(*) from Addressee where UserID = @p0", userID));
+                Assert.Equal(1, (int)DatabaseTests.Scalar("select count(*) from Addressee where UserID = @p0", userID));
             });
 
             Next();
@@ -256,7 +247,7 @@ namespace Selnotec.www.Rules.Tests
             Next();
             Assert.Equal(member.UserID.ToString(), unitelogin.ISFirstlogin());
             Assert.True(unitelogin.UserLoginMethod(member.UserID.ToString()));
-            Assert.Equal("127.0.0.1", Scalar("select LastIP from Users where UserID = @p0", member.UserID));
+            Assert.Equal("127.0.0.1", DatabaseTests.Scalar("select LastIP from Users where UserID = @p0", member.UserID));
             Next();
             Assert.Equal(member.UserID, UserLogin.GetCookies().UserID);
 
@@ -308,15 +299,15 @@ namespace Selnotec.www.Rules.Tests
             string name = Unique("JF");
             Exec("insert into P_Exchange_Infomation (Name, Point, AvailableNum, StartTime, EndTime, MailSubject, MailContent, MailSource) values (@p0, 100, 2, @p1, @p2, N'您的卡', N'卡号{CardNO} 密码{Password}', 'jifen')",
                 name, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1));
-            int peiid = (int)Scalar("select PEIID from P_Exchange_Infomation where Name = @p0", name);
+            int peiid = (int)DatabaseTests.Scalar("select PEIID from P_Exchange_Infomation where Name = @p0", name);
             Exec("insert into P_Exchange_Card (PEIID, CardNO, Password, StartTime, EndTime) values (@p0, @p1, 'pw1', @p2, @p3), (@p0, @p4, 'pw2', @p2, @p3)",
                 peiid, name + "1", DateTime.Now, DateTime.Now.AddYears(1), name + "2");
             Assert.Contains(tigerjifen.GetList().Rows.Cast<DataRow>(), r => (int)r["PEIID"] == peiid);
             Assert.Equal(name, tigerjifen.GetCardInfo(peiid).Rows[0]["Name"]);
 
             Assert.Contains("ok", tigerjifen.DoExchange(member.UserID, peiid));
-            Assert.Equal(50, (int)Scalar("select Points from UserPoint where UserID = @p0", member.UserID));
-            int pecid = (int)Scalar("select PECID from P_Exchange_Detail where UserID = @p0", member.UserID);
+            Assert.Equal(50, (int)DatabaseTests.Scalar("select Points from UserPoint where UserID = @p0", member.UserID));
+            int pecid = (int)DatabaseTests.Scalar("select PECID from P_Exchange_Detail where UserID = @p0", member.UserID);
             Assert.Equal(name + "1|pw1|no", tigerjifen.GetCard(member.UserID, pecid));
             Assert.Equal("error", tigerjifen.GetCard(member.UserID + 1, pecid));
             Assert.Contains("<AimAddr>" + member.UserName + "</AimAddr>", Listing(new CommonMail().Url + "/ListMail", "卡号" + name + "1 密码pw1"));
@@ -324,7 +315,7 @@ namespace Selnotec.www.Rules.Tests
             // Too few points left: nothing changes hands.
             Assert.False(tigerjifen.IsSucceed(member.UserID, peiid));
             Assert.Equal("积分不足", tigerjifen.DoExchangeMain(member.UserID, peiid).Rows[0]["Result"]);
-            Assert.Equal(1, (int)Scalar("select AvailableNum from P_Exchange_Infomation where PEIID = @p0", peiid));
+            Assert.Equal(1, (int)DatabaseTests.Scalar("select AvailableNum from P_Exchange_Infomation where PEIID = @p0", peiid));
             var page = new UserExchangeList { IndexPage = 1, PageSize = 10, UserID = member.UserID };
             Assert.Equal(name + "1", tigerjifen.GetExchangeList(page).Rows.Cast<DataRow>().Single()["CardNO"]);
             Assert.Equal(1, page.RecordCount);
@@ -348,7 +339,7 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal("短信如未收到，请等待10分钟后重试。", HP.SendCardInfo("", mobile, act, "卡号CardNum 密码CardPass", 77));
             // The SMS service refuses a number that is not a mobile: the card stays free.
             Assert.Equal("短信发送失败", HP.SendCardInfo("", "1234", act, "卡号CardNum 密码CardPass", 77));
-            Assert.Equal(DBNull.Value, Scalar("select Mobile from w_ActPass where PassID = @p0", card + "b"));
+            Assert.Equal(DBNull.Value, DatabaseTests.Scalar("select Mobile from w_ActPass where PassID = @p0", card + "b"));
             Assert.Equal("活动已结束", HP.SendCardInfo("", mobile, act + "old", "卡号CardNum 密码CardPass", 77));
         }
     }

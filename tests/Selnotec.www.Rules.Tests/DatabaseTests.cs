@@ -22,6 +22,16 @@ namespace Selnotec.www.Rules.Tests
             new SqlConn(database, true).sqlUpdate(cmd);
         }
 
+        /// <summary>The first value of a parameterized query on the main database (values are @p0, @p1, …), or null when it gives no row.</summary>
+        internal static object Scalar(string sql, params object[] values)
+        {
+            SqlCommand cmd = new SqlCommand(sql);
+            for (int i = 0; i < values.Length; i++)
+                cmd.Parameters.AddWithValue("@p" + i, values[i]);
+            DataTable dt = new SqlConn().sqlExecute(cmd);
+            return dt.Rows.Count == 0 ? null : dt.Rows[0][0];
+        }
+
         private static string AddActivity(DateTime start, DateTime end, int places)
         {
             string code = "A" + Guid.NewGuid().ToString("N").Substring(0, 12);

@@ -28,14 +28,6 @@ namespace Selnotec.www.Rules.Tests
             DatabaseTests.Exec("DBCONNSTR", sql, values);
         }
 
-        private static object Scalar(string sql, params object[] values)
-        {
-            SqlCommand cmd = new SqlCommand(sql);
-            for (int i = 0; i < values.Length; i++)
-                cmd.Parameters.AddWithValue("@p" + i, values[i]);
-            return new SqlConn().sqlExecute(cmd).Rows[0][0];
-        }
-
         private static string Code(string prefix)
         {
             return prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
@@ -54,7 +46,7 @@ namespace Selnotec.www.Rules.Tests
         {
             string name = Code("u") + "@mail.example";
             Exec("insert into Users (UserName, SourceID) values (@p0, @p1)", name, sourceID);
-            return Convert.ToInt32(Scalar("select UserID from Users where UserName = @p0", name));
+            return Convert.ToInt32(DatabaseTests.Scalar("select UserID from Users where UserName = @p0", name));
         }
 
         /// <summary>What the outbound recorder (stubs/Outbound) got that contains text, waiting for asynchronous posts.</summary>
@@ -215,7 +207,7 @@ namespace Selnotec.www.Rules.Tests
             int user = NewUser(0);
             long code = NewOrder(user, "vip", 300);
             Assert.True(VipOrder.SetVipOrder(code, true, user));
-            Assert.True(Convert.ToBoolean(Scalar("select IsPoint from w_Vip_Order where OrderCode = @p0", code)));
+            Assert.True(Convert.ToBoolean(DatabaseTests.Scalar("select IsPoint from w_Vip_Order where OrderCode = @p0", code)));
             Assert.False(VipOrder.SetVipOrder(code, false, user));
             Assert.False(VipOrder.SetVipOrder(code + 1, false, user));
 

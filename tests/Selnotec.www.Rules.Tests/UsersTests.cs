@@ -24,15 +24,6 @@ namespace Selnotec.www.Rules.Tests
             DatabaseTests.Exec("DBCONNSTR", sql, values);
         }
 
-        private static object Scalar(string sql, params object[] values)
-        {
-            System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(sql);
-            for (int i = 0; i < values.Length; i++)
-                cmd.Parameters.AddWithValue("@p" + i, values[i]);
-            DataTable dt = new SqlConn().sqlExecute(cmd);
-            return dt.Rows.Count == 0 ? null : dt.Rows[0][0];
-        }
-
         /// <summary>Registers a new member with password "secret" and returns it.</summary>
         private static UserRow NewUser()
         {
@@ -195,8 +186,8 @@ namespace Selnotec.www.Rules.Tests
             Post(new GiveGift().Url + "/AddGiftCard", "Pool=3&CardNo=GC" + infoID + "&CardPwd=p" + infoID);
             Users.Users.Update_UserInfo_GiftXml(infoID, "Mobile", mobile, 1001);
             Users.Users.Update_UserInfo_GiftXml(infoID + 1, "Mobile", mobile, 1001);
-            Assert.Equal("Mobile", Scalar("select InfoType from DeliverInfoLog where InfoID = @p0", infoID));
-            Assert.Null(Scalar("select InfoType from DeliverInfoLog where InfoID = @p0", infoID + 1));
+            Assert.Equal("Mobile", DatabaseTests.Scalar("select InfoType from DeliverInfoLog where InfoID = @p0", infoID));
+            Assert.Null(DatabaseTests.Scalar("select InfoType from DeliverInfoLog where InfoID = @p0", infoID + 1));
         }
 
         [Fact]
@@ -224,11 +215,11 @@ namespace Selnotec.www.Rules.Tests
             Exec("insert into UserPoint (UserID, Points) values (@p0, 100)", other.UserID);
 
             Assert.Equal("兑换成功", Exchange.ExchangeGiftCard(rich.UserID, batch));
-            Assert.Equal(150, Scalar("select Points from UserPoint where UserID = @p0", rich.UserID));
-            Assert.Equal(rich.UserID, Scalar("select UserID from GiftCard where CardID = @p0", batch + "1"));
+            Assert.Equal(150, DatabaseTests.Scalar("select Points from UserPoint where UserID = @p0", rich.UserID));
+            Assert.Equal(rich.UserID, DatabaseTests.Scalar("select UserID from GiftCard where CardID = @p0", batch + "1"));
             Assert.Equal("对不起，您今日已经兑换过本种礼品卡。如有需要请明日兑换。", Exchange.ExchangeGiftCard(rich.UserID, batch));
             Assert.Equal("积分不足", Exchange.ExchangeGiftCard(poor.UserID, batch));
-            Assert.Equal(99, Scalar("select Points from UserPoint where UserID = @p0", poor.UserID));
+            Assert.Equal(99, DatabaseTests.Scalar("select Points from UserPoint where UserID = @p0", poor.UserID));
             Assert.Equal("兑换成功", Exchange.ExchangeGiftCard(other.UserID, batch));
             Assert.Equal("该礼品卡号批次已兑换完", Exchange.ExchangeGiftCard(poor.UserID, batch));
             Assert.Equal("该礼品卡号批次不支持兑换", Exchange.ExchangeGiftCard(rich.UserID, "no" + batch));
