@@ -9,13 +9,13 @@ namespace Selnotec.www.DatasInfo.DataLayer
     internal static class DbValue
     {
         /// <summary>
-        /// 取行中一列的值；没有这一列或值为 NULL 时给该类型的默认值
+        /// 取行中一列的值（可为可空类型）；没有这一列或值为 NULL 时给该类型的默认值
         /// </summary>
         public static T Get<T>(DataRow row, string column)
         {
             if (!row.Table.Columns.Contains(column) || row.IsNull(column))
                 return default(T);
-            return (T)Convert.ChangeType(row[column], typeof(T));
+            return (T)Convert.ChangeType(row[column], Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
         }
 
         /// <summary>

@@ -13,26 +13,24 @@ namespace Selnotec.www.DatasInfo.DataLayer.DataClasses
         /// </summary>
         public Product(DataRow row)
         {
-            ProductCode = Convert.ToString(Value(row, "ProductCode"));
-            ProductName = Convert.ToString(Value(row, "ProductName"));
-            RootCode = Convert.ToInt32(Value(row, "RootCode") ?? 0);
-            DirCode = Convert.ToInt32(Value(row, "DirCode") ?? 0);
-            object brandID = Value(row, "BrandID");
-            BrandID = brandID == null ? (int?)null : Convert.ToInt32(brandID);
-            Intro = Convert.ToString(Value(row, "Intro"));
-            Unit = Convert.ToString(Value(row, "Unit"));
-            VPrice = Convert.ToDouble(Value(row, "VPrice") ?? 0);
-            Price = Convert.ToDouble(Value(row, "Price") ?? 0);
-            SPrice = Convert.ToDouble(Value(row, "SPrice") ?? 0);
-            Storage = Convert.ToInt32(Value(row, "Storage") ?? 0);
-            AlarmNum = Convert.ToInt32(Value(row, "AlarmNum") ?? 0);
-            IsOff = Convert.ToBoolean(Value(row, "IsOff") ?? false);
-            IsDuanMa = Convert.ToBoolean(Value(row, "IsDuanMa") ?? false);
-            IsClear = Convert.ToBoolean(Value(row, "IsClear") ?? false);
-            IsPoint = Convert.ToBoolean(Value(row, "IsPoint") ?? false);
-            SalesFlag = Convert.ToInt32(Value(row, "SalesFlag") ?? 0);
-            object latest = Value(row, "LatestIsOnTime");
-            LatestIsOnTime = latest == null ? (DateTime?)null : Convert.ToDateTime(latest);
+            ProductCode = DbValue.Get<string>(row, "ProductCode") ?? "";
+            ProductName = DbValue.Get<string>(row, "ProductName") ?? "";
+            RootCode = DbValue.Get<int>(row, "RootCode");
+            DirCode = DbValue.Get<int>(row, "DirCode");
+            BrandID = DbValue.Get<int?>(row, "BrandID");
+            Intro = DbValue.Get<string>(row, "Intro") ?? "";
+            Unit = DbValue.Get<string>(row, "Unit") ?? "";
+            VPrice = DbValue.Get<double>(row, "VPrice");
+            Price = DbValue.Get<double>(row, "Price");
+            SPrice = DbValue.Get<double>(row, "SPrice");
+            Storage = DbValue.Get<int>(row, "Storage");
+            AlarmNum = DbValue.Get<int>(row, "AlarmNum");
+            IsOff = DbValue.Get<bool>(row, "IsOff");
+            IsDuanMa = DbValue.Get<bool>(row, "IsDuanMa");
+            IsClear = DbValue.Get<bool>(row, "IsClear");
+            IsPoint = DbValue.Get<bool>(row, "IsPoint");
+            SalesFlag = DbValue.Get<int>(row, "SalesFlag");
+            LatestIsOnTime = DbValue.Get<DateTime?>(row, "LatestIsOnTime");
         }
 
         /// <summary>商品编号</summary>
@@ -71,12 +69,5 @@ namespace Selnotec.www.DatasInfo.DataLayer.DataClasses
         public int SalesFlag { get; set; }
         /// <summary>最近上架时间</summary>
         public DateTime? LatestIsOnTime { get; set; }
-
-        private static object Value(DataRow row, string column)
-        {
-            if (!row.Table.Columns.Contains(column) || row[column] == DBNull.Value)
-                return null;
-            return row[column];
-        }
     }
 }
