@@ -388,8 +388,7 @@ namespace Selnotec.www.Rules
 			{
 				mc.IndexPage = 1;
 				mc.IndexPage = IndexPage - 1;
-				// A leading slash makes GetUrl's result root-relative.
-				MultipageStr = MultipageStr + "" + "<a href='/"+mc.GetUrl()+"' title=\"上一页\" class=\"pageNo\">上一页</a>";
+				MultipageStr = MultipageStr + "" + "<a href='"+mc.GetUrl()+"' title=\"上一页\" class=\"pageNo\">上一页</a>";
 			}
 
 			for (int i = s; i <= e; i++)
@@ -399,14 +398,14 @@ namespace Selnotec.www.Rules
 				else
 				{
 					mc.IndexPage = i;
-					MultipageStr = MultipageStr + "<a class=\"pageNo\" href='/"+mc.GetUrl()+"' title=第" + i + "页>" + i + "</a>  ";
+					MultipageStr = MultipageStr + "<a class=\"pageNo\" href='"+mc.GetUrl()+"' title=第" + i + "页>" + i + "</a>  ";
 				}
 			}
 
 			if (IndexPage < PageCount)
 			{
 				mc.IndexPage = IndexPage + 1;
-				MultipageStr = MultipageStr + " <a href='/"+mc.GetUrl()+"' title=下一页  class=\"pageNo\">下一页</a> ";
+				MultipageStr = MultipageStr + " <a href='"+mc.GetUrl()+"' title=下一页  class=\"pageNo\">下一页</a> ";
 			}
 
 			MultipageStr = MultipageStr +"共"+ mc.RecordCount + "条记录";

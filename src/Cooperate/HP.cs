@@ -327,7 +327,7 @@ namespace Selnotec.www.Rules.Cooperate
                         try
                         {
                             //写邮件发送服务
-                            Rules.Email.EmailSend.EmailSend_UserReg(u.UserID, us.UserPwd);
+                            Rules.Email.EmailSend.EmailSend_UserReg(u.UserID, UserPassword);
                         }
                         catch (Exception ex)
                         {

@@ -191,7 +191,7 @@ namespace Selnotec.www.Rules.Product
             DataTable table = Select_Photos(ProductID);
             if ((table != null) && (table.Rows.Count > 0))
             {
-                str = table.Rows[0]["Image"].ToString();
+                str = table.Rows[0]["PhotoPath"].ToString();
             }
             return str;
         }

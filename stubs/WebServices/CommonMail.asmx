@@ -3,6 +3,8 @@
 // SelnotecXml.CommonMail.CommonMail calls (Cooperate/tigerjifen.cs: AddMail with the mail and its mail source as ValidateKey).
 // State: the queued mails, empty at start. AddMail refuses (SOAP fault) a missing mail, an empty ValidateKey and an
 // AimAddr that is not a mail address; a queued mail gets SendDate = now and Status 0.
+// AddMailList queues the mail once for each address in AimAddr (split on ";" or ","), with AddMail's checks on each;
+// when one address is refused, none is queued.
 // Read back: ListMail() (also GET /CommonMail.asmx/ListMail) gives every queued mail in order with its ValidateKey.
 using System;
 using System.Collections.Generic;
@@ -35,14 +37,34 @@ public class CommonMail : WebService
     [WebMethod]
     public void AddMail(MailModel MailObj, string ValidateKey)
     {
-        if (MailObj == null) throw new SoapException("MailObj is missing", SoapException.ClientFaultCode);
-        if (string.IsNullOrEmpty(ValidateKey)) throw new SoapException("ValidateKey is empty", SoapException.ClientFaultCode);
-        string to = MailObj.AimAddr ?? "";
+        Check(MailObj, ValidateKey, MailObj == null ? null : MailObj.AimAddr);
+        lock (queue) queue.Add(Queued(MailObj, ValidateKey, MailObj.AimAddr));
+    }
+
+    [WebMethod]
+    public void AddMailList(MailModel MailObj, string ValidateKey)
+    {
+        string[] addresses = (MailObj == null ? "" : MailObj.AimAddr ?? "").Split(new char[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries);
+        if (addresses.Length == 0) addresses = new string[] { "" };   // no address: refused as AddMail refuses it
+        foreach (string to in addresses) Check(MailObj, ValidateKey, to.Trim());
+        lock (queue) foreach (string to in addresses) queue.Add(Queued(MailObj, ValidateKey, to.Trim()));
+    }
+
+    static void Check(MailModel mail, string validateKey, string to)
+    {
+        if (mail == null) throw new SoapException("MailObj is missing", SoapException.ClientFaultCode);
+        if (string.IsNullOrEmpty(validateKey)) throw new SoapException("ValidateKey is empty", SoapException.ClientFaultCode);
+        to = to ?? "";
         int at = to.IndexOf('@');
         if (at < 1 || at == to.Length - 1) throw new SoapException("AimAddr is not a mail address: " + to, SoapException.ClientFaultCode);
-        MailObj.SendDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-        MailObj.Status = 0;
-        lock (queue) queue.Add(new QueuedMail { ValidateKey = ValidateKey, Mail = MailObj });
+    }
+
+    static QueuedMail Queued(MailModel mail, string validateKey, string to)
+    {
+        MailModel copy = new MailModel { Subject = mail.Subject, Content = mail.Content, ReplyAddr = mail.ReplyAddr, ShowAddr = mail.ShowAddr, AimAddr = to, IsHtml = mail.IsHtml };
+        copy.SendDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        copy.Status = 0;
+        return new QueuedMail { ValidateKey = validateKey, Mail = copy };
     }
 
     [WebMethod]

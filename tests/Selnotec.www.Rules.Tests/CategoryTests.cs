@@ -174,6 +174,13 @@ namespace Selnotec.www.Rules.Tests
             MultiClass mc = new MultiClass { TargetPage = "CategoryList", PCID = 7, RecordCount = 25, PageSize = 10, IndexPage = 2 };
             string en = MultipageClass.MultipageEN(mc, false);
             Assert.Contains("navto('CategoryList/7--25-3-10-.html')\" title=下一页", en);
+
+            // The search pager links its pages from the site root, not to a host named after the page.
+            Web.Request("http://www.selnotec.com/SearchList.aspx");
+            string search = MultipageClass.MultipageENSearch(new MultiClass { TargetPage = "SearchList", PCID = 9, RecordCount = 100, PageSize = 40, IndexPage = 2 }, false);
+            Assert.Contains("<a href='/SearchList-9-1-40-100-", search);
+            Assert.Contains("href='/SearchList-9-3-40-100-", search);
+            Assert.DoesNotContain("'//", search);
         }
 
         [Fact]

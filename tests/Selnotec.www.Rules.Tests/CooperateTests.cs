@@ -214,6 +214,11 @@ namespace Selnotec.www.Rules.Tests
             Assert.True(HP.RegOrLogin(email, "hpsource", ""));
             int userID = HP.GetUserIdByEmail(email);
             Assert.Single(HP.GetCooperateVSUser(email, "hpsource").Rows);
+            // The sign-up mail carries the six-digit password that opens the account, not its hash.
+            string queued = Listing(new Msg().Url + "/ListMsg", "<MsgParams>" + userID + "|");
+            string password = Regex.Match(queued, "<MsgParams>" + userID + @"\|([^<]+)</MsgParams>").Groups[1].Value;
+            Assert.Matches("^[0-9]{6}$", password);
+            Assert.Single(Users.Login.Select(email, password).Rows);
             Next();
             Assert.Equal(userID, UserLogin.GetCookies().UserID);
             // Bound already: logged in without a password.

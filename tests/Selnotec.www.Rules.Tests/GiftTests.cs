@@ -85,13 +85,15 @@ namespace Selnotec.www.Rules.Tests
             Exec("insert into SP_Rules_Largess (RulesID, ProductID, Price, GroupInt) values (@p0, @p1, 1, 1)", r1, ga);
             Exec("insert into SP_Rules_Largess (RulesID, ProductID, Price, GroupInt) values (@p0, @p1, 5, 1)", r1, gb);
             Exec("insert into SP_Rules_Largess (RulesID, ProductID, Price, GroupInt) values (@p0, @p1, 10, 0)", r2, gc);
+            Exec("insert into w_ProductPhotos (ProductCode, PhotoPath, PhotoType, IsMain) values (@p0, '/ga.jpg', 0, 1)", "GA" + g);
             Product[] cart = { new Product { ProductID = sku, Qty = 2, Price = "60" } };
 
             string selected = r1 + "$" + ga + "|2";
             XElement rule = XDocument.Parse(API.WebRulesList(cart, null, selected)).Root.Elements("Rules").Single(e => (string)e.Attribute("RulesID") == r1.ToString());
             Assert.Equal(new[] { "2", "2", "1" }, new[] { "Count", "SelectedCount", "Selected" }.Select(a => (string)rule.Attribute(a)));
-            Assert.Equal(new[] { ga + "|1.00|2", gb + "|5.00|0" }, rule.Elements("Largess").Select(e => e.Attribute("ProductID").Value + "|" + e.Attribute("Price").Value + "|" + e.Attribute("Qty").Value));
+            Assert.Equal(new[] { ga + "|1.00|2|/ga.jpg", gb + "|5.00|0|/Images/nonePic.gif" }, rule.Elements("Largess").Select(e => e.Attribute("ProductID").Value + "|" + e.Attribute("Price").Value + "|" + e.Attribute("Qty").Value + "|" + e.Attribute("Pic").Value));
             string html = API.WebRulesListelse(cart, null);
+            Assert.Contains("<img src='/ga.jpg'", html);
             Assert.Contains("满两件送 " + g, html);
             Assert.Contains("下单选赠 " + g, html);
             NoLagessstruct atOrder = API.NoLagessData(cart, null).Single(n => n.RulseID == r2.ToString());

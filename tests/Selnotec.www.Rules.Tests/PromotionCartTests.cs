@@ -255,6 +255,11 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal("", SelfSuit.Self_Ru_Suit_V3_1(make(1, 2)));
             Assert.Equal("你们选择的套装数量错误，请重新选择", SelfSuit.Self_Ru_Suit_V3_1(make(1, 1)));
             Assert.Equal("您选择的裤子不能少于1件", SelfSuit.Self_Ru_Suit_V3_1(make(3, 0)));
+            // A suit code that no running promotion has is not checked.
+            Suits unknown = make(1, 1);
+            unknown.SuitCode = "NO" + suit;
+            Assert.Equal("", SelfSuit.Self_Ru_Suit_V3_1(unknown));
+            Assert.Null(SelfSuit.RTCustomSuitPromotion(unknown.SuitCode));
             Assert.Equal(new[] { "上衣", "裤子" }, SelfSuit.getSuitProduct(suit, top + "01|1").Select(c => c.Name));
             Assert.Equal(new[] { "裤子" }, SelfSuit.getSuitProduct(suit, top + "01|2").Select(c => c.Name));
 

@@ -1,9 +1,11 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Web.Security;
 using System.Web.Services.Protocols;
+using System.Xml.Linq;
 using Selnotec.www.Rules.SelnotecXml.Banks;
 using Selnotec.www.Rules.SelnotecXml.CNCVIPCard;
 using Selnotec.www.Rules.SelnotecXml.CommonMail;
@@ -31,6 +33,14 @@ namespace Selnotec.www.Rules.Tests
             Assert.Contains(subject, queued);
             Assert.Contains("<ValidateKey>exchange</ValidateKey>", queued);
             Assert.Throws<SoapException>(() => new CommonMail().AddMail(new MailModel { AimAddr = "nobody", Subject = "x" }, "exchange"));
+
+            // A mail list is queued once for each address; one bad address stops the whole list.
+            string list = "list " + Guid.NewGuid();
+            new CommonMail().AddMailList(new MailModel { AimAddr = "a@shop.example; b@shop.example,c@shop.example", Subject = list }, "news");
+            Assert.Throws<SoapException>(() => new CommonMail().AddMailList(new MailModel { AimAddr = "d@shop.example;nobody", Subject = list }, "news"));
+            XNamespace ns = "http://www.shop.example/";
+            var mails = XDocument.Parse(new WebClient { Encoding = System.Text.Encoding.UTF8 }.DownloadString(new CommonMail().Url + "/ListMail")).Descendants(ns + "Mail").Where(m => (string)m.Element(ns + "Subject") == list);
+            Assert.Equal(new[] { "a@shop.example", "b@shop.example", "c@shop.example" }, mails.Select(m => (string)m.Element(ns + "AimAddr")));
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace Selnotec.Services.Promotions
         CartDTO ProcessCart(CartDTO cart);
 
         /// <summary>
-        /// 进行中的促销；没有该促销或它不是 T 时为 null
+        /// 进行中的促销；没有该促销或它不是 T 时为 null，但 T 为 IPromotionDTO 时是一个没有编号（Id 为 null）的促销
         /// </summary>
         /// <typeparam name="T">CustomSuitPromotionDTO、MoreBuyMoreDiscountPromotionDTO 或 IPromotionDTO</typeparam>
         /// <param name="promotionId">促销编号（DIY 套装为套装编号）</param>

@@ -75,10 +75,11 @@ namespace Selnotec.Services.Promotions
 
         public T GetPromotion<T>(string promotionId) where T : class
         {
-            if (string.IsNullOrEmpty(promotionId))
-                return null;
-            List<Promotion> promotions = PromotionRepository.GetActive(promotionId);
-            return promotions.Count == 0 ? null : promotions[0].ToDTO() as T;
+            List<Promotion> promotions = string.IsNullOrEmpty(promotionId) ? new List<Promotion>() : PromotionRepository.GetActive(promotionId);
+            IPromotionDTO found = promotions.Count == 0 ? null : promotions[0].ToDTO();
+            if (found == null && typeof(T) == typeof(IPromotionDTO))
+                found = new CustomSuitPromotionDTO();   // 没有该促销：一个没有编号的促销
+            return found as T;
         }
 
         public IList<CustomSuitPromotionCriteriaDTO> NextCustomSuitItemChoices(string customSuitId, IList<ProductDTO> chosen)
