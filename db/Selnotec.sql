@@ -715,7 +715,8 @@ CREATE TABLE w_MSN_Recommend (
 )
 GO
 
--- Points account of a member in this database; the gift-card exchange draws on it.
+-- Points account of a member: the member service keeps its balance here (the stand-in does), and the
+-- gift-card and partner exchanges and the points auction (w_PointAuctionOper) draw on it.
 CREATE TABLE UserPoint (
     UserID int NOT NULL PRIMARY KEY,                     -- Users.UserID
     Points int NOT NULL DEFAULT 0
@@ -1506,9 +1507,10 @@ CREATE INDEX IX_w_PointAuctionLog_PAId ON w_PointAuctionLog (PAId, Userid)
 GO
 
 -- A member's move on lot @paid: @opertype 0 cuts its price by @pointsum points, 1 buys it,
--- which records the result for activity @activeid (valid one day). The member's points are
--- checked by the caller. One row, one column, Result:
+-- which records the result for activity @activeid (valid one day). A move that is done takes
+-- @pointsum from the member's UserPoint row. One row, one column, Result:
 --   'data is null' no such lot, 'nostart' the auction is not on, 'sold' the lot is bought,
+--   'not enough point' the member has fewer than @pointsum points,
 --   'lowest' the cut would take the price below the lowest price, 'ok' done.
 CREATE PROCEDURE w_PointAuctionOper
     @userid   int,
@@ -1542,6 +1544,11 @@ BEGIN
         SELECT 'sold' AS Result
         RETURN 3
     END
+    IF @pointsum > 0 AND NOT EXISTS (SELECT 1 FROM UserPoint WHERE UserID = @userid AND Points >= @pointsum)
+    BEGIN
+        SELECT 'not enough point' AS Result
+        RETURN 5
+    END
 
     IF @opertype = 0
     BEGIN
@@ -1564,6 +1571,7 @@ BEGIN
         VALUES (@activeid, @paid, @userid, @clothes, @count, 0, 1, getdate(), 0)
     END
 
+    UPDATE UserPoint SET Points = Points - @pointsum WHERE UserID = @userid
     INSERT INTO w_PointAuctionLog (PAId, Userid, OperTime, InvolvedPoint, OperType)
     VALUES (@paid, @userid, getdate(), @pointsum, @opertype + 1)
 

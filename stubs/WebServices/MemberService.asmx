@@ -2,6 +2,9 @@
 // Stand-in for tests and the example, not the shop's service: MemberService.asmx, the member club service that
 // SelnotecXml.Member.MemberService calls (Users/AssessIntegral.cs, Users/Users.cs GetPointRate, Shopping/Prize.cs).
 // Seed members: 1001 VIP with 1000 points, 1002 Normal with 0 points, 1003 SVIP with 5000 points.
+// Points: each member's balance is its row of table UserPoint in the shop database (web.config DBCONNSTR, the SQL Server
+//   stand-in), where the gift-card and partner exchanges and the points auction spend them; adding a member sets that row.
+//   The rest (members, levels, rates, discounts, the points history) is kept here in memory.
 // Levels: Normal discount 1.00 point rate 1.0, VIP 0.95 / 1.5, SVIP 0.90 / 2.0.
 // Keys (MD5 through FormsAuthentication.HashPasswordForStoringInConfigFile, case ignored), with each caller's secret:
 //   GetMemberInfo, GetPointIO: MD5(userID + S), S = "YOUR_SP_MD5_KEY" (Prize.cs) or "SP_MD5_KEY_PLACEHOLDER" (Users.cs)
@@ -14,6 +17,9 @@
 // Read back: GetPointIO (the service's own method, newest first); test helper AddMember(userID, points, level).
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Web.Configuration;
 using System.Web.Security;
 using System.Web.Services;
 using System.Web.Services.Protocols;
@@ -60,8 +66,25 @@ public class MemberService : WebService
         lock (members)
         {
             LevelsEnum l = (LevelsEnum)level;
-            members[userID] = new MemberInfo { UserID = userID, Points = points, PointsExpireTime = DateTime.Today.AddYears(1),
+            members[userID] = new MemberInfo { UserID = userID, PointsExpireTime = DateTime.Today.AddYears(1),
                 Level = l, LevelName = l.ToString(), Discount = discounts[level], PointRate = rates[level] };
+            if (Points("update UserPoint set Points=@Points where UserID=@UserID", userID, points, false) == 0)
+                Points("insert into UserPoint (UserID, Points) values (@UserID, @Points)", userID, points, false);
+        }
+    }
+
+    // Runs sql on table UserPoint with @UserID and @Points: the rows it changed, or (scalar) the number it reads, 0 for none.
+    static int Points(string sql, int userID, int points, bool scalar)
+    {
+        using (SqlConnection conn = new SqlConnection(WebConfigurationManager.AppSettings["DBCONNSTR"]))
+        {
+            SqlCommand cmd = new SqlCommand(sql, conn);
+            cmd.Parameters.Add("@UserID", SqlDbType.Int).Value = userID;
+            cmd.Parameters.Add("@Points", SqlDbType.Int).Value = points;
+            conn.Open();
+            if (!scalar) return cmd.ExecuteNonQuery();
+            object value = cmd.ExecuteScalar();
+            return value == null || value == DBNull.Value ? 0 : Convert.ToInt32(value);
         }
     }
 
@@ -81,7 +104,9 @@ public class MemberService : WebService
         lock (members)
         {
             MemberInfo m;
-            return members.TryGetValue(userID, out m) ? m : null;
+            if (!members.TryGetValue(userID, out m)) return null;
+            m.Points = Points("select Points from UserPoint where UserID=@UserID", userID, 0, true);
+            return m;
         }
     }
 
@@ -94,8 +119,7 @@ public class MemberService : WebService
         {
             MemberInfo m;
             if (!members.TryGetValue(userID, out m)) return 0;
-            if (m.Points + points < 0) return -2;
-            m.Points += points;
+            if (Points("update UserPoint set Points=Points+@Points where UserID=@UserID and Points+@Points>=0", userID, points, false) == 0) return -2;
             io.Add(new PointsIOInfo { AutoID = io.Count + 1, UserID = userID, Points = points, Remark = remark, InputTime = DateTime.Now });
             return 1;
         }

@@ -123,18 +123,23 @@ namespace Selnotec.www.Rules.Tests
             Assert.True(PointAuctionActivity.GetOper(paid));
             Assert.Contains(PointAuctionActivity.GetActiveProduct(0, "PAId").Rows.Cast<DataRow>(), r => r["PAId"].ToString() == paid && (string)r["size"] == "M");
 
-            Assert.Equal("not enough point", PointAuctionActivity.CheapenOper("1002", 0, 10, paid));
-            Assert.Equal("ok", PointAuctionActivity.CheapenOper("1003", 0, 100, paid));
-            Assert.Equal("lowest", PointAuctionActivity.CheapenOper("1003", 0, 1000, paid));
+            // A cut spends the member's points; one it cannot pay, or that goes below the lowest price, spends none.
+            int member = NewId();
+            UsersTests.Member(member, 1100);
+            Assert.Equal("ok", PointAuctionActivity.CheapenOper(member.ToString(), 0, 100, paid));
+            Assert.Equal(1000, Prize.getUserPoint(member));
+            Assert.Equal("not enough point", PointAuctionActivity.CheapenOper(member.ToString(), 0, 1001, paid));
+            Assert.Equal("lowest", PointAuctionActivity.CheapenOper(member.ToString(), 0, 1000, paid));
+            Assert.Equal(1000, Prize.getUserPoint(member));
             Assert.Equal(90m, (decimal)PointAuctionActivity.GetProductInfoByProductCode(paid).Rows[0]["CurrentPrice"]);
-            Assert.Equal(100, (int)PointAuctionActivity.GetUserOperInfoByUserid("1003", paid).Rows[0]["InvolvedPoint"]);
+            Assert.Equal(100, (int)PointAuctionActivity.GetUserOperInfoByUserid(member.ToString(), paid).Rows[0]["InvolvedPoint"]);
 
             Assert.Equal("ok", PointAuctionActivity.AuctionOper("1003", 1, 0, paid, active));
             Assert.Equal("sold", PointAuctionActivity.AuctionOper("1001", 1, 0, paid, active));
             Assert.False(PointAuctionActivity.GetOper(paid));
             Assert.Equal(1, PointAuctionActivity.GetSaleCount(pacid.ToString(), active));
             Assert.Equal(paid, PointAuctionActivity.GetNotSaleActiveByUserid("1003", active).Rows[0]["paid"].ToString());
-            Assert.Equal(new[] { "减价", "抢买" }, PointAuctionActivity.GetActiveLogByPaid(paid).Rows.Cast<DataRow>().Select(r => (string)r["opertype"]));
+            Assert.Equal(new[] { "减价", "抢买" }, PointAuctionActivity.GetActiveLogByPaid(paid).Rows.Cast<DataRow>().OrderBy(r => (int)r["autoid"]).Select(r => (string)r["opertype"]));
             DataSet cheapen = PointAuctionActivity.GetCheapenInfoByPaid(paid, "");
             Assert.Equal("100|1|1", string.Join("|", cheapen.Tables[0].Rows[0].ItemArray));
 

@@ -300,7 +300,7 @@ namespace Selnotec.www.Rules.Tests
         public void PointsBuyAPartnerCardWhichIsMailedAndListed()
         {
             UserRow member = NewMember("secret");
-            Exec("insert into UserPoint (UserID, Points) values (@p0, 150)", member.UserID);
+            UsersTests.Member(member.UserID, 150);
             string name = Unique("JF");
             Exec("insert into P_Exchange_Infomation (Name, Point, AvailableNum, StartTime, EndTime, MailSubject, MailContent, MailSource) values (@p0, 100, 2, @p1, @p2, N'您的卡', N'卡号{CardNO} 密码{Password}', 'jifen')",
                 name, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1));
@@ -311,7 +311,7 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal(name, tigerjifen.GetCardInfo(peiid).Rows[0]["Name"]);
 
             Assert.Contains("ok", tigerjifen.DoExchange(member.UserID, peiid));
-            Assert.Equal(50, (int)DatabaseTests.Scalar("select Points from UserPoint where UserID = @p0", member.UserID));
+            Assert.Equal(50, Selnotec.www.Rules.Shopping.Prize.getUserPoint(member.UserID));
             int pecid = (int)DatabaseTests.Scalar("select PECID from P_Exchange_Detail where UserID = @p0", member.UserID);
             Assert.Equal(name + "1|pw1|no", tigerjifen.GetCard(member.UserID, pecid));
             Assert.Equal("error", tigerjifen.GetCard(member.UserID + 1, pecid));

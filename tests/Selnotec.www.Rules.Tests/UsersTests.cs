@@ -43,6 +43,12 @@ namespace Selnotec.www.Rules.Tests
             }
         }
 
+        /// <summary>Makes userID a Normal member of the member service, holding this many points.</summary>
+        internal static void Member(int userID, int points)
+        {
+            Post(new MemberService().Url + "/AddMember", "userID=" + userID + "&points=" + points + "&level=0");
+        }
+
         [Fact]
         public void NameIsFreeOnlyWhenNeitherTheDatabaseNorTheUserServiceHoldsIt()
         {
@@ -210,16 +216,17 @@ namespace Selnotec.www.Rules.Tests
             foreach (string card in new[] { batch + "1", batch + "2" })
                 Exec("insert into GiftCard (CardID, CardPass, Batch, Balance, EndTime) values (@p0, 'x', @p1, 50, @p2)", card, batch, DateTime.Now.AddYears(1));
             UserRow rich = NewUser(), poor = NewUser(), other = NewUser();
-            Exec("insert into UserPoint (UserID, Points) values (@p0, 250)", rich.UserID);
-            Exec("insert into UserPoint (UserID, Points) values (@p0, 99)", poor.UserID);
-            Exec("insert into UserPoint (UserID, Points) values (@p0, 100)", other.UserID);
+            Member(rich.UserID, 0);
+            Assert.Equal(1, Prize.addUserPoint(rich.UserID, 250, "gift"));
+            Member(poor.UserID, 99);
+            Member(other.UserID, 100);
 
             Assert.Equal("兑换成功", Exchange.ExchangeGiftCard(rich.UserID, batch));
-            Assert.Equal(150, DatabaseTests.Scalar("select Points from UserPoint where UserID = @p0", rich.UserID));
+            Assert.Equal(150, Prize.getUserPoint(rich.UserID));
             Assert.Equal(rich.UserID, DatabaseTests.Scalar("select UserID from GiftCard where CardID = @p0", batch + "1"));
             Assert.Equal("对不起，您今日已经兑换过本种礼品卡。如有需要请明日兑换。", Exchange.ExchangeGiftCard(rich.UserID, batch));
             Assert.Equal("积分不足", Exchange.ExchangeGiftCard(poor.UserID, batch));
-            Assert.Equal(99, DatabaseTests.Scalar("select Points from UserPoint where UserID = @p0", poor.UserID));
+            Assert.Equal(99, Prize.getUserPoint(poor.UserID));
             Assert.Equal("兑换成功", Exchange.ExchangeGiftCard(other.UserID, batch));
             Assert.Equal("该礼品卡号批次已兑换完", Exchange.ExchangeGiftCard(poor.UserID, batch));
             Assert.Equal("该礼品卡号批次不支持兑换", Exchange.ExchangeGiftCard(rich.UserID, "no" + batch));
