@@ -338,16 +338,7 @@ namespace SqlServerStandIn
             var saved = scope; scope = new Scope();
             try
             {
-                string alias; string from = null;
-                if (sp.FromClause != null)
-                {
-                    from = string.Join(", ", sp.FromClause.TableReferences.Select(TableRef));
-                    string tname = (sp.Target as NamedTableReference)?.SchemaObject.BaseIdentifier.Value;
-                    var src = tname == null ? null : scope.Sources.FirstOrDefault(x => Eq(x.Alias, tname) && x.Table != null);
-                    if (src != null) { ti = src.Table; alias = src.Alias; }
-                    else { ti = Target(sp.Target, out alias); from = Q(ti.Name) + " AS " + Q(alias) + ", " + from; AddSource(alias, ti.Columns, ti); }
-                }
-                else { ti = Target(sp.Target, out alias); AddSource(alias, ti.Columns, ti); }
+                string from = TargetAndFrom(sp.Target, sp.FromClause, out ti, out string alias);
                 var table = ti;
                 var sets = sp.SetClauses.Select(sc =>
                 {
@@ -372,6 +363,21 @@ namespace SqlServerStandIn
             finally { scope = saved; }
         }
 
+        // The table that UPDATE or DELETE changes and its alias, added to the scope: a source of the FROM clause when the
+        // target names one, else the target itself (put first in FROM when there is one). Returns the FROM list, or null.
+        string TargetAndFrom(TableReference target, FromClause fromClause, out TableInfo ti, out string alias)
+        {
+            if (fromClause == null) { ti = Target(target, out alias); AddSource(alias, ti.Columns, ti); return null; }
+            string from = string.Join(", ", fromClause.TableReferences.Select(TableRef));
+            string tname = (target as NamedTableReference)?.SchemaObject.BaseIdentifier.Value;
+            var src = tname == null ? null : scope.Sources.FirstOrDefault(x => Eq(x.Alias, tname) && x.Table != null);
+            if (src != null) { ti = src.Table; alias = src.Alias; return from; }
+            ti = Target(target, out alias);
+            from = Q(ti.Name) + " AS " + Q(alias) + ", " + from;
+            AddSource(alias, ti.Columns, ti);
+            return from;
+        }
+
         public string Delete(DeleteStatement st, out TableInfo ti, out List<Column> outCols)
         {
             var sp = st.DeleteSpecification;
@@ -379,16 +385,7 @@ namespace SqlServerStandIn
             var saved = scope; scope = new Scope();
             try
             {
-                string alias, from = null;
-                if (sp.FromClause != null)
-                {
-                    from = string.Join(", ", sp.FromClause.TableReferences.Select(TableRef));
-                    string tname = (sp.Target as NamedTableReference)?.SchemaObject.BaseIdentifier.Value;
-                    var src = tname == null ? null : scope.Sources.FirstOrDefault(x => Eq(x.Alias, tname) && x.Table != null);
-                    if (src != null) { ti = src.Table; alias = src.Alias; }
-                    else { ti = Target(sp.Target, out alias); from = Q(ti.Name) + " AS " + Q(alias) + ", " + from; AddSource(alias, ti.Columns, ti); }
-                }
-                else { ti = Target(sp.Target, out alias); AddSource(alias, ti.Columns, ti); }
+                string from = TargetAndFrom(sp.Target, sp.FromClause, out ti, out string alias);
                 string where = sp.WhereClause?.SearchCondition != null ? " WHERE " + Predicate(sp.WhereClause.SearchCondition) : "";
                 string ret = Returning(sp.OutputClause, ti, out outCols);
                 if (from == null && sp.TopRowFilter == null) return with + "DELETE FROM " + Q(ti.Name) + " AS " + Q(alias) + where + ret;
