@@ -44,10 +44,10 @@ public class CommonMail : WebService
     [WebMethod]
     public void AddMailList(MailModel MailObj, string ValidateKey)
     {
-        string[] addresses = (MailObj == null ? "" : MailObj.AimAddr ?? "").Split(new char[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] addresses = Array.ConvertAll((MailObj == null ? "" : MailObj.AimAddr ?? "").Split(new char[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries), a => a.Trim());
         if (addresses.Length == 0) addresses = new string[] { "" };   // no address: refused as AddMail refuses it
-        foreach (string to in addresses) Check(MailObj, ValidateKey, to.Trim());
-        lock (queue) foreach (string to in addresses) queue.Add(Queued(MailObj, ValidateKey, to.Trim()));
+        foreach (string to in addresses) Check(MailObj, ValidateKey, to);
+        lock (queue) foreach (string to in addresses) queue.Add(Queued(MailObj, ValidateKey, to));
     }
 
     static void Check(MailModel mail, string validateKey, string to)

@@ -77,6 +77,13 @@ namespace Selnotec.www.Rules.Tests
             return listing;
         }
 
+        /// <summary>The password queued with the member's sign-up message (USER_REG, "userID|password") on the Msg stand-in.</summary>
+        private static string QueuedPassword(int userID)
+        {
+            string queued = Listing(new Msg().Url + "/ListMsg", "<MsgParams>" + userID + "|");
+            return Regex.Match(queued, "<MsgParams>" + userID + @"\|([^<]+)</MsgParams>").Groups[1].Value;
+        }
+
         /// <summary>Runs action while the outbound recorder ends HTTPS tunnels with a certificate made here, which only this action trusts.</summary>
         private static void OverHttps(string host, Action action)
         {
@@ -128,8 +135,7 @@ namespace Selnotec.www.Rules.Tests
             int userID = (int)DatabaseTests.Scalar("select UserID from Users where UserName = @p0", email);
             Assert.Equal(userID, (int)DatabaseTests.Scalar("select UserID from w_Cooperate_User_Mark where MarkId = @p0 and CooperateType = 2", acct));
             // The random password goes out with the member's id, and it opens the account.
-            string queued = Listing(new Msg().Url + "/ListMsg", "<MsgParams>" + userID + "|");
-            string password = Regex.Match(queued, "<MsgParams>" + userID + @"\|([^<]+)</MsgParams>").Groups[1].Value;
+            string password = QueuedPassword(userID);
             Assert.Equal(10, password.Length);
             Assert.Single(Users.Login.Select(email, password).Rows);
 
@@ -215,8 +221,7 @@ namespace Selnotec.www.Rules.Tests
             int userID = HP.GetUserIdByEmail(email);
             Assert.Single(HP.GetCooperateVSUser(email, "hpsource").Rows);
             // The sign-up mail carries the six-digit password that opens the account, not its hash.
-            string queued = Listing(new Msg().Url + "/ListMsg", "<MsgParams>" + userID + "|");
-            string password = Regex.Match(queued, "<MsgParams>" + userID + @"\|([^<]+)</MsgParams>").Groups[1].Value;
+            string password = QueuedPassword(userID);
             Assert.Matches("^[0-9]{6}$", password);
             Assert.Single(Users.Login.Select(email, password).Rows);
             Next();
