@@ -439,9 +439,11 @@ namespace Selnotec.www.Rules
 			if (mc.PageSize > 0)
 				sb.Append(mc.PageSize);
 			sb.Append("-");
+			// The link is a javascript: URL, which the browser percent-decodes before running it, so the
+			// '%' of the encoded keyword is encoded once more and a quote reaches navto as %27, not '.
 			if (mc.KeyWord.Trim().Length > 0)
 			//解决搜索内容中变化的Bug
-				sb.Append(System.Web.HttpUtility.UrlEncode(mc.KeyWord.Replace("-","$ato$")));
+				sb.Append(System.Web.HttpUtility.UrlEncode(mc.KeyWord.Replace("-","$ato$")).Replace("%", "%25"));
 			sb.Append(".html");
 			return sb.ToString();
 		}

@@ -174,6 +174,10 @@ namespace Selnotec.www.Rules.Tests
             MultiClass mc = new MultiClass { TargetPage = "CategoryList", PCID = 7, RecordCount = 25, PageSize = 10, IndexPage = 2 };
             string en = MultipageClass.MultipageEN(mc, false);
             Assert.Contains("navto('CategoryList/7--25-3-10-.html')\" title=下一页", en);
+            // The browser percent-decodes a javascript: link before it runs; a quote in the keyword stays inside the string.
+            mc.IndexPage = 2;
+            mc.KeyWord = "women's";
+            Assert.Contains("navto('CategoryList/7--25-3-10-women%27s.html')", Uri.UnescapeDataString(MultipageClass.MultipageEN(mc, false)));
 
             // The search pager links its pages from the site root, not to a host named after the page.
             Web.Request("http://www.selnotec.com/SearchList.aspx");
