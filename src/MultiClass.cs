@@ -162,11 +162,17 @@ namespace Selnotec.www.Rules
             // no '?', LastIndexOf gives -1 and the whole raw URL is used.
             string strParas = HttpContext.Current.Request.RawUrl;
             strParas = strParas.Substring(strParas.LastIndexOf('?') + 1);
+            // The page name and the ".html" that the Get*Url builders write are dropped first.
+            string pageName = "/" + TargetPage + "-";
+            if (strParas.StartsWith(pageName, StringComparison.OrdinalIgnoreCase))
+                strParas = strParas.Substring(pageName.Length - 1);
+            if (strParas.EndsWith(".html", StringComparison.OrdinalIgnoreCase))
+                strParas = strParas.Substring(0, strParas.Length - ".html".Length);
             if (!string.IsNullOrEmpty(strParas))
             {
-                // Both '-' and '/' split, so "/CategoryList-56693-1-0-1/name.html" yields the
-                // segments "", "CategoryList", "56693", "1", "0", "1", "name.html"; each parser
-                // reads its fields from index 1 onward, in URL order.
+                // Both '-' and '/' split, so "/CategoryList-56693-1-0-1/name.html", cut to
+                // "-56693-1-0-1/name", yields the segments "", "56693", "1", "0", "1", "name";
+                // each parser reads its fields from index 1 onward, in URL order.
                 string[] strArr = strParas.Split('-', '/');
                 // TargetPage must be set before this call, because it alone picks the parser; an
                 // empty or unknown value leaves every field at its default.

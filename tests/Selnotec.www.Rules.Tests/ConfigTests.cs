@@ -79,6 +79,13 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal(-1, mc.PCID);
             Assert.Equal(1, mc.Listtype);
             Assert.Equal("/CategoryList--2-120-1/shirts.html", mc.GetCategoryUrl());
+
+            // The address a list link gives, with its page name and .html, reads back the same.
+            Web.Request("http://www.selnotec.com/CategoryList-56693-2-120-0/shirts.html");
+            mc = new MultiClass { TargetPage = "CategoryList" };
+            mc.SetParas();
+            Assert.Equal(56693, mc.PCID);
+            Assert.Equal("/CategoryList-56693-2-120-0/shirts.html", mc.GetCategoryUrl());
         }
     }
 }
