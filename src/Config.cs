@@ -480,7 +480,7 @@ namespace Selnotec.www.Rules
             if (i == 1) s = (Images != "" ? Config.getProductPhotoFolder_Small(ProductID) + Images : Config.WebImgPath + "noPic/s_NoPic.gif");
             if (i == 2) s = (Images != "" ? Config.getProductPhotoFolder_List(ProductID) + Images : Config.WebImgPath + "noPic/nonePic.gif");
             if (i == 3) s = (Images != "" ? Config.getProductPhotoFolder_Middle(ProductID) + "/" + Images : Config.WebImgPath + "noPic/m_NoPic.gif");
-            if (i == 4) s = (Images != "" ? Config.getProductPhotoFolder_Big(ProductID) + Images : Config.WebImgPath + "noPic/l_NoPic.gif");
+            if (i == 4) s = (Images != "" ? Config.getProductPhotoFolder_Big(ProductID) + "/" + Images : Config.WebImgPath + "noPic/l_NoPic.gif");
             return s;
         }
 
@@ -652,8 +652,8 @@ namespace Selnotec.www.Rules
         static public string getPhotoFolder_List(string ProductID)
         {
             //商品为：W1 2 11 302 11没有8位这种方式（共9位数）
-            string InPath = ProductID[0].ToString() + "/" + ProductID[1].ToString() + "/" + ProductID[3].ToString() + "/" + ProductID;
-            return getProductUploadFolder(1) + InPath + "/Pair";
+            string InPath = ProductID[0].ToString() + "/" + ProductID[1].ToString() + "/" + ProductID[2].ToString() + "/" + ProductID;
+            return getProductUploadFolder(1) + "/" + InPath + "/Pair";
 
         }
 
@@ -695,7 +695,7 @@ namespace Selnotec.www.Rules
         static public string GetListImgPath(string ProductID)
         {
             string s = getInnerPath(ProductID);
-            return ImgServer_show + "/product/" + s.TrimStart('/') + ProductID + ".jpg";
+            return ImgServer_show + "/product/" + s.TrimStart('/') + "/" + ProductID + ".jpg";
         }
 
 
@@ -723,7 +723,7 @@ namespace Selnotec.www.Rules
         /// <returns></returns>
         static public string GetSelfSiutPhotoFolder(string SiutCode)
         {
-            string S = System.IO.Directory.GetParent(HttpContext.Current.Server.MapPath("..")) + ImgServer_Up + "SelfSuit/" + SiutCode;
+            string S = System.IO.Directory.GetParent(HttpContext.Current.Server.MapPath("..")) + ImgServer_Up + "/SelfSuit/" + SiutCode;
             return S;
         }
 
@@ -1012,7 +1012,7 @@ namespace Selnotec.www.Rules
         static public string getProductColor(string ProductID)
         {
             string S = ProductID[0].ToString() + "/" + ProductID[1].ToString() + "/" + ProductID[2].ToString() + "/" + ProductID.Substring(0, 6);
-            return ImgServer_show + "/Product/" + System.Web.HttpContext.Current.Server.MapPath("..") + getProductUploadFolder(1) + S;
+            return ImgServer_show + "/Product/" + S;
         }
 
         /// <summary>

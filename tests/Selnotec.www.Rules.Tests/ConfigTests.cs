@@ -40,6 +40,13 @@ namespace Selnotec.www.Rules.Tests
             string suitFolder = Config.UpPhotoFolder_Suit("S12345");
             Assert.StartsWith(Setup.SiteRoot, suitFolder);
             Assert.EndsWith("/upload/Suit//S/1/2/S12345/", suitFolder.Replace('\\', '/'));
+            Assert.EndsWith("/upload/SelfSuit/S12345", Config.GetSelfSiutPhotoFolder("S12345").Replace('\\', '/'));
+
+            // Picture files sit inside the product's folder, which every builder takes from its first three characters.
+            Assert.Equal("http://images.shop.example/Product/W/9/1/W9140520001/Big/a.jpg", Config.GerProduct_Pics("W9140520001", "a.jpg", 4));
+            Assert.Equal("/upload/product/W/9/1/W9140520001/Pair", Config.getPhotoFolder_List("W9140520001"));
+            Assert.EndsWith("/product/W/9/1/W9140520001/W9140520001.jpg", Config.GetListImgPath("W9140520001"));
+            Assert.Equal(Config.getProductPhotoFolder_Color("W9140520001").TrimEnd('/'), Config.getProductColor("W9140520001"));
 
             Assert.Equal("/upload/product/Big", Config.getProductPhotoFolder_Big());
             Assert.True(Directory.Exists(Path.Combine(Setup.SiteRoot, "upload", "product", "Big")));
