@@ -359,10 +359,10 @@ namespace Selnotec.www.Rules.Users
         public static bool Check_UpdateInfo(Selnotec.www.DatasInfo.DataLayer.DataClasses.Users oldUsers, Selnotec.www.DatasInfo.DataLayer.DataClasses.Users newUsers)
         {
             bool flag = false;
-            if (oldUsers.Mobile.Trim() != newUsers.Mobile.Trim()) flag = true;
-            if (oldUsers.Address.Trim() != newUsers.Address.Trim()) flag = true;
-            if (oldUsers.Postalcode.Trim() != newUsers.Postalcode.Trim()) flag = true;
-            if (oldUsers.Phone.Trim() != newUsers.Phone.Trim()) flag = true;
+            if ((oldUsers.Mobile ?? "").Trim() != (newUsers.Mobile ?? "").Trim()) flag = true;
+            if ((oldUsers.Address ?? "").Trim() != (newUsers.Address ?? "").Trim()) flag = true;
+            if ((oldUsers.Postalcode ?? "").Trim() != (newUsers.Postalcode ?? "").Trim()) flag = true;
+            if ((oldUsers.Phone ?? "").Trim() != (newUsers.Phone ?? "").Trim()) flag = true;
             return flag;
         }
         /// <summary>
@@ -374,10 +374,10 @@ namespace Selnotec.www.Rules.Users
         public static bool Check_Update_Addressee(Selnotec.www.DatasInfo.DataLayer.DataClasses.Addressee oleAddressee, Selnotec.www.DatasInfo.DataLayer.DataClasses.Addressee newAddressee)
         {
             bool flag = false;
-            if (oleAddressee.MobilePhone.Trim() != newAddressee.MobilePhone.Trim()) flag = true;
-            if (oleAddressee.Address.Trim() != newAddressee.Address.Trim()) flag = true;
-            if (oleAddressee.Postalcode.Trim() != newAddressee.Postalcode.Trim()) flag = true;
-            if (oleAddressee.Phone.Trim() != newAddressee.Phone.Trim()) flag = true;
+            if ((oleAddressee.MobilePhone ?? "").Trim() != (newAddressee.MobilePhone ?? "").Trim()) flag = true;
+            if ((oleAddressee.Address ?? "").Trim() != (newAddressee.Address ?? "").Trim()) flag = true;
+            if ((oleAddressee.Postalcode ?? "").Trim() != (newAddressee.Postalcode ?? "").Trim()) flag = true;
+            if ((oleAddressee.Phone ?? "").Trim() != (newAddressee.Phone ?? "").Trim()) flag = true;
             return flag;
         }
 

@@ -135,6 +135,11 @@ namespace Selnotec.www.Rules.Tests
             Assert.False(Users.Users.Check_UpdateInfo(saved, moved));
             moved.Postalcode = "310001";
             Assert.True(Users.Users.Check_UpdateInfo(saved, moved));
+
+            // A member or an address with no phone yet compares too.
+            Assert.True(Users.Users.Check_UpdateInfo(Users.Users.Select(NewUser().UserID), saved));
+            AddresseeRow noPhone = new AddresseeRow { Address = "中山路2号", Postalcode = "210000", MobilePhone = "13900000002" };
+            Assert.False(Users.Users.Check_Update_Addressee(noPhone, noPhone));
         }
 
         [Fact]
