@@ -56,7 +56,7 @@ namespace Selnotec.www.Rules.Users
 		public static DataTable Select(string UserName, string PassWord)
 		{
 			string strWhere="UserName='"+StringOper.SqlSafeString(UserName,true)+"'";
-			strWhere=strWhere+" And UserPwd='"+Config.MD5StringEncrypt(StringOper.SqlSafeString(PassWord,true))+"'";
+			strWhere=strWhere+" And UserPwd='"+Config.MD5StringEncrypt(PassWord ?? "")+"'";
 			return Selnotec.www.DatasInfo.DataLayer.DBOper.Users.Select (strWhere);
 		}
 		#endregion

@@ -65,6 +65,9 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal(user.UserID, (int)Login.Select(user.UserName, "secret").Rows.Cast<DataRow>().Single()["UserID"]);
             Assert.Empty(Login.Select(user.UserName, "Secret").Rows);
             Assert.Empty(Login.Select("nobody" + user.UserName, "secret").Rows);
+            UserRow quoted = new UserRow { UserName = "q" + user.UserName, UserPwd = "it's" };
+            Assert.True(Users.Users.Reg(quoted));
+            Assert.Single(Login.Select(quoted.UserName, "it's").Rows);
 
             string admin = "staff" + Guid.NewGuid().ToString("N").Substring(0, 10);
             Exec("insert into Admin_Users (AdminUserName, AdminPassWord) values (@p0, @p1)", admin, "a'b");
