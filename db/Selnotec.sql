@@ -461,7 +461,7 @@ CREATE TABLE w_CategoryProperty (
     CPIsMust       int           NOT NULL DEFAULT 0,  -- 1: a product must pick a value
     CPShowType     int           NOT NULL DEFAULT 1,  -- 1 drop-down (下拉框), 3 check boxes (复选框)
     CPAddTime      datetime      NULL,
-    CPIsValid      int           NOT NULL DEFAULT 0,  -- 0 in use (有效), as the admin tables read it
+    CPIsValid      int           NOT NULL DEFAULT 0,  -- 1 in use (有效), as the admin tables read it
     CPUpdateTime   datetime      NULL,
     CPOperator     nvarchar(50)  NULL,                -- admin who last changed it
     CPIsQuery      int           NOT NULL DEFAULT 1   -- 1: a filter of the list pages (for search), 0: not

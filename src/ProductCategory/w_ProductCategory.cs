@@ -113,10 +113,10 @@ namespace Selnotec.www.Rules.ProductCategory
                     recommend = "False";
                     recommend_str = "否";
                 }
-                // A CPIsValid of "0" is written out as "True"/"有效", and anything else as
+                // A CPIsValid of "1" is written out as "True"/"有效", and anything else as
                 // "False"/"无效". The same mapping is used in GetAllProperty, so both tables read
                 // the flag the same way.
-                if (dr_temp["CPIsValid"].ToString() == "0")
+                if (dr_temp["CPIsValid"].ToString() == "1")
                 {
                     isvalid = "True";
                     isvalid_str = "有效";
@@ -198,7 +198,7 @@ recommend_str});
                     recommend = "False";
                     recommend_str = "否";
                 }
-                if (dr_temp["CPIsValid"].ToString() == "0")
+                if (dr_temp["CPIsValid"].ToString() == "1")
                 {
                     isvalid = "True";
                     isvalid_str = "有效";
@@ -545,9 +545,9 @@ AND dbo.w_ProductsAndStyles.ProductCode = dbo.w_ProductStyles.DefaultProduct
             // COUNT(*) always returns exactly one row, so Rows[0] is safe to read.
             if (Convert.ToInt32(dt.Rows[0][0]) > 0)
             {
-                // The update is keyed on CPID alone, so it rewrites every value row of that
-                // property.
-                string str2 = "UPDATE w_CateProValue SET CPVName=@CPVN, CPVDate=@CPVD WHERE CPID=@CPID";
+                // The update is keyed like the check above, so only the matching value rows are
+                // touched.
+                string str2 = "UPDATE w_CateProValue SET CPVName=@CPVN, CPVDate=@CPVD WHERE CPID=@CPID AND CPVName=@CPVN AND CPVDate=@CPVD";
                 SqlParameter[] param2 = new SqlParameter[]{
                          param[1],
                          param[2],

@@ -89,11 +89,13 @@ namespace Selnotec.www.Rules.Tests
             property.CPNameCN = "码数";
             property.CPShowType = 1;
             property.CPIsQuery = 1;
+            property.CPIsValid = 1;
             Assert.Equal(1, w_ProductCategory.UpdateProperty(property));
             DataRow shown = w_ProductCategory.GetAllProperty(leaf).Rows[0];
             Assert.Equal(new[] { "码数", "下拉框", "True", "有效", "True", "是" },
                 new[] { shown["CPNameCN"], shown["CPShowType"], shown["CPIsValid"], shown["IsValid_Str"], shown["CPIsQuery"], shown["ForSearch_Str"] });
-            Assert.Equal("码数", w_ProductCategory.GetAllPropertyAllDeeps(leaf).Rows[0]["CPNameCN"]);
+            DataRow deep = w_ProductCategory.GetAllPropertyAllDeeps(leaf).Rows[0];
+            Assert.Equal("码数|有效", deep["CPNameCN"] + "|" + deep["IsValid_Str"]);
             Assert.Equal("T恤", w_ProductCategory.GetAttributeTitle(property.CPID.ToString(), leaf.ToString()).Tables[0].Rows[0][0]);
 
             string cpid = property.CPID.ToString();
@@ -102,7 +104,7 @@ namespace Selnotec.www.Rules.Tests
             w_ProductCategory.UpdateOrInsert(property.CPID, leaf, "M", date);
             Assert.Equal(2, w_ProductCategory.GetAttributeValueData(cpid).Rows.Count);
             w_ProductCategory.UpdateOrInsert(property.CPID, leaf, "M", date);
-            Assert.Equal(new[] { "M", "M" }, w_ProductCategory.GetAttributeValueData(cpid).Rows.Cast<DataRow>().Select(r => r["CPVname"].ToString()));
+            Assert.Equal(new[] { "S", "M" }, w_ProductCategory.GetAttributeValueData(cpid).Rows.Cast<DataRow>().Select(r => r["CPVname"].ToString()));
 
             string cpvid = w_ProductCategory.GetAttributeValueData(cpid).Rows[0]["CPVID"].ToString();
             Assert.True(w_ProductCategory.Upd_AttributeValue("L", cpvid));
