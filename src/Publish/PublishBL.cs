@@ -44,7 +44,7 @@ namespace Selnotec.www.Rules.Publish
                 ChannelTemplatePath=str_TemplatePath,
                 IsUsing=1,
                 AddTime=DateTime.Now,
-                LastUpdateTime=DateTime.ParseExact("1755-01-01","yyyy-mm-dd",null)
+                LastUpdateTime=DateTime.ParseExact("1755-01-01","yyyy-MM-dd",null)
             });
 
             return InsertResult;
@@ -163,16 +163,17 @@ namespace Selnotec.www.Rules.Publish
         /// <returns></returns>
         public static bool InsertAreaDB(string str_ChannelID, string str_AreaName, string str_KeyWord, string str_AreaCode)
         {
-            // ChannelID is parsed the same way as PublID in InsertChannelDB. EditingCode is left
-            // unset, and only NormalCode gets the code passed in.
+            // ChannelID is parsed the same way as PublID in InsertChannelDB. EditingCode and
+            // NormalCode both start with the code passed in, so publishing keeps it.
             bool instResult = w_PublishChannelArea.Insert(new DataClasses.w_PublishChannelArea { 
                 ChannelID = Convert.ToInt32(str_ChannelID), 
                 AreaName = str_AreaName, 
                 ReplaceContent = str_KeyWord, 
+                EditingCode = str_AreaCode, 
                 NormalCode = str_AreaCode, 
                 AddTime = System.DateTime.Now,
-                EditTime = System.DateTime.ParseExact("1755-01-01", "yyyy-mm-dd", null), 
-                LastUpTime = System.DateTime.ParseExact("1755-01-01", "yyyy-mm-dd", null) 
+                EditTime = System.DateTime.ParseExact("1755-01-01", "yyyy-MM-dd", null), 
+                LastUpTime = System.DateTime.ParseExact("1755-01-01", "yyyy-MM-dd", null) 
             });
 
             return instResult;

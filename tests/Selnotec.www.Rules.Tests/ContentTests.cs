@@ -49,11 +49,14 @@ namespace Selnotec.www.Rules.Tests
 
             Assert.True(PublishBL.InsertAreaDB(channelId, "banner", "{banner}", "<b>old</b>"));
             string areaId = PublishBL.GetAllAreaDB(channelId).Rows[0]["AreaID"].ToString();
+            Assert.True(PublishBL.InsertAreaDB(channelId, "footer", "{footer}", "<i>foot</i>"));
             Assert.True(PublishBL.Upd_AreaDB(channelId, areaId, "banner", "{banner}", "<b>new</b>"));
             Assert.Equal("<b>old</b>", PublishBL.GetAreaDBOfID(areaId).Rows[0]["NormalCode"]);
             Assert.True(PublishBL.Upd_PubDB(channelId));
             Assert.True(PublishBL.Upd_PubTime(channelId));
             Assert.Equal("<b>new</b>", PublishBL.GetAreaDBOfID(areaId).Rows[0]["NormalCode"]);
+            // An area never edited keeps its code when the channel is published.
+            Assert.Equal("<i>foot</i>", IdOf(PublishBL.GetAllAreaDB(channelId), "AreaName", "footer", "NormalCode"));
 
             Assert.True(PublishBL.DelPubDB(publId));
             Assert.Empty(PublishBL.GetChannelDBOfChannelID(channelId).Rows);
