@@ -561,6 +561,7 @@ GO
 CREATE TABLE WebSource_Category (
     ID         int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CategoryID int      NOT NULL,
+    CategoryName nvarchar(50) NULL,
     AddTime    datetime NOT NULL DEFAULT getdate()
 )
 GO

@@ -162,13 +162,13 @@ namespace Selnotec.www.Rules.Product
 
         public static DataTable Select_Category(string sqlwhere)
         {
-            string sql = "Select a.*,(Select top 1 CategoryID From WebSource_Category(nolock) where CategoryID=a.CategoryID order by AddTime desc) as CategoryName from WebSource as a(nolock) where " + StringOper.SqlSafeString(sqlwhere, true);
+            string sql = "Select a.*,(Select top 1 CategoryName From WebSource_Category(nolock) where CategoryID=a.CategoryID order by AddTime desc) as CategoryName from WebSource as a(nolock) where " + StringOper.SqlSafeString(sqlwhere, true);
             return new SqlConn().sqlExecute(sql);
         }
 
         public static DataTable Select_SameProduct(string DirCode, string ProductCode, int Rows)
         {
-            string sql = "Select Top " + Rows + " ProductCode,Intro,ProductName,VPrice,Price,(Select top 1 Image From Product_Photo(nolock) where ProductCode=a.ProductCode order by IsMain desc) as Image from Product as a(nolock) where IsOff=0 and substring(ProductCode,1,1)!='0'  and  ProductCode like '%" + StringOper.SqlSafeString(ProductCode.Substring(0, 2), true) + "' and ProductCode<>'" + StringOper.SqlSafeString(ProductCode, true) + "' order by Storage desc";
+            string sql = "Select Top " + Rows + " ProductCode,Intro,ProductName,VPrice,Price,(Select top 1 Image From Product_Photo(nolock) where ProductCode=a.ProductCode order by IsMain desc) as Image from Product as a(nolock) where IsOff=0 and substring(ProductCode,1,1)!='0'  and  ProductCode like '" + StringOper.SqlSafeString(ProductCode.Substring(0, 2), true) + "%' and ProductCode<>'" + StringOper.SqlSafeString(ProductCode, true) + "' order by Storage desc";
             return new SqlConn().sqlExecute(sql);
         }
 
@@ -286,15 +286,15 @@ namespace Selnotec.www.Rules.Product
             DataTable dataTable = new DataTable();
             if (PhotoType == "STAND")
             {
-                strQuery = "select photopath from w_productphotos where phototype=0 and ismain=1";
+                strQuery = "select photopath from w_productphotos where phototype=0 and ismain=1 and ProductCode=@ProductCode";
             }
             if (PhotoType == "LIST")
             {
-                strQuery = "select photopath from w_productphotos where phototype=1 and ismain=1";
+                strQuery = "select photopath from w_productphotos where phototype=1 and ismain=1 and ProductCode=@ProductCode";
             }
             if (PhotoType == "DETAIL")
             {
-                strQuery = "select photopath from w_productphotos where phototype=0 and ismain=0";
+                strQuery = "select photopath from w_productphotos where phototype=0 and ismain=0 and ProductCode=@ProductCode";
             }
             if (PhotoType == "MORE")
             {
@@ -303,6 +303,7 @@ namespace Selnotec.www.Rules.Product
             SqlCommand sqlInfo = new SqlCommand();
             sqlInfo.CommandType = CommandType.Text;
             sqlInfo.CommandText = strQuery;
+            sqlInfo.Parameters.Add("@ProductCode", SqlDbType.NVarChar, 20).Value = ProductID;
             return (dataTable = new SqlConn().sqlExecute(sqlInfo));
         }
 
@@ -706,7 +707,7 @@ ORDER BY LatestIsOnTime DESC
             SqlConns conns=new SqlConns();
             for(int i=0;i<pcids.Length;i++)
             {
-                System.Data.DataTable dt = null;
+                System.Data.DataTable dt = new DataTable();
                 try
                 {
                     dt = conns.sqlExecute(string.Format(sql, top, pcids[i], sizeFilters[i]));

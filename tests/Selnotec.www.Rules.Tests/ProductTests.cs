@@ -59,7 +59,10 @@ namespace Selnotec.www.Rules.Tests
                 + " insert into DictProp (RootCode, CategoryCode, ParaNo, PropCode, PropName) values (@p4, 9, 7, '1', 'blue');"
                 + " insert into w_CategoryProperty (PCID, CPNameCN) values (@p2, 'sleeve'); insert into w_CateProValue (CPID, CPVname) values (scope_identity(), 'long');"
                 + " insert into w_ProCatePro (ProductCode, CPVID) select @p3, max(CPVID) from w_CateProValue;"
-                + " insert into Storage (ProductCode, HouseCode, ForOrder) values (@p3 + 'M', '0102', 4)", colour, design, pcid, code, root);
+                + " insert into Storage (ProductCode, HouseCode, ForOrder) values (@p3 + 'M', '0102', 4);"
+                + " insert into w_ProductPhotos (ProductCode, PhotoPath, PhotoType, IsMain) values (@p3, 'list.jpg', 1, 1), (@p0, 'other.jpg', 1, 1);"
+                + " insert into WebSource (WebSourceName, CategoryID) values (@p1, @p2); insert into WebSource_Category (CategoryID, CategoryName) values (@p2, 'mail')",
+                colour, design, pcid, code, root);
 
             // P1: legacy lookups.
             Assert.Equal("Striped shirt white", ProductRules.Select(code).ProductName);
@@ -67,12 +70,20 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal("M", ProductRules.Select_ClothesInfo(code + "M").Rows[0]["size"]);
             Assert.Equal("blue", ProductRules.Select_ColorList(design).Rows.Cast<DataRow>().Single()["PropName"]);
             Assert.Equal(0, ProductRules.Select_ColorList("NOSUCH").Rows.Count);
+            Assert.Equal("list.jpg", ProductRules.Select_w_Photos(code, "LIST").Rows.Cast<DataRow>().Single()["photopath"]);
+            DataTable same = ProductRules.Select_SameProduct("", code, 1000);
+            Assert.Contains(colour, same.Rows.Cast<DataRow>().Select(r => r["ProductCode"].ToString()));
+            Assert.All(same.Rows.Cast<DataRow>(), r => Assert.StartsWith(code.Substring(0, 2), r["ProductCode"].ToString()));
+            Assert.Equal("mail", ProductRules.Select_Category("CategoryID=" + pcid).Rows[0]["CategoryName"]);
             // P2: detail by product and by style.
             DataSet detail = w_Product.Select_ProductInfo(code);
             Assert.Equal(styleId, Convert.ToInt32(detail.Tables[0].Rows[0]["StyleID"]));
             Assert.Equal(code + "M", detail.Tables[1].Rows[0]["ClothesCode"]);
             Assert.Equal(0, w_Product.Select_ProductInfo("NOSUCH").Tables[0].Rows.Count);
             Assert.Equal(code, ProductRules.Select_DefaultProductInfo(styleId.ToString()).Rows[0]["ProductCode"]);
+            // The newest per category and size: a category whose query fails gives an empty table, the others still come.
+            DataSet newest = ProductRules.GetTopNByPCIDAndSize(new[] { "", pcid.ToString() }, 5, new[] { "1=1", "Size='M'" });
+            Assert.Equal("0|" + code, newest.Tables[0].Rows.Count + "|" + newest.Tables[1].Rows[0]["ProductCode"]);
             // P8: the product's attributes.
             DataTable attributes = ProductRules.GetAttributeData(code);
             Assert.Equal("sleeve", attributes.Rows[0]["CPNameCN"]);
