@@ -148,8 +148,14 @@ namespace Selnotec.www.Rules.Product
 			SqlDataAdapter objSqlDataAdapter=new SqlDataAdapter(com);;
 			sqlConnection.Open();
 
-			objSqlDataAdapter.Fill(ds);
-			sqlConnection.Close();
+			try
+			{
+				objSqlDataAdapter.Fill(ds);
+			}
+			finally
+			{
+				sqlConnection.Close();
+			}
 
 			return ds;
 		}

@@ -111,7 +111,8 @@ namespace Selnotec.www.Rules.ProductCategory
             SqlCmd.CommandText = strSql;
             SqlCmd.Parameters.Add("@ProductCode", SqlDbType.NVarChar, 20).Value = ProductCode;
             SqlCmd.CommandType = CommandType.Text;
-            return Convert.ToInt32(new SqlConn().sqlExecute(SqlCmd).Rows[0][0].ToString());
+            DataTable dt = new SqlConn().sqlExecute(SqlCmd);
+            return dt.Rows.Count > 0 ? Convert.ToInt32(dt.Rows[0][0].ToString()) : -1;
         }
 
 
