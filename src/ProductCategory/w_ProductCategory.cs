@@ -631,12 +631,12 @@ AND dbo.w_ProductsAndStyles.ProductCode = dbo.w_ProductStyles.DefaultProduct
         public static bool InsertAttributeValue(string str_AttributeID, string str_AttributeValue)
         {
             // Convert.ToInt32 throws on a null-free non-numeric id before any insert is attempted;
-            // the value text goes through SqlSafeString before it is stored.
+            // the value text is stored as given, since the insert takes it as a parameter.
             bool addStatus = DBOper.w_CateProValue.Insert(
            new w_CateProValue
            {
                CPID = Convert.ToInt32(str_AttributeID),
-               CPVname = StringOper.SqlSafeString(str_AttributeValue, true),
+               CPVname = str_AttributeValue,
                CPVDate = DateTime.Now
            });
 

@@ -99,12 +99,12 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal("T恤", w_ProductCategory.GetAttributeTitle(property.CPID.ToString(), leaf.ToString()).Tables[0].Rows[0][0]);
 
             string cpid = property.CPID.ToString();
-            Assert.True(w_ProductCategory.InsertAttributeValue(cpid, "S"));
+            Assert.True(w_ProductCategory.InsertAttributeValue(cpid, "S'"));
             DateTime date = new DateTime(2020, 1, 2, 3, 4, 5);
             w_ProductCategory.UpdateOrInsert(property.CPID, leaf, "M", date);
             Assert.Equal(2, w_ProductCategory.GetAttributeValueData(cpid).Rows.Count);
             w_ProductCategory.UpdateOrInsert(property.CPID, leaf, "M", date);
-            Assert.Equal(new[] { "S", "M" }, w_ProductCategory.GetAttributeValueData(cpid).Rows.Cast<DataRow>().Select(r => r["CPVname"].ToString()));
+            Assert.Equal(new[] { "S'", "M" }, w_ProductCategory.GetAttributeValueData(cpid).Rows.Cast<DataRow>().Select(r => r["CPVname"].ToString()));
 
             string cpvid = w_ProductCategory.GetAttributeValueData(cpid).Rows[0]["CPVID"].ToString();
             Assert.True(w_ProductCategory.Upd_AttributeValue("L", cpvid));
