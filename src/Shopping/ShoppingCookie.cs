@@ -21,7 +21,7 @@ namespace Selnotec.www.Rules.Shopping
             {
                 mycookie.Domain = ".selnotec.com";
             }
-            mycookie.Expires = System.DateTime.Now.AddDays(Shopping_Expires_Day);
+            mycookie.HttpOnly = true; //含卡密码：不给页面脚本读，关闭浏览器即失效
             mycookie.Value = strValue;
             HttpContext.Current.Response.Cookies.Add(mycookie);
         }

@@ -48,7 +48,9 @@ namespace Selnotec.www.Rules.Tests
             HttpCookie card = context.Response.Cookies["CardInfo"];
             Assert.Equal("true$C001$pw$50.5$2", card.Value);
             Assert.Equal(".selnotec.com", card.Domain);
-            Assert.True(card.Expires > DateTime.Now.AddDays(14));
+            // The card number and password stay out of page scripts and end with the browser session.
+            Assert.True(card.HttpOnly);
+            Assert.Equal(DateTime.MinValue, card.Expires);
 
             Web.Request("http://www.selnotec.com/shopping/step3.aspx", card, context.Response.Cookies["BankInfo"], context.Response.Cookies["ForOrder_log"]);
             Assert.Equal("true$C001$pw$50.5$2", ShoppingCookie.Shopping_getCard());
