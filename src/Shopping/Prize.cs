@@ -131,8 +131,8 @@ namespace Selnotec.www.Rules.Shopping
             string keys = FormsAuthentication.HashPasswordForStoringInConfigFile(vldkey, "md5").ToUpper();
             MemberInfo member = clClub.GetMemberInfo(UserID, keys);
             // Points already held by pending payments are subtracted, so the balance can be lower
-            // than the stored total. A null member throws here, unlike GetUsersprice.
-            return member.Points - OrderPayRequest.UserTempPaidPoint(UserID);
+            // than the stored total. A member the service does not know holds 0 points.
+            return (member == null ? 0 : member.Points) - OrderPayRequest.UserTempPaidPoint(UserID);
         }
 
         /// <summary>

@@ -182,6 +182,7 @@ namespace Selnotec.www.Rules.Tests
 
             Assert.Equal(0, Prize.addUserPoint(id + 1, 50, "gift"));
             Assert.Equal(0.0, Prize.GetUsersprice(id + 1, 200));
+            Assert.False(Prize.CheckPointIsSatisfy(id + 1, cart, out points));
         }
 
         [Fact]
