@@ -455,7 +455,7 @@ namespace Selnotec.www.Rules.Shopping
 
             string[] ProductCodes = StringOper.SplitMulti(Product_LargessS[1], ",");
             // The array is sized to the number of codes. Codes that match no gift of the rule
-            // leave slots unfilled, and those null slots always sit at the end.
+            // leave slots unfilled at the end, and those are dropped before it is returned.
             Product_Largess[] pls = new Product_Largess[ProductCodes.Length];
 
             if (lgs != null && lgs.Length > 0)
@@ -504,7 +504,7 @@ namespace Selnotec.www.Rules.Shopping
                 }
                 
             }
-            return pls;
+            return Array.FindAll(pls, pl => pl != null);
         }
 
         /// <summary>

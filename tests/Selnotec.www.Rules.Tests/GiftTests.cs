@@ -103,6 +103,8 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal(r1.ToString(), API.CheckSelected(cart, null, r1.ToString(), chosen));
             Product gift = API.getRetruns(cart, null, r1.ToString(), chosen).ProductList.Last();
             Assert.Equal(ga + "|2|1.00|3", gift.ProductID + "|" + gift.Qty + "|" + gift.Price + "|" + gift.ProductAtt);
+            // A gift code of another rule is left out of the chosen gifts.
+            Assert.Equal("", API.CheckProduct(API.RetArrayList(r1 + "$" + gc + "|1", r1.ToString(), "")));
 
             // Mistakes the engine checks: a cart too small for the rule, a gift of another rule, more gifts than allowed.
             Assert.Equal("", API.CheckSelected(new[] { new Product { ProductID = sku, Qty = 1, Price = "60" } }, null, r1.ToString(), chosen));
