@@ -45,7 +45,7 @@ namespace Selnotec.www.Rules.Shopping
         }
 
         public Cart(string code, bool isDealOOS, decimal freight, string userLevel)
-            : this(null, isDealOOS, freight, -1, userLevel)
+            : this(code, isDealOOS, freight, -1, userLevel)
         {
         }
 

@@ -114,8 +114,8 @@ namespace Selnotec.www.Rules.Shopping
             // DateTime.Now is turned into text using the current culture's date format.
             string WhereStr = "SelfCode='" + StringOper.SqlSafeString(SuitID, true) + "' and ProductCode='" + StringOper.SqlSafeString(ProductID, true) + "' and BeginTime<'" + DateTime.Now + "' and EndTime>'" + DateTime.Now + "'";
             DataTable dt = DBOper.SP_SelfDetail.Select(WhereStr);
-            // Only the first matching row's MustNum is used.
-            Num = Convert.ToInt32(dt.Rows[0]["MustNum"]);
+            // Only the first matching row's MustNum is used; with no such row the count is 0.
+            if (dt.Rows.Count > 0) Num = Convert.ToInt32(dt.Rows[0]["MustNum"]);
             return Num;
         }
         /// <summary>
@@ -528,6 +528,8 @@ namespace Selnotec.www.Rules.Shopping
                     }
                 }
                 index1++;
+                // The first criterion that fails gives the message; later ones cannot clear it.
+                if (info != "") break;
             }
             return info;
         }

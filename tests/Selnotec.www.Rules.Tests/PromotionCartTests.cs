@@ -117,6 +117,11 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal(100m, cart.GetCart().Suggestions.Single().Discrepancies[0].Money);
             Assert.Contains("多买更实惠：再买1件可享9折", cart.GetProductData().Rows[0]["PromoteeName"].ToString());
 
+            // The warehouse given to the constructor is the one whose stock the lines show.
+            Exec("insert into Storage (ProductCode, HouseCode, ForOrder) values (@p0, '0102', 3)", a + "01");
+            Web.Request(Url, new HttpCookie("ShoppingCar", HttpUtility.UrlEncode(a + "01|1")));
+            Assert.Equal(3, Convert.ToInt32(new Cart("0102", false, 10, "").GetProductData().Rows[0]["PForOrder"]));
+
             cart = NewCart("");
             Assert.Empty(cart.GetCart().Items);
             Assert.Equal(0m, cart.GetShoppingCarMoneyAndCount()["总金额"]);
@@ -231,6 +236,7 @@ namespace Selnotec.www.Rules.Tests
             // An unknown suit has no limit and no definition.
             Assert.Equal(0, SelfSuit.Select_SelfSuit_Acount(NewId("S")));
             Assert.Equal(0, SelfSuit.Select_SelfSuit_Info(NewId("S")).Rows.Count);
+            Assert.Equal(0, SelfSuit.Select_SP_SelfDetail(NewId("S"), top));
         }
 
         [Fact]
@@ -255,6 +261,7 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal("", SelfSuit.Self_Ru_Suit_V3_1(make(1, 2)));
             Assert.Equal("你们选择的套装数量错误，请重新选择", SelfSuit.Self_Ru_Suit_V3_1(make(1, 1)));
             Assert.Equal("您选择的裤子不能少于1件", SelfSuit.Self_Ru_Suit_V3_1(make(3, 0)));
+            Assert.Equal("您选择的上衣不能少于1件", SelfSuit.Self_Ru_Suit_V3_1(make(0, 3)));
             // A suit code that no running promotion has is not checked.
             Suits unknown = make(1, 1);
             unknown.SuitCode = "NO" + suit;
