@@ -3034,7 +3034,7 @@ namespace Selnotec.www.Rules.Shopping
                                 }
                                 else
                                 {
-                                    table.Rows[i]["OrderAmount"] = Convert.ToInt32(table.Rows[i]["OrderAmount"]) - 1;
+                                    table.Rows[j]["OrderAmount"] = Convert.ToInt32(table.Rows[j]["OrderAmount"]) - 1;
                                     DataRow myrow = table.NewRow();
                                     for (int k = 0; k < table.Columns.Count; k++)
                                     {
@@ -3815,7 +3815,7 @@ namespace Selnotec.www.Rules.Shopping
         public void DeleteProduct(string productId)
         {
             List<ShoppingRow> rows = DeserializeShoppingRowsFromCookie();
-            rows.RemoveAll(row => row.ProductID == productId);
+            rows.RemoveAll(row => row.ProductID.ToUpper() == productId.ToUpper());
             SerializeShoppingRowsToCookie(rows);
         }
 
@@ -3826,7 +3826,7 @@ namespace Selnotec.www.Rules.Shopping
         public void DeletePointProduct(string productId)
         {
             List<ShoppingRow> rows = DeserializeShoppingRowsFromPointCookie();
-            rows.RemoveAll(row => row.ProductID == productId);
+            rows.RemoveAll(row => row.ProductID.ToUpper() == productId.ToUpper());
             SerializeShoppingPointRowsToCookie(rows);
         }
 
@@ -3869,7 +3869,8 @@ namespace Selnotec.www.Rules.Shopping
                 for (int j = 0; j < ids.Length; j++)
                 {
                     string productId = ids[j];
-                    rowList.Find(row => row.ProductID == productId).OrderAmount = Convert.ToInt32(qtys[j]);
+                    ShoppingRow found = rowList.Find(row => row.ProductID.ToUpper() == productId.ToUpper());
+                    if (found != null) found.OrderAmount = Convert.ToInt32(qtys[j]);
                 }
                 SerializeShoppingRowsToCookie(rowList);
             }
@@ -3895,7 +3896,8 @@ namespace Selnotec.www.Rules.Shopping
                 for (int j = 0; j < ids.Length; j++)
                 {
                     string productId = ids[j];
-                    rowList.Find(row => row.ProductID == productId).OrderAmount = Convert.ToInt32(qtys[j]);
+                    ShoppingRow found = rowList.Find(row => row.ProductID.ToUpper() == productId.ToUpper());
+                    if (found != null) found.OrderAmount = Convert.ToInt32(qtys[j]);
                 }
                 SerializeShoppingPointRowsToCookie(rowList);
             }

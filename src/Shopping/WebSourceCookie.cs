@@ -142,7 +142,7 @@ namespace Selnotec.www.Rules.Shopping
         {
             string sourceCookieStr = WebSource_GetCookie();
             string[] array_sourceSplit = StringOper.SplitMulti(System.Convert.ToString(sourceCookieStr), "[$]");
-            string WebSource_UserName = array_sourceSplit[1];
+            string WebSource_UserName = array_sourceSplit.Length > 1 ? array_sourceSplit[1] : "";
 
             return WebSource_UserName;
         }

@@ -45,6 +45,19 @@ namespace Selnotec.www.Rules.Tests
             car.DeleteCat("w1001a");
             car = Next(context, "ShoppingCar");
             Assert.Equal("W1002B", car.getProductData());
+
+            // SetProductAmount and DeleteProduct take ids in any case and pass over ids not in the cart.
+            context = Web.Request(Url);
+            new Shopping_Car().AddCat("W1003C,W1004D", 1, "");
+            car = Next(context, "ShoppingCar");
+            context = HttpContext.Current;
+            car.SetProductAmount("w1003c,NOSUCH", "4,1");
+            car = Next(context, "ShoppingCar");
+            context = HttpContext.Current;
+            car.DeleteProduct("w1004d");
+            car = Next(context, "ShoppingCar");
+            Assert.Equal("W1003C", car.getProductData());
+            Assert.Equal(4, car.getShoppingCount());
         }
 
         [Fact]
@@ -65,6 +78,14 @@ namespace Selnotec.www.Rules.Tests
             car = Next(context, "ShoppingCar_Point");
             Assert.Equal(new[] { "P2002A" }, car.getPointProductIds());
             Assert.Equal("", new Shopping_Car().getProductData());
+
+            context = HttpContext.Current;
+            car.SetPointProductAmount("p2002a,NOSUCH", "2,1");
+            car = Next(context, "ShoppingCar_Point");
+            Assert.Equal(2, car.Point_GetShoppingCar_Object()[0].OrderAmount);
+            context = HttpContext.Current;
+            car.DeletePointProduct("p2002a");
+            Assert.Empty(Next(context, "ShoppingCar_Point").getPointProductIds());
         }
 
         [Fact]

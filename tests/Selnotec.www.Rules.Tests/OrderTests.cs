@@ -256,6 +256,13 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal("1:200/0,5:210/0", Prices(clothes));
             Assert.True(car.Selse_NoLogin_68(CartRows("1111A", 1, 99)));
             Assert.False(car.CheckIsfirst68(CartRows("6510A", 1, 99)));
+
+            // A 68 row short of stock takes one piece off another eligible row.
+            DataTable short68 = CartRows("1111AAA", 12, 68, "1911BBB", 3, 120);
+            short68.Rows[0]["SuitRowNo"] = "-4";
+            car.CheckFor68(ref short68);
+            Assert.Equal("1:68/-4,1:68/-4,1:120/0", Prices(short68));
+            Assert.Equal("1,12,2", string.Join(",", short68.Rows.Cast<DataRow>().Select(r => r["OrderAmount"])));
         }
 
         [Fact]
@@ -364,6 +371,8 @@ namespace Selnotec.www.Rules.Tests
             WebSourceCookie.Source_Feedback(form);
             Assert.Empty(HttpContext.Current.Response.Cookies.AllKeys);
 
+            Web.Request("http://www.selnotec.com/shopping/ok.aspx");
+            Assert.Equal("", WebSourceCookie.Cookie_SplitMulti_Sun());
             Web.Request("http://www.selnotec.com/shopping/ok.aspx", new HttpCookie("WebSource", "eqf$"));
             WebSourceCookie.eqf_Send(form);
             string[] got = Recorded(code.ToString(), 2);
