@@ -1543,7 +1543,7 @@ namespace Selnotec.www.Rules.Shopping
                         DataRow ndr = productTable.NewRow();
                         ndr.ItemArray = dr.ItemArray;
                         ndr["OrderAmount"] = item.Product.Amount;
-                        dr["SuitCode"] = suitCode;
+                        ndr["SuitCode"] = suitCode;
                         dr["styleId"] = dr["styleId"];
                         dr["styleName"] = dr["styleName"];
                         ndr["price"] = item.Product.Price;
@@ -1552,8 +1552,8 @@ namespace Selnotec.www.Rules.Shopping
                         ndr["PromoteeID"] = code;
                         ndr["SuitRowNo"] = i;
                         ndr["Subtotal"] = item.DiscountedSubtotal;
-                        dr["GivenPointSubtotal"] = item.Product.GivenPointSubtotal.ToString();
-                        dr["GivenPoint"] = item.Product.GivenPoint.ToString();
+                        ndr["GivenPointSubtotal"] = item.Product.GivenPointSubtotal.ToString();
+                        ndr["GivenPoint"] = item.Product.GivenPoint.ToString();
                         productTable.Rows.Add(ndr);
                     }
                     ProductPromotionAdd(item.Promotees, item.Product.SKU, i, false);

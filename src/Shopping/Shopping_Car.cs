@@ -3128,13 +3128,13 @@ namespace Selnotec.www.Rules.Shopping
                         foreach (OrderDetail od in formList.adetail)
                         {
                             string name = od.ProductName;
-                            if (name.IndexOf("（赠品）") == -1 && name.IndexOf("（特惠品）") == -1)
+                            if (name.IndexOf("（赠品）") == -1 && name.IndexOf("（特惠品）") == -1 && name.IndexOf("( 特惠品 )") == -1)
                                 total += (od.SellPrice - od.Discount) * od.OrderAmount;
                         }
                         foreach (OrderDetail od in formList.adetail)
                         {
                             string name = od.ProductName;
-                            if (name.IndexOf("（赠品）") == -1 && name.IndexOf("（特惠品）") == -1)
+                            if (name.IndexOf("（赠品）") == -1 && name.IndexOf("（特惠品）") == -1 && name.IndexOf("( 特惠品 )") == -1)
                             {
                                 double price = od.SellPrice - od.Discount;
                                 double part = Math.Round(fraction * (price / total), 2);
@@ -3148,7 +3148,7 @@ namespace Selnotec.www.Rules.Shopping
                             foreach (OrderDetail od in formList.adetail)
                             {
                                 string name = od.ProductName;
-                                if (od.OrderAmount == 1 && name.IndexOf("（赠品）") == -1 && name.IndexOf("（特惠品）") == -1)
+                                if (od.OrderAmount == 1 && name.IndexOf("（赠品）") == -1 && name.IndexOf("（特惠品）") == -1 && name.IndexOf("( 特惠品 )") == -1)
                                 {
                                     od.Discount = Math.Round(od.Discount + rest, 2);
                                     break;
