@@ -46,13 +46,12 @@ namespace Selnotec.www.Rules.Cooperate
             if (string.IsNullOrEmpty(s)) return null;
             else if (s == "null") return null;
             char c0 = s[0];
-            // A leading minus sign is not in this test, so negative numbers reach the final throw.
-            if (c0 == '.' || (c0 >= '0' && c0 <= '9'))
+            if (c0 == '.' || c0 == '-' || (c0 >= '0' && c0 <= '9'))
             {
                 // Any dot makes a double; otherwise int is tried first and long only on overflow,
                 // e.g. "3000000000" becomes a long.
                 if (s.IndexOf('.') > -1)
-                    return double.Parse(s);
+                    return double.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
                 else
                 {
                     try
@@ -182,6 +181,21 @@ namespace Selnotec.www.Rules.Cooperate
                         }
                         else
                         {
+                            // A list goes into a new list of the property's item type, its
+                            // dictionaries converted to that type as above.
+                            if (value is IList && p.PropertyType.IsGenericType && !p.PropertyType.IsInstanceOfType(value))
+                            {
+                                Type itemType = p.PropertyType.GetGenericArguments()[0];
+                                if (!itemType.IsValueType && itemType != typeof(string) && types.IndexOf(itemType) == -1)
+                                {
+                                    types.Add(itemType);
+                                    propertyNames.Add(GetPropertyNames(new List<Type> { itemType })[0]);
+                                }
+                                IList typed = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(itemType));
+                                foreach (object item in (IList)ToCustomObject(value, types, propertyNames))
+                                    typed.Add(item is IConvertible && itemType.IsValueType ? Convert.ChangeType(item, itemType) : item);
+                                value = typed;
+                            }
                             p.SetValue(retu, value, null);
                         }
                     }
@@ -535,6 +549,8 @@ namespace Selnotec.www.Rules.Cooperate
                     return "\r";
                 case "\\\\":
                     return "\\";
+                case "\\/":
+                    return "/";
             }
             r = v.Substring(2);
             // Four hex digits fit one UTF-16 code unit, so a surrogate pair is rebuilt from its
@@ -544,11 +560,7 @@ namespace Selnotec.www.Rules.Cooperate
         }
 
         private static Regex regStringEncode = new Regex(@"[""\x00-\x1f\\]", RegexOptions.Compiled);
-        /// <summary>
-        /// The commas inside the character classes are literal, so "\," is also matched. It falls
-        /// through to the hex branch, where the parse throws.
-        /// </summary>
-        private static Regex regStringDecode = new Regex(@"\\[\\,b,t,f,n,r,""]|\\u[0-9,a-f,A-F]{4}", RegexOptions.Compiled);
+        private static Regex regStringDecode = new Regex(@"\\[\\/btfnr""]|\\u[0-9a-fA-F]{4}", RegexOptions.Compiled);
 
     
 
@@ -566,6 +578,8 @@ namespace Selnotec.www.Rules.Cooperate
             PropertyInfo[] propertyArray = jsonObject.GetType().GetProperties();
             for (int i = 0; i < propertyArray.Length; i++)
             {
+                // An indexer (such as a string's Chars) has no single value to write.
+                if (propertyArray[i].GetIndexParameters().Length > 0) continue;
                 MethodInfo go = propertyArray[i].GetGetMethod();
                 object objectValue = go.Invoke(jsonObject, null);
                 string value = string.Empty;
@@ -587,8 +601,7 @@ namespace Selnotec.www.Rules.Cooperate
                 }
                 else
                 {
-                    // A null property value throws here when ToString is called.
-                    value = ToJson(objectValue.ToString());
+                    value = objectValue == null ? "null" : ToJson(objectValue.ToString());
                 }
                 jsonString += "\"" + ToJson(propertyArray[i].Name) + "\":" + value + ",";
             }
@@ -607,9 +620,9 @@ namespace Selnotec.www.Rules.Cooperate
             string jsonString = "[";
             foreach (object item in array)
             {
-                // Each item is treated as a data object and serialized through its properties.
-                // Strings are caught earlier as IEnumerable of chars.
-                jsonString = jsonString + ToJson(item) + ",";
+                // Each item is treated as a data object and serialized through its properties; a
+                // string item is written as a string property is.
+                jsonString = jsonString + (item is string ? "'" + ToJson((string)item) + "'" : ToJson(item)) + ",";
             }
             return DeleteLast(jsonString) + "]";
         }
@@ -659,7 +672,7 @@ namespace Selnotec.www.Rules.Cooperate
                 {
                     string strKey = table.Columns[j].ColumnName;
                     // DBNull.ToString is empty, so a null cell becomes "" for strings and dates,
-                    // and no value at all for other types.
+                    // and null for other types.
                     string strValue = drc[i][j].ToString();
                     Type type = table.Columns[j].DataType;
                     jsonString = jsonString + "\"" + ToJson(strKey) + "\":";
@@ -672,7 +685,7 @@ namespace Selnotec.www.Rules.Cooperate
                         // Non-string columns are emitted unquoted as their ToString text, e.g. a
                         // decimal 1.5 gives 1.5. A comma in a culture-specific number becomes a
                         // full-width comma.
-                        jsonString += ToJson(strValue) + ",";
+                        jsonString += (drc[i].IsNull(j) ? "null" : ToJson(type == typeof(bool) ? strValue.ToLower() : strValue)) + ",";
                     }
                 }
                 jsonString = DeleteLast(jsonString) + "},";
@@ -698,7 +711,7 @@ namespace Selnotec.www.Rules.Cooperate
                     }
                     else
                     {
-                        jsonString += ToJson(strValue) + ",";
+                        jsonString += (dataReader.IsDBNull(i) ? "null" : ToJson(type == typeof(bool) ? strValue.ToLower() : strValue)) + ",";
                     }
                 }
                 jsonString = DeleteLast(jsonString) + "},";
@@ -739,10 +752,9 @@ namespace Selnotec.www.Rules.Cooperate
                 // escaped, and newlines become HTML line breaks.
                 str = str.Replace("{", "｛").Replace("}", "｝").Replace(",", "，").Replace("[", "【").Replace("]", "】").Replace(";", "；").Replace("\n", "<br/>").Replace("\r", "");
                 str = str.Replace("\t", "   ");
-                str = str.Replace("'", "'");
                 str = str.Replace(@"\", @"\\");// 将 \ 替换成 \\
-                // Quotes are doubled, not backslash-escaped.
-                str = str.Replace("\"", "\"\"");// 将 " 替换成 ""
+                str = str.Replace("'", @"\u0027");// 将 ' 替换成 \u0027
+                str = str.Replace("\"", "\\\"");// 将 " 替换成 \"
                 return str;
             }
         }

@@ -31,20 +31,45 @@ namespace Selnotec.www.Rules.Tests
             var list = (List<object>)parsed["list"];
             Assert.Equal(2.5, list[1]);
             Assert.Null(list[2]);
+            var signed = (Dictionary<string, object>)Json.evalJSON("{\"n\":-3,\"d\":-2.5,\"url\":\"http:\\/\\/a\"}");
+            Assert.Equal(-3, signed["n"]);
+            Assert.Equal(-2.5, signed["d"]);
+            Assert.Equal("http://a", signed["url"]);
+            // Into typed lists and numbers.
+            var order = (JsonOrder)Json.evalJSON("{\"Lines\":[{\"Sku\":\"A1\",\"Price\":100}],\"Notes\":[\"x\"]}", typeof(JsonOrder));
+            Assert.Equal("A1", order.Lines[0].Sku);
+            Assert.Equal(100.0, order.Lines[0].Price);
+            Assert.Equal("x", order.Notes[0]);
 
             DataTable table = new DataTable();
             table.Columns.Add("ID", typeof(int));
             table.Columns.Add("Name", typeof(string));
-            table.Rows.Add(1, "x");
-            Assert.Equal("[{\"ID\":1,\"Name\":\"x\"}]", Json.ToJson(table));
+            table.Columns.Add("On", typeof(bool));
+            table.Rows.Add(1, "x", true);
+            table.Rows.Add(null, "a\"b", false);
+            Assert.Equal("[{\"ID\":1,\"Name\":\"x\",\"On\":true},{\"ID\":null,\"Name\":\"a\\\"b\",\"On\":false}]", Json.ToJson(table));
             Assert.Equal("[]", Json.ToJson(new DataTable()));
+            Assert.Equal("{\"Lines\":null,\"Notes\":['it\\u0027s']}", Json.ToJson(new JsonOrder { Notes = new List<string> { "it's" } }));
+        }
+
+        public class JsonOrder
+        {
+            public List<JsonLine> Lines { get; set; }
+            public List<string> Notes { get; set; }
+            public string this[int i] { get { return Notes[i]; } }
+        }
+
+        public class JsonLine
+        {
+            public string Sku { get; set; }
+            public double Price { get; set; }
         }
 
         [Fact]
         public void JsonRejectsWhatItCannotParse()
         {
             Assert.Null(Json.evalJSON("  "));
-            Assert.ThrowsAny<Exception>(() => Json.evalJSON("-1"));
+            Assert.ThrowsAny<Exception>(() => Json.evalJSON("+1"));
         }
 
         [Fact]
