@@ -27,9 +27,7 @@ namespace Selnotec.www.Rules.Cooperate
         /// </summary>
         public static double GetDiscountPrice(double price)
         {
-            // This returns the amount taken off, not the price paid, e.g. 100 × (1 - 0.98) gives
-            // 2.
-            return price * (1 - DISCOUNT);
+            return price * DISCOUNT;
         }
     }
 }

@@ -623,7 +623,7 @@ namespace Selnotec.www.Rules.Cooperate
                 {
                     count = Convert.ToInt32(dr["sendcount"].ToString()) + 1;
                 }
-                string sqlup = @"update w_ActPass set mobile=@mobile,UserID=@userid,UseTime=@usetime,sendcount=@sendcount where PassID=@passid and actcode=@actcode and IsUsed=0";
+                string sqlup = @"update w_ActPass set mobile=@mobile,UserID=@userid,UseTime=@usetime,sendcount=@sendcount where PassID=@passid and actcode=@actcode and IsUsed=0 and (mobile is null or mobile=@mobile)";
                 System.Data.SqlClient.SqlCommand command = new System.Data.SqlClient.SqlCommand(sqlup);
                 command.Parameters.AddWithValue("@mobile", mobilePhone ?? "");
                 command.Parameters.AddWithValue("@userid", userid);

@@ -13,7 +13,7 @@ namespace Selnotec.www.Rules.Cooperate
         }
         public static double GetDiscountPrice(double price)
         {
-                return (1 - DISCOUNT) * price;
+                return DISCOUNT * price;
         }
     }
 }

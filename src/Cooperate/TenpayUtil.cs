@@ -42,7 +42,7 @@ namespace Selnotec.www.Rules.Cooperate
         /// <returns></returns>
         public static double GetDiscountPrice(double price)
         {
-            return (1 - TENPAY_COOPERATE_DISCOUNT) * price;
+            return TENPAY_COOPERATE_DISCOUNT * price;
         }
         public static double GetTenpayDisCount()
         {
@@ -340,7 +340,7 @@ namespace Selnotec.www.Rules.Cooperate
                     }
                 }
             }
-            return address;
+            return IsRetCode ? address : null;
         }
         /// <summary>
         /// 请求地址的地址
@@ -373,7 +373,7 @@ namespace Selnotec.www.Rules.Cooperate
 
             int intaddressid = 0;
             Selnotec.www.DatasInfo.DataLayer.DataClasses.Addressee address = new Selnotec.www.DatasInfo.DataLayer.DataClasses.Addressee();
-            TenpayAddress tpaddress = new TenpayAddress();
+            TenpayAddress tpaddress = null;
 
             strurl = strurl + "?" + Getaddressparm();
             
@@ -394,21 +394,21 @@ namespace Selnotec.www.Rules.Cooperate
 
                 if (tpaddress != null)
                 {
-                    if(tpaddress.Useraddress!="")
+                    if(!string.IsNullOrEmpty(tpaddress.Useraddress))
                         address.Address = tpaddress.Useraddress.Trim();
-                    if(tpaddress.Area!="")
+                    if(!string.IsNullOrEmpty(tpaddress.Area))
                         address.Area = tpaddress.Area.Trim();
-                    if(tpaddress.Province!="")
+                    if(!string.IsNullOrEmpty(tpaddress.Province))
                         address.Province = tpaddress.Province.Trim();
-                    if(tpaddress.City!="")
+                    if(!string.IsNullOrEmpty(tpaddress.City))
                         address.City = tpaddress.City.Trim();
-                    if(tpaddress.Username!="")
+                    if(!string.IsNullOrEmpty(tpaddress.Username))
                         address.Addressee_ = tpaddress.Username.Trim();
-                    if (tpaddress.Postcode != "")
+                    if (!string.IsNullOrEmpty(tpaddress.Postcode))
                         address.Postalcode = tpaddress.Postcode.Trim();
-                    if (tpaddress.Usertel != "")
+                    if (!string.IsNullOrEmpty(tpaddress.Usertel))
                         address.Phone = tpaddress.Usertel.Trim();
-                    if (tpaddress.Usermobile != "")
+                    if (!string.IsNullOrEmpty(tpaddress.Usermobile))
                         address.MobilePhone = tpaddress.Usermobile.Trim();
                     address.UserID = userid;
                     intaddressid = Selnotec.www.Rules.Users.Addressee.Insert(address);
@@ -453,7 +453,7 @@ namespace Selnotec.www.Rules.Cooperate
                 get { return _fregionname3_0; }
                 set 
                 {
-                    if (value.IndexOf("市") <= 0)
+                    if (Array.IndexOf(new string[] { "北京", "上海", "天津", "重庆" }, value) >= 0)
                     {
                         _fregionname3_0 = value + "市";
                     }

@@ -32,7 +32,7 @@ namespace Selnotec.www.Rules.Cooperate
         {
             DataTable dt = DoExchangeMain(Userid, PEIID);
             bool rs = false;
-            if (dt.Rows.Count > 0)
+            if (dt != null && dt.Rows.Count > 0)
             {
                 if (dt.Rows[0][0].ToString() == "ok")
                     rs = true;
@@ -45,7 +45,7 @@ namespace Selnotec.www.Rules.Cooperate
         /// <returns>兑换是否成功</returns>
         public static string DoExchange(int Userid, int PEIID)
         {
-            return Json.ToJson(DoExchangeMain(Userid, PEIID));
+            return Json.ToJson(DoExchangeMain(Userid, PEIID) ?? new DataTable());
         }
         /// <summary>
         /// 处理兑换

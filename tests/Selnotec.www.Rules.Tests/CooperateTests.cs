@@ -203,6 +203,10 @@ namespace Selnotec.www.Rules.Tests
                 new WebClient { Encoding = Encoding.UTF8 }.UploadString(Recorder + "/answer?url=" + service + "&charset=gb2312", "<root><retcode>88</retcode><Fname_0>王五</Fname_0></root>");
                 Assert.Equal(0, TenpayUtil.GetAddressbtn(userID));
                 Assert.Equal(1, (int)DatabaseTests.Scalar("select count(*) from Addressee where UserID = @p0", userID));
+                // An address without a phone is saved, and a province keeps its own name.
+                new WebClient { Encoding = Encoding.UTF8 }.UploadString(Recorder + "/answer?url=" + service + "&charset=gb2312", "<root><retcode>0</retcode><Fname_0>王五</Fname_0><FRegionName3_0>广东</FRegionName3_0></root>");
+                Assert.True(TenpayUtil.GetAddressbtn(userID) > 0);
+                Assert.Equal("广东", DatabaseTests.Scalar("select Province from Addressee where UserID = @p0 and Phone is null", userID));
             });
 
             Next();
@@ -287,9 +291,9 @@ namespace Selnotec.www.Rules.Tests
             Assert.False(AlvavexUtil.IsAlvavexUser());
             Assert.False(AlipayUtil.IsAlipayUser());
             Assert.False(KuaiQianUtil.IsKuaiQianUser());
-            Assert.Equal(2.0, AlipayUtil.GetDiscountPrice(100), 6);
-            Assert.Equal(2.0, KuaiQianUtil.GetDiscountPrice(100), 6);
-            Assert.Equal(2.0, TenpayUtil.GetDiscountPrice(100), 6);
+            Assert.Equal(98.0, AlipayUtil.GetDiscountPrice(100), 6);
+            Assert.Equal(98.0, KuaiQianUtil.GetDiscountPrice(100), 6);
+            Assert.Equal(98.0, TenpayUtil.GetDiscountPrice(100), 6);
             Assert.Equal("a*b-c", KaixinUtil.FilterString("a+b/c=="));
 
             Assert.Equal("%c6%bd%b0%b2", CooperateUtil.UrlEncode("平安", "GB2312"));
@@ -329,6 +333,19 @@ namespace Selnotec.www.Rules.Tests
             var page = new UserExchangeList { IndexPage = 1, PageSize = 10, UserID = member.UserID };
             Assert.Equal(name + "1", tigerjifen.GetExchangeList(page).Rows.Cast<DataRow>().Single()["CardNO"]);
             Assert.Equal(1, page.RecordCount);
+
+            // The exchange procedure fails: no exchange, and an empty answer rather than an error.
+            string proc = Regex.Match(System.IO.File.ReadAllText(Path.Combine(Setup.SiteRoot, "..", "db", "Selnotec.sql")), @"PROCEDURE P_Exchange_Process.*?\nGO", RegexOptions.Singleline).Value;
+            Exec("ALTER PROCEDURE P_Exchange_Process @Userid int, @PEIID int AS THROW 50000, 'down', 1");
+            try
+            {
+                Assert.False(tigerjifen.IsSucceed(member.UserID, peiid));
+                Assert.Equal("[]", tigerjifen.DoExchange(member.UserID, peiid));
+            }
+            finally
+            {
+                Exec("ALTER " + proc.Substring(0, proc.Length - 2));
+            }
         }
 
         [Fact]
@@ -344,7 +361,11 @@ namespace Selnotec.www.Rules.Tests
             Assert.Single(HP.GetActiveValidCode(act, "open").Rows);
             Assert.Empty(HP.GetActiveValidCode(act, "shut").Rows);
 
+            DataRow free = new SqlConn().sqlExecute("select * from w_ActPass where PassID = '" + card + "'").Rows[0];
             Assert.Equal("现金卡发送成功", HP.SendCardInfo("", mobile, act, "卡号CardNum 密码CardPass", 77));
+            // A second phone that read the same free card before: the card stays with the first.
+            Assert.Equal("修改状态失败", HP.EditSendMessage(free, "卡号CardNum", "138" + mobile.Substring(3), 78, act));
+            Assert.Equal(mobile, DatabaseTests.Scalar("select Mobile from w_ActPass where PassID = @p0", card));
             Assert.Contains("<Mobile>" + mobile + "</Mobile><Content>卡号" + card + " 密码v123</Content>", Listing(new SmsService().Url + "/ListSms", mobile));
             Assert.Equal("短信如未收到，请等待10分钟后重试。", HP.SendCardInfo("", mobile, act, "卡号CardNum 密码CardPass", 77));
             // The SMS service refuses a number that is not a mobile: the card stays free.
