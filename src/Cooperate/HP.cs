@@ -30,7 +30,7 @@ namespace Selnotec.www.Rules.Cooperate
         {
             if (string.IsNullOrEmpty(email)) return false;
             return System.Text.RegularExpressions.Regex.Match(email,
-              @"\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*",
+              @"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$",
               System.Text.RegularExpressions.RegexOptions.Compiled).Success;
         }
 
@@ -447,7 +447,7 @@ namespace Selnotec.www.Rules.Cooperate
         /// <returns></returns>
         public static string SendCardInfo(string passID, string mobilePhone, string activeid, string activemessage, int userid)
         {
-            string r = "短信发送成功！";
+            string r = "活动不存在";
             string sql = "select * from w_Activities where ActCode='" + Selnotec.PMethod.StringOper.SqlSafeString(activeid, true) + "'";
             DataTable dt_Act = new SqlConn().sqlExecute(sql);
             if (dt_Act != null && dt_Act.Rows.Count > 0)
@@ -575,9 +575,9 @@ namespace Selnotec.www.Rules.Cooperate
         {
             string encode = Code;
             string decode = "";
-            byte[] bytes = Convert.FromBase64String(encode);
             try
             {
+                byte[] bytes = Convert.FromBase64String(encode);
                 decode = Encoding.GetEncoding("gb2312").GetString(bytes);
             }
             catch

@@ -147,7 +147,7 @@ namespace Selnotec.www.Rules.Cooperate
             CookieHelper.WriteCookie(TenpayUtil.REQUEST_TOKEN, (string)h["request_token"]);
             CookieHelper.WriteCookie(TenpayUtil.CHTYPE, (string)h["chtype"]);
             CookieHelper.WriteCookie(TenpayUtil.CHNID, (string)h["chnid"]);
-            CookieHelper.WriteCookie(TenpayUtil.SERVICE, (string)h["serverce"]);
+            CookieHelper.WriteCookie(TenpayUtil.SERVICE, (string)h["service"]);
             CookieHelper.WriteCookie(TenpayUtil.COOPERATETYPE, TenpayUtil.TENPAY_COOPERATETYPE.ToString());
 
             //打上COOKIE标示是从财付通，写明财付通特定字符

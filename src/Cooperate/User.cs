@@ -64,6 +64,7 @@ namespace Selnotec.www.Rules.Cooperate
                 }
                 else
                 {
+                    ChangeLevel(Convert.ToInt32(_userid), level);
                     return UserLogin.UserLoginMethod(Convert.ToInt32(_userid));
                 }
             }

@@ -165,8 +165,14 @@ namespace Selnotec.www.Rules.Cooperate
             cmd.Parameters.Add("@userid", SqlDbType.Int).Value = Selnotec.PMethod.StringOper.SqlSafeString(userid, true);
             SqlConns con = new SqlConns();
             con.isReadOnly = 0;
-            dt = con.sqlExecute(cmd);
-            con.SqlClose();
+            try
+            {
+                dt = con.sqlExecute(cmd);
+            }
+            finally
+            {
+                con.SqlClose();
+            }
             return dt;
         }
 
