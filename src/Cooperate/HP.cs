@@ -223,7 +223,7 @@ namespace Selnotec.www.Rules.Cooperate
         public static DataTable GetUserByNamePass(string username, string password)
         {
             DataTable dt = null;
-            dt = Selnotec.login.DatasInfo.Proc.UserCenter.GetUserInfo(username, Selnotec.login.Rules.Config.MD5StringEncrypt(Selnotec.PMethod.StringOper.SqlSafeString(password, true)));
+            dt = Selnotec.login.DatasInfo.Proc.UserCenter.GetUserInfo(username, Selnotec.login.Rules.Config.MD5StringEncrypt(password));
 
             return dt;
         }

@@ -236,10 +236,10 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal(userID.ToString(), HttpContext.Current.Response.Cookies["UserLogin"]["UserID"]);
 
             // A member of the shop is bound to a partner's user only with the right password.
-            UserRow member = NewMember("secret");
+            UserRow member = NewMember("it's");
             Assert.False(HP.RegOrLogin(member.UserName, "hp2", "wrong", "PA1"));
             Assert.Empty(HP.GetCooperateVSUser(member.UserName, "hp2", "PA1").Rows);
-            Assert.True(HP.RegOrLogin(member.UserName, "hp2", "secret", "PA1"));
+            Assert.True(HP.RegOrLogin(member.UserName, "hp2", "it's", "PA1"));
             Assert.Single(HP.GetCooperateVSUser(member.UserName, "hp2", "PA1").Rows);
 
             Assert.True(HP.IsValidEmail("a.b@mail.example"));
