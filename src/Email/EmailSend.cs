@@ -230,10 +230,14 @@ namespace Selnotec.www.Rules.Email
 		private static void callBackMethed(IAsyncResult iar)
 		{
 			DelegateName dn=iar.AsyncState as DelegateName;
-			// An exception thrown in SendEmaildml would surface here on a pool thread.
-			// SendEmaildml catches send failures itself, but template or table errors still arrive
-			// here.
-			dn.EndInvoke(iar);
+			// An exception thrown in SendEmaildml surfaces here on a pool thread, where nothing
+			// would handle it. SendEmaildml catches send failures itself; template or table errors
+			// are dropped here like them.
+			try
+			{
+				dn.EndInvoke(iar);
+			}
+			catch{}
 		}
 		/// <summary>
 		/// This is the same body as UserOformEmailSend, except the template path is supplied by the
