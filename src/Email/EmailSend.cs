@@ -222,8 +222,11 @@ namespace Selnotec.www.Rules.Email
 		public static void AysnSendEmail(Selnotec.www.DatasInfo.DataLayer.DataClasses.OrderForm oform,System.Collections.ArrayList adetail,string tempath)
 		{
 			// The delegate is passed as the async state so the callback can call EndInvoke on the
-			// same instance and end the BeginInvoke pair.
-			DelegateName datadelegatename=new DelegateName(SendEmaildml);
+			// same instance and end the BeginInvoke pair. The product links of the mail are built
+			// from the request's host, so the pool thread gets a context of its own with the
+			// request's address.
+			HttpContext context=new HttpContext(new HttpRequest("",HttpContext.Current.Request.Url.ToString(),""),new HttpResponse(System.IO.TextWriter.Null));
+			DelegateName datadelegatename=delegate{HttpContext.Current=context;SendEmaildml(oform,adetail,tempath);};
 			AsyncCallback callback=new AsyncCallback(callBackMethed);
 			datadelegatename.BeginInvoke(oform,adetail,tempath,callback,datadelegatename);
 		}
@@ -241,7 +244,8 @@ namespace Selnotec.www.Rules.Email
 		}
 		/// <summary>
 		/// This is the same body as UserOformEmailSend, except the template path is supplied by the
-		/// caller. It does not use HttpContext, so it can run off the request thread.
+		/// caller. It reads no template through HttpContext; the product links still need the
+		/// request's host from HttpContext.Current.
 		/// </summary>
 		public static void SendEmaildml(Selnotec.www.DatasInfo.DataLayer.DataClasses.OrderForm oform,System.Collections.ArrayList adetail,string tempath)
 		{

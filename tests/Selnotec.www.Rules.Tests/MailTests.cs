@@ -59,6 +59,13 @@ namespace Selnotec.www.Rules.Tests
             Assert.Contains("订单总额：209元　支付方式：在线支付", mail);
             Assert.Contains("订单需要支付金额159元", mail);
 
+            // The same mail sent off the request thread still links the products to the shop's host.
+            order.Email = "a" + id + "@mail.example";
+            EmailSend.AysnSendEmail(order, lines, Path.Combine(Setup.SiteRoot, "PublicControls", "html", "UserOrderForm.html"));
+            for (int i = 0; i < 50 && MailTo(order.Email) == null; i++)
+                Thread.Sleep(100);
+            Assert.Contains("http://www.selnotec.com/product_W914052/pinyin.html", MailTo(order.Email));
+
             EmailSend.UserRegEmail("r" + id + "@mail.example");
             Assert.Contains("用户名是 r" + id + "@mail.example", MailTo("r" + id + "@mail.example"));
             EmailSend.UserLostPassWord("l" + id + "@mail.example", "buyer", "Xy12", "77");
