@@ -152,6 +152,13 @@ namespace Selnotec.www.Rules.Tests
             Assert.Equal(new[] { "1", "" }, PointAuctionActivity.GetActiveProductCount(sku.Substring(0, sku.Length - 1), active));
             Assert.Equal(2, (int)PointAuctionActivity.GetAllActiveProduct("pacid=" + pacid).Rows[0]["surplusamount"]);
             Assert.Contains(PointAuctionActivity.GetActiveProductByPacid(sku.Substring(0, sku.Length - 1)).Rows.Cast<DataRow>(), r => r["paid"].ToString() == paid && (string)r["iscanel"] == "用户取消");
+
+            // A bought lot of two given back when no pieces are left goes up again at the price of two.
+            string two = AuctionLot(Product(5), 0, out pacid).ToString();
+            DatabaseTests.Exec(Main, "update w_PointAuction set CurrentPrice = 200, productcount = 2 where PAId = @p0", two);
+            Assert.Equal("ok", PointAuctionActivity.AuctionOper("1003", 1, 0, two, active));
+            Assert.Equal("取消成功", PointAuctionActivity.CancelActiveByid(two, active));
+            Assert.Equal(200m, (decimal)PointAuctionActivity.GetProductByPacid(pacid.ToString()).Rows[0]["CurrentPrice"]);
         }
 
         [Fact]

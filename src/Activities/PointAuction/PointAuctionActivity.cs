@@ -352,7 +352,7 @@ namespace Selnotec.www.Rules.Activities.PointAuction
                             else
                             {
                                 string strsql1 = "insert into w_PointAuction (PACId,CurrentPrice,productcount)  values(";
-                                strsql1 = strsql1 + dt.Rows[0]["pacid"] + "," + dt.Rows[0]["OriginalPrice"] + "," + Convert.ToInt32(dt.Rows[0]["productcount"]) + ")";
+                                strsql1 = strsql1 + dt.Rows[0]["pacid"] + "," + (Convert.ToDecimal(dt.Rows[0]["OriginalPrice"]) * Convert.ToInt32(dt.Rows[0]["productcount"])) + "," + Convert.ToInt32(dt.Rows[0]["productcount"]) + ")";
 
                                 int result2 = new SqlConn().sqlUpdate(strsql1);
                             }
