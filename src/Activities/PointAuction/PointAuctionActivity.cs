@@ -125,7 +125,7 @@ namespace Selnotec.www.Rules.Activities.PointAuction
 
                 if (dt != null && dt.Rows.Count > 0)
                 {
-                    if (dt.Rows[0]["Userid"].ToString() == "" || dt.Rows[0]["Userid"] == null && dt.Rows[0]["SaleTime"] == null && dt.Rows[0]["SalePrice"] == null)
+                    if ((dt.Rows[0]["Userid"].ToString() == "" || dt.Rows[0]["Userid"] is DBNull) && dt.Rows[0]["SaleTime"] is DBNull && dt.Rows[0]["SalePrice"] is DBNull)
                     {
                         return true;
                     }
