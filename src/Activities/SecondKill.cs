@@ -86,7 +86,9 @@ namespace Selnotec.www.Rules.Activities
                 ILog logger = global::Common.Logging.LogManager.GetLogger(typeof(SecondKill));
                 logger.Error("秒杀报名出错，", ex);
                 resultStr = "error";
-                tran.Rollback();
+                // The inner catch may have rolled back already; a second Rollback would throw.
+                if (tran.Connection != null)
+                    tran.Rollback();
             }
 
             // Reached on every path, because both catch blocks swallow the exception.
