@@ -306,9 +306,10 @@ namespace Selnotec.www.Rules.Activities.Model
                             continue;
                         string photoStr = photoArray[i];
                         int index = photoArray[i].IndexOf('.');
-                        photoArray[i] = photoArray[i].Remove(index);
+                        if (index > -1)
+                            photoArray[i] = photoArray[i].Remove(index);
                         string[] getArr = photoArray[i].Split('_');
-                        if (getArr.Length > 1)
+                        if (getArr.Length > 2)
                         {
                             if (getArr[1].Length == 1)
                                 getArr[1] = "0" + getArr[1];
@@ -336,9 +337,10 @@ namespace Selnotec.www.Rules.Activities.Model
             {
                 string photoStr = photoName;
                 int index = photoName.IndexOf('.');
-                photoName = photoName.Remove(index);
+                if (index > -1)
+                    photoName = photoName.Remove(index);
                 string[] getArr = photoName.Split('_');
-                if (getArr.Length > 1)
+                if (getArr.Length > 2)
                 {
                     if (getArr[1].Length == 1)
                         getArr[1] = "0" + getArr[1];
@@ -362,9 +364,10 @@ namespace Selnotec.www.Rules.Activities.Model
         {
             string path = string.Empty;
             int index = photoName.IndexOf('.');
-            photoName = photoName.Remove(index);
+            if (index > -1)
+                photoName = photoName.Remove(index);
             string[] getArr = photoName.Split('_');
-            if (getArr.Length > 1)
+            if (getArr.Length > 2)
             {
                 if (getArr[1].Length == 1)
                     getArr[1] = "0" + getArr[1];
