@@ -230,7 +230,7 @@ namespace Selnotec.www.Rules.ClothesCollege
                 str_Set = str_Set + "CID='" + SafeSqlValue(str_Type) + "',";
             }
             str_Set = str_Set + "CTLContent='" + SafeSqlValue(str_Content) + "', ";
-            str_Set = str_Set + "CTLUpdateDate='" + DateTime.Now + "'";
+            str_Set = str_Set + "CTLUpdateDate='" + DateTime.Now.ToString("s") + "'";
             string str_Condition = "CTLID='" + SafeSqlValue(str_ContentID) + "'";
             int result = DBOper.w_ClothesTopicList.Update(str_Set, str_Condition);
             if (result > 0)
