@@ -125,7 +125,7 @@ namespace Selnotec.www.Rules.Activities.PointAuction
 
                 if (dt != null && dt.Rows.Count > 0)
                 {
-                    if (dt.Rows[0]["Userid"].ToString() == "" || dt.Rows[0]["Userid"] == null && dt.Rows[0]["SaleTime"] == null && dt.Rows[0]["SalePrice"] == null)
+                    if ((dt.Rows[0]["Userid"].ToString() == "" || dt.Rows[0]["Userid"] is DBNull) && dt.Rows[0]["SaleTime"] is DBNull && dt.Rows[0]["SalePrice"] is DBNull)
                     {
                         return true;
                     }
@@ -352,7 +352,7 @@ namespace Selnotec.www.Rules.Activities.PointAuction
                             else
                             {
                                 string strsql1 = "insert into w_PointAuction (PACId,CurrentPrice,productcount)  values(";
-                                strsql1 = strsql1 + dt.Rows[0]["pacid"] + "," + dt.Rows[0]["OriginalPrice"] + "," + Convert.ToInt32(dt.Rows[0]["productcount"]) + ")";
+                                strsql1 = strsql1 + dt.Rows[0]["pacid"] + "," + (Convert.ToDecimal(dt.Rows[0]["OriginalPrice"]) * Convert.ToInt32(dt.Rows[0]["productcount"])) + "," + Convert.ToInt32(dt.Rows[0]["productcount"]) + ")";
 
                                 int result2 = new SqlConn().sqlUpdate(strsql1);
                             }
