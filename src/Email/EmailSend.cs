@@ -226,7 +226,7 @@ namespace Selnotec.www.Rules.Email
 			// from the request's host, so the pool thread gets a context of its own with the
 			// request's address.
 			HttpContext context=new HttpContext(new HttpRequest("",HttpContext.Current.Request.Url.ToString(),""),new HttpResponse(System.IO.TextWriter.Null));
-			DelegateName datadelegatename=delegate{HttpContext.Current=context;SendEmaildml(oform,adetail,tempath);};
+			DelegateName datadelegatename=delegate(Selnotec.www.DatasInfo.DataLayer.DataClasses.OrderForm o,System.Collections.ArrayList a,string t){HttpContext.Current=context;SendEmaildml(o,a,t);};
 			AsyncCallback callback=new AsyncCallback(callBackMethed);
 			datadelegatename.BeginInvoke(oform,adetail,tempath,callback,datadelegatename);
 		}
